@@ -1,0 +1,195 @@
+using System;
+using System.Collections;
+
+using System.Linq;
+using SnapDrive.Nsf.Common.Logging;
+
+namespace SDAdaptor
+{
+    public partial class StringMarshaler
+    {
+        public static unsafe void CleanUpNativeComString(char* strNative)
+        {
+            if (strNative != null)
+            {
+                Module1.CoTaskMemFree((void*)strNative);
+            }
+        }
+
+        /// <summary>
+        /// Each element is converted separately, so the caller must free the strings and the table,
+        /// for example with CleanUpNativeComStringArray.
+        /// </summary>
+        public static unsafe char** ManagedToNativeComStringArray(string[] strClrArray)
+        {
+            if (strClrArray == null)
+            {
+                return null;
+            }
+
+            //allocate space for array of pointers
+            int num = 0;
+            // Each slot is sized at 4 bytes, so the table assumes 32-bit pointers; three strings
+            // take 12 bytes.
+            char** ptr = (char**)Module1.CoTaskMemAlloc((uint)(strClrArray.Length << 2));
+            num = 0;
+            if (num < strClrArray.Length)
+            {
+                do
+                {
+                    ptr[num] = ManagedToNativeComString(strClrArray[num]);
+                    num++;
+                }
+                while (num < strClrArray.Length);
+            }
+            return ptr;
+        }
+
+        public static unsafe string[] NativeComToManagedStringArray(char** pNativeData, int nCount)
+        {
+            // A zero count returns null rather than an empty array, so callers must handle null
+            // for both empty and missing input.
+            if (nCount == 0)
+            {
+                return null;
+            }
+
+            if (pNativeData == null)
+            {
+                return null;
+            }
+
+            int num = 0;
+            ArrayList arrayList = new ArrayList();
+            num = 0;
+            if (num >= nCount)
+            {
+                return (string[])arrayList.ToArray(typeof(string));
+            }
+
+            do
+            {
+                string value = new string(pNativeData[num]);
+                arrayList.Add(value);
+                num++;
+            }
+            while (num < nCount);
+            return (string[])arrayList.ToArray(typeof(string));
+        }
+
+
+        public static unsafe void CleanUpNativeComStringArray(char** wszArray, int nArraySize)
+        {
+
+            if (wszArray != null)
+            {
+                int num = 0;
+                if (num < nArraySize)
+                {
+                    do
+                    {
+                        // Casting the slot to uint truncates pointers on a 64-bit process; a zero
+                        // slot is skipped and the table itself is still freed.
+                        uint num2 = (uint)wszArray[num];
+                        if (num2 != 0)
+                        {
+                            Module1.CoTaskMemFree((void*)num2);
+                        }
+                        num++;
+                    }
+                    while (num < nArraySize);
+                }
+                Module1.CoTaskMemFree((void*)wszArray);
+            }
+        }
+
+        /// <summary>
+        /// Reads a double-null-terminated block: strings packed back to back, ended by an empty
+        /// string. For "ab\0c\0\0" the pointer advances 3 chars, then 2, and stops on the final
+        /// null.
+        /// </summary>
+        public static unsafe ArrayList NativeComToManagedStringArrayList(char** pNativeData)
+        {
+            // pNativeData itself must not be null; only the block it points to is checked.
+            char* ptr = (char*)(*pNativeData);
+
+            if (ptr == null)
+            {
+                return null;
+            }
+            ArrayList arrayList = new ArrayList();
+
+            if (*(short*)ptr != 0)
+            {
+                do
+                {
+                    string text = new string(ptr);
+                    arrayList.Add(text);
+                    ptr += text.Length + 1;
+                }
+                while (*(short*)ptr != 0);
+            }
+
+            return arrayList;
+        }
+
+
+        public static unsafe string NativeBSTRToManagedString(char* strNative)
+        {
+            string text = null;
+            System.Exception exception = null;
+            // On a conversion failure the error is logged and an empty string is returned, while a
+            // null input returns null.
+            text = string.Empty;
+            try
+            {
+                if (strNative == null)
+                {
+                   return null;
+                }
+                IntPtr ptr = (IntPtr)(void*)strNative;
+                text = System.Runtime.InteropServices.Marshal.PtrToStringUni(ptr);
+            }
+            catch (System.Exception ex)
+            {
+                exception = ex;
+                NsfLogger.LogError("NativeBSTRToManagedString Failed. " + exception.Message);
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// BSTRs must go to SysFreeString, not CoTaskMemFree, because their length prefix sits
+        /// before the pointer.
+        /// </summary>
+        public static unsafe void CleanUpNativeBSTR(char* strNative)
+        {
+            if (strNative != null)
+            {
+                Module1.SysFreeString(strNative);
+            }
+        }
+
+        public static unsafe string NativeToManagedString(char* strNative)
+        {
+            string text = null;
+            System.Exception exception = null;
+            text = string.Empty;
+            try
+            {
+                if (strNative == null)
+                {
+                   return null;
+                }
+                IntPtr ptr = (IntPtr)(void*)strNative;
+                text = System.Runtime.InteropServices.Marshal.PtrToStringUni(ptr);
+            }
+            catch (System.Exception ex)
+            {
+                exception = ex;
+                NsfLogger.LogError("NativeToManagedString Failed. " + exception.Message);
+            }
+            return text;
+        }
+    }
+}

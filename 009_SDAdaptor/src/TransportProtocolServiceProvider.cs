@@ -1,0 +1,9 @@
+namespace SDAdaptor
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class TransportProtocolServiceProvider
+    {
+    }
+}
