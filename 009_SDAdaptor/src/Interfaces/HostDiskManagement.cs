@@ -1,0 +1,9 @@
+namespace SnapDrive.Nsf.Interfaces
+{
+    /// <summary>
+    /// Base of the host disk management service providers.
+    /// </summary>
+    public class HostDiskManagement
+    {
+    }
+}
