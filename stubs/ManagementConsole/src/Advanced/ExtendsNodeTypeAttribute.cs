@@ -1,0 +1,17 @@
+// Stands in for MMC 3.0 (Microsoft.ManagementConsole.Advanced): the attribute naming a node type
+// that a namespace extension hangs its nodes under.
+using System;
+
+namespace Microsoft.ManagementConsole.Advanced
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = false)]
+    public sealed class ExtendsNodeTypeAttribute : Attribute
+    {
+        public ExtendsNodeTypeAttribute(string guid)
+        {
+            Guid = new Guid(guid);
+        }
+
+        public Guid Guid { get; private set; }
+    }
+}
