@@ -316,7 +316,7 @@ namespace SnapDriveSnapIn
             /*  Hide configure LUNS tree */
             OverviewGroup.ExpandButtonVisible = false;
 
-            DiskTreeList.ColumnWidthChanged += new ColumnWidthChangedEventHandler(DiskTreeList_ColumnWidthChanged);
+            DiskTreeList.ColumnWidthChanged += new DevExpress.XtraTreeList.ColumnWidthChangedEventHandler(DiskTreeList_ColumnWidthChanged);
             DiskTreeList.EndSorting += new EventHandler(DiskTreeList_EndSorting);
 
             // default is no layout is modified
