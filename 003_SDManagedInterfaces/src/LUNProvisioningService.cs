@@ -17,13 +17,13 @@ namespace SDManagedInterfaces
         /// </summary>
         [OperationContractAttribute]
         [FaultContractAttribute(typeof(SDResult))]
-        void CanCreateVirtualDiskUsingFilerNameAndPath(string filername, string filerpath, out VDCreateInfo vdCreateInfo);
+        void CanCreateVirtualDiskUsingFilerNameAndPath(string filername, string filerpath, out VDCreateInfo vdCreateInfo, bool bDedicated);
         [OperationContractAttribute]
         [FaultContractAttribute(typeof(SDResult))]
         void CreateVirtualDisk(VDCreateParam pCreateParam, out VDInfo VDInfo);
         [FaultContractAttribute(typeof(SDResult))]
         [OperationContractAttribute]
-        void CanConnectVirtualDiskUsingFilerNameAndPath(string filername, string filerpath, out VDConnectInfo pConnectInfo);
+        void CanConnectVirtualDiskUsingFilerNameAndPath(string filername, string filerpath, out VDConnectInfo pConnectInfo, bool bDedicated);
         [FaultContractAttribute(typeof(SDResult))]
         [OperationContractAttribute]
         void ConnectVirtualDisk(VDConnectParam pConnectParam, out VDInfo VDInfo);
@@ -45,7 +45,7 @@ namespace SDManagedInterfaces
 
         [OperationContractAttribute]
         [FaultContractAttribute(typeof(SDResult))]
-        void CanExpandVirtualDiskUsingFilerNameAndPath(string filername, string filerpath, out VDExpandInfo pExpandInfo);
+        void CanExpandVirtualDiskUsingFilerNameAndPath(string filername, string filerpath, out VDExpandInfo pExpandInfo, out VDInfo pVDInfo);
         [OperationContractAttribute]
         [FaultContractAttribute(typeof(SDResult))]
         void ExpandVirtualDisk(VDExpandParam pExpandParam, out VDInfo pVDInfo);
@@ -196,7 +196,7 @@ namespace SDManagedInterfaces
         /// </summary>
         [OperationContractAttribute]
         [FaultContractAttribute(typeof(SDResult))]
-        void CanResizeVirtualDiskUsingFilerNameAndPath(string filername, string filerpath, out VDExpandInfo pExpandInfo, out VDShrinkInfo pShrinkInfo);
+        void CanResizeVirtualDiskUsingFilerNameAndPath(string filername, string filerpath, out VDExpandInfo pExpandInfo, out VDShrinkInfo pShrinkInfo, out VDInfo pVDInfo);
         
         [FaultContractAttribute(typeof(SDResult))]
         [OperationContractAttribute]

@@ -456,7 +456,15 @@ namespace SDManagedInterfaces
         /// Unmount backup from SMVI.
         /// </summary>
         [EnumMember]
-        PROG_UNMOUNT_BACKUP_FROM_SMVI = 58
+        PROG_UNMOUNT_BACKUP_FROM_SMVI = 58,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        EIden6 = PROG_NFSSEC_ENFORCE,
+        EIden7 = PROG_SNAPSCHED_ENFORCE,
+        M_EVENT_LUN_HOLE_PUNCH_PROGRESS = PROG_VLD_HOLE_PUNCH_INITIATED,
+        M_EVENT_ENDVLD = PROG_VLD_HOLE_PUNCH_COMPLETED,
+        E_STOP_NTFS_HOLE_PUNCH_STATUS = PROG_VLD_HOLE_PUNCH_INITIATED,
+        E_STOP_NTFS_HOLE_PUNCH_DONE = PROG_VLD_HOLE_PUNCH_COMPLETED
         #endregion
     }
     
@@ -509,7 +517,19 @@ namespace SDManagedInterfaces
         /// Bluetooth address type.
         /// </summary>
         [EnumMember]
-        eAF_BTH = 3
+        eAF_BTH = 3,
+
+        // Values the snap-in names that the list above lacks.
+        [EnumMember]
+        E_FAMILY_MIXED = 4,
+
+        [EnumMember]
+        E_FAMILY_DNS = 5,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        E_AFTYPE_UNKNOWN = eAF_UNSPEC,
+        eAF_NONE = eAF_UNSPEC,
+        eAF_BOTH = E_FAMILY_MIXED
         #endregion
     }
 
@@ -534,7 +554,15 @@ namespace SDManagedInterfaces
         /// iSCSI Driver type
         /// </summary>
         [EnumMember]
-        eDriverType_ISCSI = 2
+        eDriverType_ISCSI = 2,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        eFCPDriver = eDriverType_FCP,
+        EDRIVER_TYPE_FCP = eDriverType_FCP,
+        eiSCSIDriver = eDriverType_ISCSI,
+        iscsi = eDriverType_ISCSI,
+        M_EDRIVERTYPE_ISCSI = eDriverType_ISCSI,
+        EDRIVER_TYPE_ISCSI = eDriverType_ISCSI
         #endregion
     }
     
@@ -594,7 +622,10 @@ namespace SDManagedInterfaces
         /// The initiator group is not sure.
         /// </summary>
         [EnumMember]
-        eInitiatorGroupTypeUnknown = 2
+        eInitiatorGroupTypeUnknown = 2,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        eIGroupType_FCP = eInitiatorGroupTypeFCP
         #endregion
     }
 
@@ -633,7 +664,12 @@ namespace SDManagedInterfaces
         /// The iSCSI Hardware Initiator for ESX.
         /// </summary>
         [EnumMember]
-        eIscsiInitiatorTypeESXHba = 4
+        eIscsiInitiatorTypeESXHba = 4,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        nat = eIscsiInitiatorTypeMS,
+        OneToMany = eIscsiInitiatorTypeESXSoft,
+        Manual = eIscsiInitiatorTypeESXHba
         #endregion
     }
 
@@ -654,7 +690,23 @@ namespace SDManagedInterfaces
         /// The initiator is an iSCSI initiator.
         /// </summary>
         [EnumMember]
-        eInitiatorType_ISCSI = 1
+        eInitiatorType_ISCSI = 1,
+
+        // Values the snap-in names that the list above lacks.
+        [EnumMember]
+        Predefined = 2,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        E_Fcp_Initiator = eInitiatorType_FCP,
+        fcp = eInitiatorType_FCP,
+        eFcpInitiator = eInitiatorType_FCP,
+        M_EIT_FC = eInitiatorType_FCP,
+        EINITIATOR_FCPORT = eInitiatorType_FCP,
+        E_Iscsi_Initiator = eInitiatorType_ISCSI,
+        iscsi = eInitiatorType_ISCSI,
+        eISCSIInitiator = eInitiatorType_ISCSI,
+        M_EIT_ISCSI = eInitiatorType_ISCSI,
+        EINITIATOR_ISCSI = eInitiatorType_ISCSI
         #endregion
     }
 
@@ -687,7 +739,12 @@ namespace SDManagedInterfaces
         /// LUN is in raw state i.e. not initialized.
         /// </summary>
         [EnumMember]
-        eRawPartitionStyle = 3
+        eRawPartitionStyle = 3,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        LPS_MBR = eMBRPartitionStyle,
+        LPS_GPT = eGPTPartitionStyle,
+        LPS_RAW = eRawPartitionStyle
         #endregion
     }
 
@@ -714,7 +771,10 @@ namespace SDManagedInterfaces
         /// cannot takedown the resource. SD does not rename mount points on MSCS cluster.
         /// </summary>
         [EnumMember]
-        eMSClusterPerformWithoutOffline = 1
+        eMSClusterPerformWithoutOffline = 1,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        EMSClusterBehaviourOther = eMSClusterOldBehaviour
         #endregion
     }
     #endregion
@@ -745,7 +805,12 @@ namespace SDManagedInterfaces
         /// Type HTTPS.
         /// </summary>
         [EnumMember]
-        eProtocolType_HTTPS = 3
+        eProtocolType_HTTPS = 3,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        M_EPT_RPC = eProtocolType_RPC,
+        M_EPT_HTTP = eProtocolType_HTTP,
+        M_EPT_HTTPS = eProtocolType_HTTPS
         #endregion
     }
 
@@ -765,7 +830,10 @@ namespace SDManagedInterfaces
         /// Restore by file-based SnapRestore.
         /// </summary>
         [EnumMember]
-        TYPE_NETFILECOPY = 1
+        TYPE_NETFILECOPY = 1,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        SMO_RESTORE_VD_ONLY = TYPE_NETFILECOPY
         #endregion
     }
 
@@ -792,7 +860,26 @@ namespace SDManagedInterfaces
         /// Disk type is VMDK type with VMFS file.
         /// </summary>
         [EnumMember]
-        eVirtualDiskType_VMDK_VMFS = 2
+        eVirtualDiskType_VMDK_VMFS = 2,
+
+        // Values the snap-in names that the list above lacks.
+        [EnumMember]
+        M_VT_DEDICATED_IN_USE = 3,
+
+        [EnumMember]
+        M_VT_DEDICATED_USED = 4,
+
+        [EnumMember]
+        M_VDT_SNAPSHOT_VDISK = 5,
+
+        [EnumMember]
+        M_VDT_SNAPSHOT_PTDISK = 6,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        M_VDT_UnKnown = eVirtualDiskType_LUN,
+        M_DEV_TYPE_UNKNOWN = eVirtualDiskType_LUN,
+        e_virtual_vmdk_disk = eVirtualDiskType_VMDK_NFS,
+        e_virtual_rdm_disk = eVirtualDiskType_VMDK_VMFS
         #endregion
     }
 
@@ -837,7 +924,32 @@ namespace SDManagedInterfaces
         /// Defines the inappropriate disk in snapshot.
         /// </summary>
         [EnumMember]
-        eInappropriateDiskInSnapShot = 5
+        eInappropriateDiskInSnapShot = 5,
+
+        // Values the snap-in names that the list above lacks.
+        [EnumMember]
+        H_SC_SYNC = 6,
+
+        [EnumMember]
+        V_SC_SYNC = 7,
+
+        [EnumMember]
+        H_SA_SYNC = 8,
+
+        [EnumMember]
+        V_SA_SYNC = 9,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        ESnapShotType_Inconsistant = eInconsistentSnapShot,
+        ESnapShotType_Consistent = eConsistentSnapShot,
+        ESnapShotType_VLD_Inconsistant = eVLDConvertedInconsistentSnapShot,
+        ESnapShotType_VLD_Crash_Consistant = eVLDConvertedConsistentSnapShot,
+        ESnapShotType_Virtual = eDiskInSnapShotDoesNotExist,
+        ESnapShotType_Inappropriate = eInappropriateDiskInSnapShot,
+        M_INCONSNAP_WITHDEVICE = eInconsistentSnapShot,
+        M_INCONSNAP_WITHNODEVICE = eInconsistentSnapShot,
+        M_SIS_INCONSNAP_WITHDEVICE = eVLDConvertedInconsistentSnapShot,
+        M_SIS_INCONSNAP_WITHNODEVICE = eVLDConvertedInconsistentSnapShot
         #endregion
     }
 
@@ -871,7 +983,11 @@ namespace SDManagedInterfaces
         /// Module has an expired demo license on the storage system.
         /// </summary>
         [EnumMember]
-        eModuleHasExpiredDemoLicense = 3
+        eModuleHasExpiredDemoLicense = 3,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        M_EMODULELICENSESTATUS_UNLICENSED = eModuleNotLicensed,
+        M_EMODULELICENSESTATUS_GRACEPERIOD = eModuleHasExpiredDemoLicense
 
         #endregion eModuleLicenseStatus
     }
@@ -894,7 +1010,10 @@ namespace SDManagedInterfaces
         /// Logical Policy and Storage Mapping.
         /// </summary>  
         [EnumMember]
-        eModuleLPSM
+        eModuleLPSM,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        M_EMODULENAME_SNAPDRIVE_MODULE = eModuleLPSM
 
         #endregion eModuleName
     }
@@ -994,7 +1113,10 @@ namespace SDManagedInterfaces
         /// Used to indicate that no candidate drive letter(either hard mount point or qtree mount point) was found for hole punching operation.
       /// </summary>
         [EnumMember]
-        HOLE_PUNCHING_OP_DRV_LETTER_NOT_FOUND = 6
+        HOLE_PUNCHING_OP_DRV_LETTER_NOT_FOUND = 6,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        EHolePunchInProgress = HOLE_PUNCHING_OP_RUNNING
         #endregion
     }
 
@@ -1102,6 +1224,12 @@ namespace SDManagedInterfaces
         /// </summary> 
         [EnumMember]
         eISCSIVendor_VMWARE = 1,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        ePriMSFT = eISCSIVendor_MSFT,
+        microsoft = eISCSIVendor_MSFT,
+        M_EISCSI_MICROSOFT = eISCSIVendor_MSFT,
+        EISCSI_VENDOR_MSFT = eISCSIVendor_MSFT
     };
 
     /// <summary>
@@ -1265,7 +1393,10 @@ namespace SDManagedInterfaces
         /// Qtree Type.
         /// </summary>
         [EnumMember]
-        eFile_type_qtree = 10
+        eFile_type_qtree = 10,
+
+        // Further names of the same values, used by the snap-in; they are not part of the data contract.
+        e_LUN = eFile_type_lun
         #endregion NONE
     };
 

@@ -132,8 +132,6 @@ namespace SnapDriveSnapIn
 					LUNProvisioningClientFactory.CreateInstance(svr).vldProgressEvent += diskProgressEvent_handler;
 					((IHyperVManagementService2)(HyperVManagement2ClientFactory.CreateInstance(svr).channel)).ConnectVirtualDisk(
 					   diskoperation.diskConnectInfo.vdconnectParam,
-					   false,
-					   false,
 					   out diskoperation.vdInfo);
 					LogUtility.WriteLog("ConnectDisk::Run passthrough connected");
 

@@ -68,7 +68,7 @@ namespace SnapDriveSnapIn
                     LogUtility.WriteLog("DiskConnectInfo(): jdoe debug 1");
                     // The details are filled by reference; a null result leaves passthrough
                     // disabled.
-                    clt.channel.GetHypervSystemDetails2(ref this.hyperv_details2, "");
+                    clt.channel.GetHypervSystemDetails2(out this.hyperv_details2, "");
                     LogUtility.WriteLog("DiskConnectInfo(): jdoe debug 2");
                     if (this.hyperv_details2 != null )
                     {
@@ -94,7 +94,7 @@ namespace SnapDriveSnapIn
         /// </summary>
         public void CanConnectVirtualDisk(string filername, string path, bool bDedicated)
         {
-            LUNProvisioningClientFactory.CreateInstance(this.sdServer).channel.CanConnectVirtualDiskUsingFilerNameAndPath(filername, path, ref vdconnectInfo, bDedicated);
+            LUNProvisioningClientFactory.CreateInstance(this.sdServer).channel.CanConnectVirtualDiskUsingFilerNameAndPath(filername, path, out vdconnectInfo, bDedicated);
             vdconnectParam.filername = filername;
             vdconnectParam.filerpath = path;
         }
@@ -114,7 +114,7 @@ namespace SnapDriveSnapIn
                     throw new NullReferenceException();
                 }
 
-                clt.channel.GetSharedVirtualDiskResInfo(vdconnectParam.filername, vdconnectParam.filerpath, szClusterName, ref vdsharedresInfo);
+                clt.channel.GetSharedVirtualDiskResInfo(vdconnectParam.filername, vdconnectParam.filerpath, szClusterName, out vdsharedresInfo);
                 vdconnectParam.szResName = vdsharedresInfo.szResourceName;
             }
             catch (Exception ex)
@@ -136,7 +136,7 @@ namespace SnapDriveSnapIn
                 }
 
                 VDInfo vdinfo = new VDInfo();
-                clt.channel.ConnectVirtualDisk(vdconnectParam, ref vdinfo);
+                clt.channel.ConnectVirtualDisk(vdconnectParam, out vdinfo);
             }
             catch(Exception ex)
             {

@@ -82,7 +82,7 @@ namespace SnapDriveSnapIn
                 HyperVManagement2Client clt = HyperVManagement2ClientFactory.CreateInstance(sdServer);
                 if (clt != null)
                 {
-                    clt.channel.GetHypervSystemDetails2(ref this.hyperv_details2, "");
+                    clt.channel.GetHypervSystemDetails2(out this.hyperv_details2, "");
                     if (this.hyperv_details2 != null )
                     {
                         LogUtility.WriteLog("DiskCreateInfo: local machine = " + this.sdServer.ServerName + " hot add supported: " + 
@@ -110,7 +110,7 @@ namespace SnapDriveSnapIn
         /// </summary>
         public void CanCreateVirtualDisk(string filername, string path, bool bDedicated)
         {
-            LUNProvisioningClientFactory.CreateInstance(this.sdServer).channel.CanCreateVirtualDiskUsingFilerNameAndPath(filername, path, ref vdcreateInfo, bDedicated);
+            LUNProvisioningClientFactory.CreateInstance(this.sdServer).channel.CanCreateVirtualDiskUsingFilerNameAndPath(filername, path, out vdcreateInfo, bDedicated);
             vdcreateParam.filerpath = path;
             vdcreateParam.filername = filername;
         }

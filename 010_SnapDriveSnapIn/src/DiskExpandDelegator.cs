@@ -43,7 +43,7 @@ namespace SnapDriveSnapIn
 				if ((int)svr.eCurrentWebServiceVersion > 10 && !bExpandShrinkDisk)
 				{
 					LogUtility.WriteLog("before calling CanResizeVirtualDiskUsingFilerNameAndPath");
-					LUNProvisioningClientFactory.CreateInstance(svr).channel.CanResizeVirtualDiskUsingFilerNameAndPath1(diskoperation.VirtualDiskInfo.szFilerName, diskoperation.VirtualDiskInfo.szFilerDiskPath, out vdExpandInfo, out vdShrinkInfo, out vdInfo);
+					LUNProvisioningClientFactory.CreateInstance(svr).channel.CanResizeVirtualDiskUsingFilerNameAndPath(diskoperation.VirtualDiskInfo.szFilerName, diskoperation.VirtualDiskInfo.szFilerDiskPath, out vdExpandInfo, out vdShrinkInfo, out vdInfo);
 					// szVolumeName is kept for Run, which names the volume to snapshot before
 					// resizing.
 					szVolumeName = vdInfo.szVolumeName;
@@ -52,7 +52,7 @@ namespace SnapDriveSnapIn
 				else
 				{
 					LogUtility.WriteLog("before calling CanExpandVirtualDiskUsingFilerNameAndPath");
-					LUNProvisioningClientFactory.CreateInstance(svr).channel.CanExpandVirtualDiskUsingFilerNameAndPath1(diskoperation.VirtualDiskInfo.szFilerName, diskoperation.VirtualDiskInfo.szFilerDiskPath, out vdExpandInfo, out vdInfo);
+					LUNProvisioningClientFactory.CreateInstance(svr).channel.CanExpandVirtualDiskUsingFilerNameAndPath(diskoperation.VirtualDiskInfo.szFilerName, diskoperation.VirtualDiskInfo.szFilerDiskPath, out vdExpandInfo, out vdInfo);
 					szVolumeName = vdInfo.szVolumeName;
 					LogUtility.WriteLog("after calling CanExpandVirtualDiskUsingFilerNameAndPath " + szVolumeName);
 				}

@@ -522,7 +522,7 @@ namespace SnapDriveSnapIn
                 // TryParse accepts both IPv4 and IPv6 text.
                 if (!IPAddress.TryParse(preferredIP, out ipAddress))
                 {
-                    SDManagedInterfaces.LogUtility.WriteLog("ISPreferedIPValid: Preferred IP address parse error");
+                    GaldaLor.SnapManager.LogUtility.WriteLog("ISPreferedIPValid: Preferred IP address parse error");
                     return false;
                 }
 
@@ -533,13 +533,13 @@ namespace SnapDriveSnapIn
 
                 if (IsIPReserved(ipAddress))
                 {
-                    SDManagedInterfaces.LogUtility.WriteLog("ISPreferedIPValid: Preferred IP address is reserved and cannot be assigned to the storage system");
+                    GaldaLor.SnapManager.LogUtility.WriteLog("ISPreferedIPValid: Preferred IP address is reserved and cannot be assigned to the storage system");
                     return false;
                 }
             }
             catch (Exception exception)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("ISPreferedIPValid failed with error Message = " + exception.Message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("ISPreferedIPValid failed with error Message = " + exception.Message);
                 return false;
             }
             return bIsValid;
@@ -580,7 +580,7 @@ namespace SnapDriveSnapIn
 
         private bool IsIPReservedIPv4(IPAddress ip) 
         {
-            SDManagedInterfaces.LogUtility.WriteLog ("IsIPReservedIPv4: Checking for Ipv4 reserved address ");
+            GaldaLor.SnapManager.LogUtility.WriteLog ("IsIPReservedIPv4: Checking for Ipv4 reserved address ");
             bool bIsReserved = false;
             string usIP = ip.ToString();
             int nIP = IPStringToUint(usIP);
@@ -610,7 +610,7 @@ namespace SnapDriveSnapIn
         /// </summary>
         private bool IsIPReservedIPv6(IPAddress ip)
         {
-            SDManagedInterfaces.LogUtility.WriteLog("IsIPReservedIPv6: Checking for Ipv6 reserved address ");
+            GaldaLor.SnapManager.LogUtility.WriteLog("IsIPReservedIPv6: Checking for Ipv6 reserved address ");
 
             bool bIsReserved = false;
             if (ip.Equals(IPAddress.IPv6Loopback))
@@ -698,7 +698,7 @@ namespace SnapDriveSnapIn
                 try
                 {
                     String szPercent = Convert.ToString(e.Value);
-                    SDManagedInterfaces.LogUtility.WriteLog("Percentage value = " + szPercent);
+                    GaldaLor.SnapManager.LogUtility.WriteLog("Percentage value = " + szPercent);
                     // Empty or non-numeric text is left unsaved, and the previous buffer value
                     // stays.
                     if (null == szPercent || szPercent.Length == 0)
@@ -707,7 +707,7 @@ namespace SnapDriveSnapIn
                 }
                 catch (Exception ex)
                 {
-                    SDManagedInterfaces.LogUtility.WriteLog("Percentage value conversion thrown an excepion = " + ex.Message);
+                    GaldaLor.SnapManager.LogUtility.WriteLog("Percentage value conversion thrown an excepion = " + ex.Message);
                     return;
                 }
                 if (updateEntry.threshold_for_reserve_available_percent != nValue)
@@ -724,14 +724,14 @@ namespace SnapDriveSnapIn
                 try
                 {
                     String szRateOfChange = Convert.ToString(e.Value);
-                    SDManagedInterfaces.LogUtility.WriteLog("szRateOfChange value = " + szRateOfChange);
+                    GaldaLor.SnapManager.LogUtility.WriteLog("szRateOfChange value = " + szRateOfChange);
                     if (null == szRateOfChange || szRateOfChange.Length == 0)
                         return;
                     nValue = Convert.ToUInt64(szRateOfChange);                    
                 }
                 catch (Exception ex)
                 {
-                    SDManagedInterfaces.LogUtility.WriteLog("RateOfChange value conversion thrown an excepion = " + ex.Message);
+                    GaldaLor.SnapManager.LogUtility.WriteLog("RateOfChange value conversion thrown an excepion = " + ex.Message);
                     return;
                 }
                 // The unit is read from the same row, so the rate and the unit must both be filled
@@ -759,7 +759,7 @@ namespace SnapDriveSnapIn
                 }
                 catch (Exception ex)
                 {
-                    SDManagedInterfaces.LogUtility.WriteLog("RateOfChange value conversion thrown an excepion = " + ex.Message);
+                    GaldaLor.SnapManager.LogUtility.WriteLog("RateOfChange value conversion thrown an excepion = " + ex.Message);
                     return;
                 }
                 String sUnit = Convert.ToString(e.Value);
@@ -823,7 +823,7 @@ namespace SnapDriveSnapIn
                 }
                 catch (Exception ex)
                 {
-                    SDManagedInterfaces.LogUtility.WriteLog("validating the reserver percentage thrown an exception reason = " + ex.Message);
+                    GaldaLor.SnapManager.LogUtility.WriteLog("validating the reserver percentage thrown an exception reason = " + ex.Message);
                     e.Valid = false;
                     e.ErrorText=SDManagedResources.SDResourceAccessor.GetString(SDManagedResources.MessageConstants.IDS_INCORRECT_RESERVE_AVAIL_PERCENT);
                 }

@@ -45,7 +45,7 @@ namespace SnapDriveSnapIn
                 SDResult result;
 
                 IVirtualServerManagementService vmsService = VirtualServerManagementClientFactory.CreateInstance(server).channel;
-                result = vmsService.GetVirtualServerAuthentication(ref vsAuthentication);
+                result = vmsService.GetVirtualServerAuthentication(out vsAuthentication);
                 // On failure the checkbox and control states are left as the designer set them.
                 if (result.Failed())
                 {

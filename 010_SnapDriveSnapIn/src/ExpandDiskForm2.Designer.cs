@@ -322,10 +322,10 @@ namespace SnapDriveSnapIn
                 m_DiskExpandShrinkSizeInMB = 0;
                 return;
             }
-            SDManagedInterfaces.LogUtility.WriteLog("dCurrentsize  " + dCurrentSize.ToString() + " diskresizespinedit.value  " + DiskReSizeSpinEdit.Value.ToString());
+            GaldaLor.SnapManager.LogUtility.WriteLog("dCurrentsize  " + dCurrentSize.ToString() + " diskresizespinedit.value  " + DiskReSizeSpinEdit.Value.ToString());
             if (Math.Round(dMaximumSize, DiskSizeFormatter.DecimalPlaces) == (double)(decimal)(DiskReSizeSpinEdit.Value))
             {
-                SDManagedInterfaces.LogUtility.WriteLog("getmaxdiskexpsize " + GetMaximumDiskExpansionSizeInMB().ToString());
+                GaldaLor.SnapManager.LogUtility.WriteLog("getmaxdiskexpsize " + GetMaximumDiskExpansionSizeInMB().ToString());
                 Debug.Assert(GetMaximumTotalDiskSizeInMB() >= m_vdExpandInfo.uiDiskSize);
                 m_DiskExpandShrinkSizeInMB = GetMaximumTotalDiskSizeInMB() - m_vdExpandInfo.uiDiskSize;
             }
@@ -334,7 +334,7 @@ namespace SnapDriveSnapIn
                 m_DiskExpandShrinkSizeInMB = ((GetNumberOfBytesInCurrentDataUnit()) * (double)(decimal)(DiskReSizeSpinEdit.Value) / s_NumberOfBytesInMB) -
                                          m_vdExpandInfo.uiDiskSize;
             }
-            SDManagedInterfaces.LogUtility.WriteLog("m_DiskExpandShrinkSizeInMB = " + m_DiskExpandShrinkSizeInMB.ToString() +
+            GaldaLor.SnapManager.LogUtility.WriteLog("m_DiskExpandShrinkSizeInMB = " + m_DiskExpandShrinkSizeInMB.ToString() +
                  " m_vdExpandInfo.uiDiskSize = %s" + m_vdExpandInfo.uiDiskSize.ToString());
             // If the user is shrinking the drive but not to the calculated max shrink size,
             // using m_vdExpandInfo.uiDiskSize - m_DiskExpandShrinkSizeInMB could introduce roundup
@@ -358,9 +358,9 @@ namespace SnapDriveSnapIn
         {
             double resizeSpinValue = (double)(decimal)(DiskReSizeSpinEdit.Value);
 
-            SDManagedInterfaces.LogUtility.WriteLog("DiskReSizeSpinEdit_Validating: DiskReSizeSpinEdit.Value = " + DiskReSizeSpinEdit.Value);
-            SDManagedInterfaces.LogUtility.WriteLog("DiskReSizeSpinEdit_Validating: GetMaximumDiskSizeInCurrentDataUnit() = " + GetMaximumDiskSizeInCurrentDataUnit());
-            SDManagedInterfaces.LogUtility.WriteLog("DiskReSizeSpinEdit_Validating: GetMinimumDiskSizeInCurrentDataUnit() = " + GetMinimumDiskSizeInCurrentDataUnit());
+            GaldaLor.SnapManager.LogUtility.WriteLog("DiskReSizeSpinEdit_Validating: DiskReSizeSpinEdit.Value = " + DiskReSizeSpinEdit.Value);
+            GaldaLor.SnapManager.LogUtility.WriteLog("DiskReSizeSpinEdit_Validating: GetMaximumDiskSizeInCurrentDataUnit() = " + GetMaximumDiskSizeInCurrentDataUnit());
+            GaldaLor.SnapManager.LogUtility.WriteLog("DiskReSizeSpinEdit_Validating: GetMinimumDiskSizeInCurrentDataUnit() = " + GetMinimumDiskSizeInCurrentDataUnit());
 
             if (resizeSpinValue > Math.Round(GetMaximumDiskSizeInCurrentDataUnit(), DiskSizeFormatter.DecimalPlaces))
             {
@@ -402,7 +402,7 @@ namespace SnapDriveSnapIn
 
         private void UpdateResizeValueAfterAdjustingDataUnit()
         {
-            SDManagedInterfaces.LogUtility.WriteLog("UpdateResizeValueAfterAdjustingDataUnit: DiskReSizeSpinEdit.Value = " + DiskReSizeSpinEdit.Value);
+            GaldaLor.SnapManager.LogUtility.WriteLog("UpdateResizeValueAfterAdjustingDataUnit: DiskReSizeSpinEdit.Value = " + DiskReSizeSpinEdit.Value);
 
             if (dSpinEditValue != (double)((decimal)DiskReSizeSpinEdit.Value))
             {
@@ -501,7 +501,7 @@ namespace SnapDriveSnapIn
         {
             System.Decimal diskResizeValue = new System.Decimal(GetDiskResizeValueFromPanelWidthInMB() * s_NumberOfBytesInMB / GetNumberOfBytesInCurrentDataUnit());
 
-            SDManagedInterfaces.LogUtility.WriteLog("UpdateResizeSpinControl: diskResizeValue = " + diskResizeValue);
+            GaldaLor.SnapManager.LogUtility.WriteLog("UpdateResizeSpinControl: diskResizeValue = " + diskResizeValue);
             SetDiskResizeValueWithoutFiringValueChangedEvent(diskResizeValue);
         }
 
@@ -512,7 +512,7 @@ namespace SnapDriveSnapIn
             double newDiskSize = (double)DiskReSizeSpinEdit.Value;
             double maxDiskSize = DiskSizeFormatter.ConvertMegaBytesToDataUnit((ulong)GetMaximumTotalDiskSizeInMB(), (DiskSizeFormatter.DiskSizeUnit)(DataUnitCombo.SelectedIndex));
 
-            SDManagedInterfaces.LogUtility.WriteLog("EnsureResizeSpinValueRange: maxDiskSize = " + maxDiskSize);
+            GaldaLor.SnapManager.LogUtility.WriteLog("EnsureResizeSpinValueRange: maxDiskSize = " + maxDiskSize);
             if (newDiskSize > maxDiskSize)
             {
                 SetDiskResizeValueWithoutFiringValueChangedEvent(new System.Decimal(maxDiskSize));
@@ -637,7 +637,7 @@ namespace SnapDriveSnapIn
         private void SetDiskResizeValueWithoutFiringValueChangedEvent(decimal resizeValue)
         {
             resizeValue = new decimal(Math.Round((double)resizeValue, DiskSizeFormatter.DecimalPlaces));
-            SDManagedInterfaces.LogUtility.WriteLog("SetDiskResizeValueWithoutFiringValueChangedEvent: resizeValue = " + resizeValue);
+            GaldaLor.SnapManager.LogUtility.WriteLog("SetDiskResizeValueWithoutFiringValueChangedEvent: resizeValue = " + resizeValue);
 
             System.EventHandler diskResizeChangedHandler = new System.EventHandler(this.DiskReSizeSpinEdit_EditValueChanged);
             using (var suspender = new EventHandlerSuspender(
@@ -658,7 +658,7 @@ namespace SnapDriveSnapIn
             {
                 double currentResizeSpinValue = Decimal.ToDouble(resizeValue);
                 double maxDiskSize = Math.Round(GetMaximumDiskSizeInCurrentDataUnit(), DiskSizeFormatter.DecimalPlaces);
-                SDManagedInterfaces.LogUtility.WriteLog("SetDiskResizeValueWithoutFiringValueChangedEvent: maxDiskSize = " + maxDiskSize);
+                GaldaLor.SnapManager.LogUtility.WriteLog("SetDiskResizeValueWithoutFiringValueChangedEvent: maxDiskSize = " + maxDiskSize);
 
                 if (currentResizeSpinValue > maxDiskSize)
                 {
@@ -667,7 +667,7 @@ namespace SnapDriveSnapIn
                 else
                 {
                     double minDiskSize = Math.Round(GetMinimumDiskSizeInCurrentDataUnit(), DiskSizeFormatter.DecimalPlaces);
-                    SDManagedInterfaces.LogUtility.WriteLog("SetDiskResizeValueWithoutFiringValueChangedEvent: minDiskSize = " + minDiskSize);
+                    GaldaLor.SnapManager.LogUtility.WriteLog("SetDiskResizeValueWithoutFiringValueChangedEvent: minDiskSize = " + minDiskSize);
 
                     if (currentResizeSpinValue < minDiskSize)
                     {
@@ -681,7 +681,7 @@ namespace SnapDriveSnapIn
                 DiskReSizeSpinEdit.DoValidate();
             }
 
-            SDManagedInterfaces.LogUtility.WriteLog("SetDiskResizeValueWithoutFiringValueChangedEvent: DiskReSizeSpinEdit.Value = " + DiskReSizeSpinEdit.Value);
+            GaldaLor.SnapManager.LogUtility.WriteLog("SetDiskResizeValueWithoutFiringValueChangedEvent: DiskReSizeSpinEdit.Value = " + DiskReSizeSpinEdit.Value);
         }
 
         private int GetTotalPanelWidthForSliderControl()
@@ -738,7 +738,7 @@ namespace SnapDriveSnapIn
             {
                 if (snapText.Length == 0)
                 {
-                    SDManagedInterfaces.LogUtility.WriteLog("we are inside snapshottext1 validating[1]");
+                    GaldaLor.SnapManager.LogUtility.WriteLog("we are inside snapshottext1 validating[1]");
                     ErrorProvider.SetError(SnapShotText1, SDManagedResources.ResourceString.GetString(SDManagedResources.MessageConstants.IDS_DLG_ERR_SNAPNAME_NOENTRY), DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical);
                     e.Cancel = true;
                 }

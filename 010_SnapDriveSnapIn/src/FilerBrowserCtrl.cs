@@ -379,7 +379,7 @@ namespace SnapDriveSnapIn
             // Controls stay disabled until UpdateUI re-enables them in its finally block.
             objParentPage.DisableControls();
 
-            SDManagedInterfaces.LogUtility.WriteLog("Creating worker thread for fetching lun list");
+            GaldaLor.SnapManager.LogUtility.WriteLog("Creating worker thread for fetching lun list");
             worker = new BackgroundWorker();
             worker.DoWork += new DoWorkEventHandler(worker_DoWork);
             worker.RunWorkerAsync(sbase);
@@ -411,14 +411,14 @@ namespace SnapDriveSnapIn
                 //get the marshal hndle
                 SDManagedInterfaces.ILUNProvisioningService filer = SDManagedInterfaces.LUNProvisioningClientFactory.CreateInstance(this.server).channel;
 
-                filer.GetFileList(this.FilerName, svolumeName, qname, ref pFileInfoBuffer);
+                filer.GetFileList(this.FilerName, svolumeName, qname, out pFileInfoBuffer);
             }
             catch (Exception ex)
             {
                 SDManagedInterfaces.SDExceptionHandler error = new SDManagedInterfaces.SDExceptionHandler(ex);
                 string szMsg = "SnapDrive could not retrieve the storage system data because of the following error\n";
                 szMsg += error.sdResult._message;
-                SDManagedInterfaces.LogUtility.WriteLog("FilerBrowserCtrl:worker_DoWork failed with error:" + szMsg);
+                GaldaLor.SnapManager.LogUtility.WriteLog("FilerBrowserCtrl:worker_DoWork failed with error:" + szMsg);
                 this.LunNameTextBox.Properties.Items.Clear();
 
                
@@ -466,7 +466,7 @@ namespace SnapDriveSnapIn
             catch (Exception ex)
             {
                 SDManagedInterfaces.SDExceptionHandler error = new SDManagedInterfaces.SDExceptionHandler(ex);
-                SDManagedInterfaces.LogUtility.WriteLog("UpdateUI failed with error Message:" + error.sdResult._message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("UpdateUI failed with error Message:" + error.sdResult._message);
                 this.LunNameTextBox.Properties.Items.Clear();
             }
             finally

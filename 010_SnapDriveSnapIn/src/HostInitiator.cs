@@ -85,12 +85,12 @@ namespace SnapDriveSnapIn
             if (this.svr == null)
             {
                 ILUNProvisioningService LUNProvisioningUniqueInstance = LUNProvisioningClientFactory.CreateInstance(new SnapDriveServer(this.sdServerName, szPortNo)).channel;
-                SDResult res = LUNProvisioningUniqueInstance.GetVirtualDiskSystemInfo(bLocalNode, out vdsysinfobuffer);
+                LUNProvisioningUniqueInstance.GetVirtualDiskSystemInfo(bLocalNode, out vdsysinfobuffer);
             }
             else
             {
                 ILUNProvisioningService LUNProvisioningUniqueInstance = LUNProvisioningClientFactory.CreateInstance(svr).channel;
-                SDResult res = LUNProvisioningUniqueInstance.GetVirtualDiskSystemInfo(bLocalNode, out vdsysinfobuffer);
+                LUNProvisioningUniqueInstance.GetVirtualDiskSystemInfo(bLocalNode, out vdsysinfobuffer);
             }
 
             bIsMPIO = false;
@@ -337,12 +337,12 @@ namespace SnapDriveSnapIn
                         if (this.svr == null)
                         {
                             IPathManagementService PathManagementServiceUniqueInstance = PathManagementClientFactory.CreateInstance(new SnapDriveServer(sdServerName, this.szPortNo)).channel;
-                            res = PathManagementServiceUniqueInstance.EnumeratePaths(this.vdsysinfobuffer.Buffer[(int)i].szNodeName, szSerialNumber, ref ppPathInfo);
+                            res = PathManagementServiceUniqueInstance.EnumeratePaths(this.vdsysinfobuffer.Buffer[(int)i].szNodeName, szSerialNumber, out ppPathInfo);
                         }
                         else
                         {
                             IPathManagementService PathManagementServiceUniqueInstance = PathManagementClientFactory.CreateInstance(svr).channel;
-                            res = PathManagementServiceUniqueInstance.EnumeratePaths(this.vdsysinfobuffer.Buffer[(int)i].szNodeName, szSerialNumber, ref ppPathInfo);
+                            res = PathManagementServiceUniqueInstance.EnumeratePaths(this.vdsysinfobuffer.Buffer[(int)i].szNodeName, szSerialNumber, out ppPathInfo);
                         }
 
                         // A failed enumeration aborts the whole method, leaving the map partly

@@ -49,7 +49,7 @@ namespace SnapDriveSnapIn
                 ILUNProvisioningService vdAdaptor = LUNProvisioningClientFactory.CreateInstance(server).channel;
                 // The call fills vdNotificationInfo by reference. It stays null if the server
                 // gives nothing back, and SetNotificationInfo handles that case.
-                vdAdaptor.GetNotificationInfo(ref vdNotificationInfo);
+                vdAdaptor.GetNotificationInfo(out vdNotificationInfo);
             
                 SetNotificationInfo();    
             }

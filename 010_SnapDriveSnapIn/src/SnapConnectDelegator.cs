@@ -224,8 +224,7 @@ namespace SnapDriveSnapIn
                     HyperVManagement2ClientFactory.CreateInstance(svr).channel.
                         ConnectVirtualDisk(
                         diskoperation.diskConnectInfo.vdconnectParam,
-                        false, false,
-                        ref diskoperation.vdInfo);
+                        out diskoperation.vdInfo);
                     diskoperation.OperationStatus = SDOperationStatus.OperationDone;
                 }
                 else
@@ -235,12 +234,12 @@ namespace SnapDriveSnapIn
                         new VLDOpProgress((this.diskProgressEvent_handler));
 
                     /* preparation for connecting*/
-                    VirtualDiskInfo info = diskoperation.VirtualDiskInfo;
+                    VDInfo info = diskoperation.VirtualDiskInfo;
                     //connect the disk
                     LUNProvisioningClientFactory.CreateInstance(svr).channel.
                         ConnectVirtualDisk(
                         diskoperation.diskConnectInfo.vdconnectParam,
-                        ref diskoperation.vdInfo);
+                        out diskoperation.vdInfo);
 
                     diskoperation.OperationStatus = SDOperationStatus.OperationDone;
                 }

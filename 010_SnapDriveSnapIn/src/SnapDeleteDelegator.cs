@@ -70,7 +70,7 @@ namespace SnapDriveSnapIn
                     else
                     {
                         SDResult.CheckSDResult( 
-                            ((ISnapShotManagementService)SnapShotClientFactory.CreateInstance(svr).channel).DeleteSnapShot(operation.VirtualDiskInfo.szVolumeName, operation.SnapName, ref bForceSnapShotDelete));
+                            ((ISnapShotManagementService)SnapShotClientFactory.CreateInstance(svr).channel).DeleteSnapShot(operation.VirtualDiskInfo.szVolumeName, operation.SnapName, out bForceSnapShotDelete));
                     }
 
                     snapDriveInstanceNode.CloseProgressForm();

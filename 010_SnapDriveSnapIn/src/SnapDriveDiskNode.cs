@@ -99,7 +99,7 @@ namespace SnapDriveSnapIn
             // A disk with no volume name gets every action disabled below, whatever else its state
             // is.
             bool bState = false;
-            SnapDriveInstance sdi = SnapDriveInstanceList.GetUniqueInstance().GetSnapDriveInstance(server.ServerName);
+            SnapDriveInstanceNode sdi = SnapDriveInstanceList.GetUniqueInstance().GetSnapDriveInstance(server.ServerName);
 
             if (info.szVolumeName != null && info.szVolumeName.Length > 0)
             {
@@ -268,7 +268,7 @@ namespace SnapDriveSnapIn
             this.vd = vd;
             // szMountPoints and iCount start here; the size formatting below reuses iCount as a
             // shared cursor over the digit string.
-            string szMountPoints = vd.MountInfoBuffer;
+            string szMountPoints = vd.szMountPoints;
             string szVolumeName = vd.VirtualDiskName;
             int iCount = 0;
             string strDiskSize;

@@ -26,10 +26,6 @@ namespace SnapDriveSnapIn
 {
     public partial class SnapDriveDiskRootCtrl : UserControl, IFormViewControl
     {
-        private delegate void SaveControlLayOutDelegate();
-        private delegate void RestoreControlLayOutDelegate();
-        private delegate void CallbackMessageDelegate(SDOperation operation, string sMachineName, string sMessage);
-        private delegate TreeListNode FindSnapListNodeDelegate(SnapOperation oper);
 
         public bool bDiskRootMode = true;
 

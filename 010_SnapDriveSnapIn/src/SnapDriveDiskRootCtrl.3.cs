@@ -876,7 +876,7 @@ namespace SnapDriveSnapIn
                     return;
             }
 
-            SnapDriveInstance instance = SnapDriveInstanceList.GetUniqueInstance().GetSnapDriveInstance(scopeNode.server.ServerName);
+            SnapDriveInstanceNode instance = SnapDriveInstanceList.GetUniqueInstance().GetSnapDriveInstance(scopeNode.server.ServerName);
             // vd is dereferenced here without a null check, so a null disk record throws at this
             // point.
             if (vd.bSnapVaultPrimary)

@@ -13,7 +13,6 @@ using DevExpress.XtraTab;
 using DevExpress.XtraTreeList.Nodes;
 using Microsoft.ManagementConsole;
 using SnapDrive;
-using SnapDriveServer;
 using SDResourceMgr = SDManagedResources.SDResourceAccessor; 
 using SDMsgs = SDManagedResources.MessageConstants;
 using SDManagedInterfaces;
@@ -300,7 +299,7 @@ namespace SnapDriveSnapIn
             // after that.
             if (this.IsDisposed == true || this.scopeNode.bViewClosed == true)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("AddDiskActionItems:: Control already disposed");
+                GaldaLor.SnapManager.LogUtility.WriteLog("AddDiskActionItems:: Control already disposed");
                 return;
             }
 
@@ -432,7 +431,7 @@ namespace SnapDriveSnapIn
         private bool UpdateActionState(string DisplayName, SDManagedInterfaces.VDInfo info)
         {
             System.Boolean ret = false;
-            SnapDriveInstance instance = SnapDriveInstanceList.GetUniqueInstance().GetSnapDriveInstance(scopeNode.server.ServerName);
+            SnapDriveInstanceNode instance = SnapDriveInstanceList.GetUniqueInstance().GetSnapDriveInstance(scopeNode.server.ServerName);
             if (info.szVolumeName != null && info.szVolumeName.Length > 0)
                 ret = false;
             else

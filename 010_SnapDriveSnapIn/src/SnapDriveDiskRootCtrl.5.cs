@@ -286,7 +286,6 @@ namespace SnapDriveSnapIn
             DiskListGroup.Enabled = false;
             ShowLabelProgress("");
         }
-        private delegate void ShowLabelProgressDelegate(string s);
         /// <summary>
         /// An empty string starts the marquee progress display, and any other text hides the
         /// progress bar and shows that text in the label. Calls from other threads are posted to

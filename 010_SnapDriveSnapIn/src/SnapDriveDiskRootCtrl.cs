@@ -42,7 +42,7 @@ namespace SnapDriveSnapIn
             // for the UI thread.
             if (this.IsDisposed || scopeNode.bViewClosed == true)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("DeleteDiskTreeDiskNode:: Control already disposed");
+                GaldaLor.SnapManager.LogUtility.WriteLog("DeleteDiskTreeDiskNode:: Control already disposed");
                 return;
             }
 
@@ -90,7 +90,7 @@ namespace SnapDriveSnapIn
 
             if (this.IsDisposed || scopeNode.bViewClosed == true)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("UpdateDiskInfo:: Control already disposed");
+                GaldaLor.SnapManager.LogUtility.WriteLog("UpdateDiskInfo:: Control already disposed");
                 return;
             }
 
@@ -204,7 +204,7 @@ namespace SnapDriveSnapIn
 
             if (this.IsDisposed || scopeNode.bViewClosed == true)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("SetSpaceReclaimerState:: Control already disposed");
+                GaldaLor.SnapManager.LogUtility.WriteLog("SetSpaceReclaimerState:: Control already disposed");
                 return;
             }
 
@@ -264,7 +264,7 @@ namespace SnapDriveSnapIn
         {
             if (this.IsDisposed || scopeNode.bViewClosed == true)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("CleanupFailedOperation:: Control already disposed");
+                GaldaLor.SnapManager.LogUtility.WriteLog("CleanupFailedOperation:: Control already disposed");
                 return;
             }
 
@@ -302,7 +302,7 @@ namespace SnapDriveSnapIn
         {
             if (this.IsDisposed || scopeNode.bViewClosed == true)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("ManageActionItemState:: Control already disposed");
+                GaldaLor.SnapManager.LogUtility.WriteLog("ManageActionItemState:: Control already disposed");
                 return;
             }
 
@@ -396,12 +396,12 @@ namespace SnapDriveSnapIn
 
             if (this.IsDisposed || scopeNode.bViewClosed == true)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("SetOperationStatus:: Control already disposed");
+                GaldaLor.SnapManager.LogUtility.WriteLog("SetOperationStatus:: Control already disposed");
                 return;
             }
 
             string szLogMessageVerbose = String.Format("SetOperationStatus called thread id = {0}, this.IsDisposed  = {1}, this.scopeNode.bViewClosed = {2}, DiskRootMode = {3}", Thread.CurrentThread.ManagedThreadId, this.IsDisposed, scopeNode.bViewClosed, DiskRootMode);
-            SDManagedInterfaces.LogUtility.WriteLog(szLogMessageVerbose);
+            GaldaLor.SnapManager.LogUtility.WriteLog(szLogMessageVerbose);
 
 			//Sets the status bar with visual indicator.
             SetOperationIcon(operation);

@@ -1,3 +1,4 @@
+global using LogUtility = GaldaLor.SnapManager.LogUtility;
 using System;
 using System.Text;
 using System.Drawing;
@@ -6,6 +7,7 @@ using Microsoft.ManagementConsole;
 using Microsoft.ManagementConsole.Advanced;
 using SDManagedInterfaces;
 using SDManagedResources;
+using SnapMgrHelper;
 
 namespace SnapDriveSnapIn
 {

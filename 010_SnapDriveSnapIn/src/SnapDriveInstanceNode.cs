@@ -219,7 +219,7 @@ namespace SnapDriveSnapIn
                 {
                     if (bAddAllClusterNode)
                     {
-                        SDManagedInterfaces.LogUtility.WriteLog("Calling the AddClusterNodes to add other cluster nodes..");
+                        GaldaLor.SnapManager.LogUtility.WriteLog("Calling the AddClusterNodes to add other cluster nodes..");
                         // Only for cluster hosts and only when asked, so nodes created by
                         // AddClusterNodes (with false) do not add each other in turn.
                         AddClusterNodes();
@@ -266,7 +266,7 @@ namespace SnapDriveSnapIn
                 return;
             }
 
-            SDManagedInterfaces.LogUtility.WriteLog("AddFailedActionItems called");
+            GaldaLor.SnapManager.LogUtility.WriteLog("AddFailedActionItems called");
             bool islocal = false;
             string strMachinename = System.Environment.MachineName;
             // Compared with the machine name rather than server.LocalMachine, since the server
@@ -298,7 +298,7 @@ namespace SnapDriveSnapIn
                     SplashScreen.CloseSplash();
                 }
             }
-            SDManagedInterfaces.LogUtility.WriteLog("AddFailedActionItems finished");
+            GaldaLor.SnapManager.LogUtility.WriteLog("AddFailedActionItems finished");
         }
 
         public delegate void AddActionItemsDelegate();
@@ -335,7 +335,7 @@ namespace SnapDriveSnapIn
 
                 SplashScreen.CloseSplash();
             }
-            SDManagedInterfaces.LogUtility.WriteLog("after display name");
+            GaldaLor.SnapManager.LogUtility.WriteLog("after display name");
 			Microsoft.ManagementConsole.Action actionObj6 = new Microsoft.ManagementConsole.Action(SDManagedResources.SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_NOTIFICA_NOTIFIC_316"), SDManagedResources.SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_NOTIFICA_NOTIFIC_316"));
             actionObj6.ImageIndex = 47;
             ActionsPaneItems.Add(actionObj6);
@@ -376,7 +376,7 @@ namespace SnapDriveSnapIn
                 ViewDescriptions.DefaultIndex = 0;
                 viewexists = true;
             }
-            SDManagedInterfaces.LogUtility.WriteLog("beore registry settings.");
+            GaldaLor.SnapManager.LogUtility.WriteLog("beore registry settings.");
         }
 
         public delegate void AddChildNodesDelegate();
@@ -550,7 +550,7 @@ namespace SnapDriveSnapIn
                             // is always below 60.
                             UInt32 newtime = Convert.ToUInt32(Math.Abs(DateTime.Now.Second));
                             moduleStatus.lastTimeReminded = newtime;
-                            S_SDRETURN ec = ((ILUNProvisioningService)SDManagedInterfaces.LUNProvisioningClientFactory.CreateInstance(server).channel).SetLicenseInformation(moduleStatus);
+                            ((ILUNProvisioningService)SDManagedInterfaces.LUNProvisioningClientFactory.CreateInstance(server).channel).SetLicenseInformation(moduleStatus);
                         }
                     }
                     // Disposed only after the whole result handling; an exception from

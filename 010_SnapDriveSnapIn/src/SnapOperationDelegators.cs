@@ -275,7 +275,7 @@ namespace SnapDriveSnapIn
             : base(svr)
         {
             // get snapdriveinstance node
-            SnapDriveInstance snapnode =
+            SnapDriveInstanceNode snapnode =
             SnapDriveInstanceList.GetUniqueInstance().GetSnapDriveInstance(svr.ServerName);
             snapOperation = operation;
         }

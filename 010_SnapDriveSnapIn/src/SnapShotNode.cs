@@ -285,7 +285,7 @@ namespace SnapDriveSnapIn
         {
             // The operation carries the node type so the create dialog knows whether a primary or
             // a local disk snapshot is requested.
-            SnapDriveSnapIn.Dialog.SnapCreateDelegator createSnapDel = 
+            SnapCreateDelegator createSnapDel = 
                 new SnapCreateDelegator(server, new SnapOperation(SDOperationType.SnapCreate,
                     SDOperationStatus.OperationStarted, parent.virtualDisk, 
                     this.SnapShotNodeType,server.HostName));

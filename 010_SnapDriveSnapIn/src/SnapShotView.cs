@@ -45,7 +45,7 @@ namespace SnapDriveSnapIn
                 // view description.
                 SnapShotNode node = (SnapShotNode)scopeNode;
 
-                SnapDriveSnapIn.Dialog.SnapCreateDelegator createSnapDel =
+                SnapCreateDelegator createSnapDel =
                     new SnapCreateDelegator(scopeNode.server, new SnapOperation(SDOperationType.SnapCreate,
                         SDOperationStatus.OperationStarted, node.parent.virtualDisk,
                         node.SnapShotNodeType,

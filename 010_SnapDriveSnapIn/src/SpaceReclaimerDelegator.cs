@@ -157,7 +157,7 @@ namespace SnapDriveSnapIn
                 ILUNProvisioningService Service = LUNProvisioningClientFactory.CreateInstance(svr).channel as ILUNProvisioningService;
                 try
                 {
-                    Service.IsHolePunchingRequired(szMount, ref objM_VDStatistics);
+                    Service.IsHolePunchingRequired(szMount, out objM_VDStatistics);
                 }
                 catch (System.Exception err)
                 {

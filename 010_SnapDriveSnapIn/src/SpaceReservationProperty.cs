@@ -580,7 +580,7 @@ namespace SnapDriveSnapIn
             }
             catch (Exception e)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("IsIpAddress failed with error Message = " + e.Message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("IsIpAddress failed with error Message = " + e.Message);
             }
             return bIp ;
         }
@@ -600,7 +600,7 @@ namespace SnapDriveSnapIn
             }
             catch (Exception e)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("IsIPV6Address failed with error Message = " + e.Message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("IsIPV6Address failed with error Message = " + e.Message);
             }
             return bIp ;
         }
@@ -652,7 +652,7 @@ namespace SnapDriveSnapIn
             }
             catch (Exception e)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("GetHostAFType failed with error Message = " + e.Message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("GetHostAFType failed with error Message = " + e.Message);
             }
             return m_EAFType;
         }
@@ -676,7 +676,7 @@ namespace SnapDriveSnapIn
             }
             catch (Exception e)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("IsIPSame failed with error Message = " + e.Message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("IsIPSame failed with error Message = " + e.Message);
             }
             return bFlag;
         }

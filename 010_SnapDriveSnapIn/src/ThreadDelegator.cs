@@ -272,7 +272,7 @@ namespace SnapDriveSnapIn
         }
         void SnapUnMountDelegator_snapProgressEvent(string strVolPathName, string szMachineName, M_EPROGTYPE eProgress)
         {
-            SDManagedInterfaces.LogUtility.WriteLog("DisconnectDelegator::SnapUnMountDelegator_snapProgressEvent called");
+            GaldaLor.SnapManager.LogUtility.WriteLog("DisconnectDelegator::SnapUnMountDelegator_snapProgressEvent called");
             if (strVolPathName == null)
             {
                return;
@@ -282,7 +282,7 @@ namespace SnapDriveSnapIn
             string sTemp = SDManagedResources.SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_THREADDE_OPERATI_465") + szMachineName + " : " + sProgress;
             SDOperationProgressHolder.GetUniqueInstance().AddOperationProgressMessage(svr.HostName, diskoperation, szMachineName, new SDOperationData(sProgress, SDOperationStatus.OperationProgress));
 
-            SDManagedInterfaces.LogUtility.WriteLog("DisconnectDelegator::SnapUnMountDelegator_snapProgressEvent callback:" + sProgress);
+            GaldaLor.SnapManager.LogUtility.WriteLog("DisconnectDelegator::SnapUnMountDelegator_snapProgressEvent callback:" + sProgress);
             Fire_CallbackMessage(diskoperation, szMachineName, sProgress);
         }
         void diskProgressEvent_handler(string szPath, string szMachineName, M_EPROGTYPE eProgress)
@@ -330,7 +330,7 @@ namespace SnapDriveSnapIn
 
                     if (diskoperation.VirtualDiskInfo.MountInfoBuffer.Count > 0)
                     {
-                        SDManagedInterfaces.LogUtility.WriteLog("DisconnectDelegator calling UNMount SnapShot:" + diskoperation.VirtualDiskInfo.MountInfoBuffer[0].szMountPoint);
+                        GaldaLor.SnapManager.LogUtility.WriteLog("DisconnectDelegator calling UNMount SnapShot:" + diskoperation.VirtualDiskInfo.MountInfoBuffer[0].szMountPoint);
                         SDResult ret = ((ISnapShotManagementService_v11)SnapShotClientFactory.CreateInstance(
                             svr).channel).UnMountSnapShot(
                             diskoperation.VirtualDiskInfo.MountInfoBuffer[0].szMountPoint, sAppName);
@@ -341,7 +341,7 @@ namespace SnapDriveSnapIn
                     }
                     else
                     {
-                        SDManagedInterfaces.LogUtility.WriteLog("DisconnectDelegator calling UNMount SnapShot:" + diskoperation.VirtualDiskInfo.szVolumeName);
+                        GaldaLor.SnapManager.LogUtility.WriteLog("DisconnectDelegator calling UNMount SnapShot:" + diskoperation.VirtualDiskInfo.szVolumeName);
                         SDResult ret = ((ISnapShotManagementService_v11)SnapShotClientFactory.CreateInstance(
                             svr).channel).UnMountSnapShot(
                             diskoperation.VirtualDiskInfo.szVolumeName, sAppName);
@@ -372,7 +372,7 @@ namespace SnapDriveSnapIn
             }
             catch (ThreadAbortException tae)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("ThreadAbortException caught in ThreadDelegator " + tae.Message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("ThreadAbortException caught in ThreadDelegator " + tae.Message);
             }
             catch (Exception e)
             {
@@ -502,7 +502,7 @@ namespace SnapDriveSnapIn
             }
             catch (ThreadAbortException tae)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("ThreadAbortException caught in ThreadDelegator " + tae.Message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("ThreadAbortException caught in ThreadDelegator " + tae.Message);
             }
             catch (Exception e)
             {
@@ -562,7 +562,7 @@ namespace SnapDriveSnapIn
                     diskoperation.diskCreateInfo = wizard.diskCreateInfo;
                     diskoperation.OperationStatus = SDOperationStatus.OperationStarted;
                     Fire_SetOperationStatus(diskoperation);
-                    SDManagedInterfaces.LogUtility.WriteLog("CreateDisk::BackgroundWorker created");
+                    GaldaLor.SnapManager.LogUtility.WriteLog("CreateDisk::BackgroundWorker created");
                     // Creation runs on a BackgroundWorker, unlike disconnect and delete, so
                     // completion cleanup runs in worker_RunWorkerCompleted.
                     worker = new BackgroundWorker();
@@ -610,7 +610,7 @@ namespace SnapDriveSnapIn
         /// </summary>
         public override void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            SDManagedInterfaces.LogUtility.WriteLog("CreateDisk::worker_RunWorkerCompleted called");
+            GaldaLor.SnapManager.LogUtility.WriteLog("CreateDisk::worker_RunWorkerCompleted called");
 
             if (wizard != null)
             {
@@ -618,14 +618,14 @@ namespace SnapDriveSnapIn
             }
 
             
-            SDManagedInterfaces.LogUtility.WriteLog("CreateDisk::worker_RunWorkerCompleted finished");
+            GaldaLor.SnapManager.LogUtility.WriteLog("CreateDisk::worker_RunWorkerCompleted finished");
         }
 
         public override void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            SDManagedInterfaces.LogUtility.WriteLog("CreateDisk::worker_DoWork called");
+            GaldaLor.SnapManager.LogUtility.WriteLog("CreateDisk::worker_DoWork called");
             Run();
-            SDManagedInterfaces.LogUtility.WriteLog("CreateDisk::worker_DoWork finished");
+            GaldaLor.SnapManager.LogUtility.WriteLog("CreateDisk::worker_DoWork finished");
 
         }
         public override void Run()
@@ -657,7 +657,7 @@ namespace SnapDriveSnapIn
                     LUNProvisioningClientFactory.CreateInstance(svr).vldProgressEvent
                     += new VLDOpProgress(diskProgressEvent_handler);
 
-                    VirtualDiskInfo vdInfo = diskoperation.VirtualDiskInfo;
+                    VDInfo vdInfo = diskoperation.VirtualDiskInfo;
 
                     LUNProvisioningClientFactory.CreateInstance(svr).
                        CreateVirtualDisk(diskoperation.diskCreateInfo.vdcreateParam,
@@ -670,7 +670,7 @@ namespace SnapDriveSnapIn
 
             catch (ThreadAbortException tae)
             {
-                SDManagedInterfaces.LogUtility.WriteLog("ThreadAbortException caught in ThreadDelegator " + tae.Message);
+                GaldaLor.SnapManager.LogUtility.WriteLog("ThreadAbortException caught in ThreadDelegator " + tae.Message);
             }
             catch (Exception e)
             {

@@ -361,6 +361,7 @@ namespace SnapDriveSnapIn
         public static string DiskCaption = SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_CREATEDI_DISKS_105");
         public static string SnapshotCaption = SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_SNAPDRIV_SNAPSHO_457");
         public static string iSCSICaption = SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_SNAPDRIV_ISCSIMA_459");
+        public static string SkinNameNSnapIn = "iMaginary";
         public static int MAX_INITIATOR_NAME = 128;
         public static int SPACE_RECLAIMER_MAX_TIMEOUT_VAL = 10080;
         /// <summary>

@@ -1,0 +1,2 @@
+// SDManagedInterfaces logs through the process-wide logger of RestoreAgentUtils.
+global using LogUtility = GaldaLor.SnapManager.LogUtility;
