@@ -4,6 +4,7 @@ namespace vDiskClient {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.galdalor.com/vdisk/v1/operation")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(VDiskDiscoverResult)), System.Xml.Serialization.XmlIncludeAttribute(typeof(VDiskCloneCreateResult))]
     public class OperationInfo {
         
         private OperationReference operationReferenceField;

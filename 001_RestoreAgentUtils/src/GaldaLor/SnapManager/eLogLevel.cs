@@ -10,5 +10,6 @@ namespace GaldaLor.SnapManager
         Warning = 2,
         Info = 3,
         Verbose = 4,
+        DEBUG = Verbose, INFO = Info, WARNING = Warning, WARN = Warning,
     }
 }

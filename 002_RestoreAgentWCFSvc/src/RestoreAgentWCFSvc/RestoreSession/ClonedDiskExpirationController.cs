@@ -9,7 +9,6 @@ namespace RestoreAgentWCFSvc.RestoreSession
     using RestoreAgentUtils;
     using vDiskClient;
     using RestoreAgentWCFSvc.Properties;
-    using ManagedDiskServices;
 
     /// <summary>
     /// Manages the cloned disks exipration. Maintains the list of disks with expiration and monitors the expiration to unmont

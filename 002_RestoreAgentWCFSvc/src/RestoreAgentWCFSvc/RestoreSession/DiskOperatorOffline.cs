@@ -1,7 +1,6 @@
 namespace RestoreAgentWCFSvc.RestoreSession
 {
     using System.Management;
-    using System.Management.Automation;
     using System.Security.Principal;
     using System.Security.Cryptography;
     using RestoreAgentUtils;

@@ -413,6 +413,9 @@ namespace RestoreAgentWCFSvc.RestoreSession
 
         private void CleanupSession()
         {
+            // although expiration is not actually a part of session, it is safe to clear it off here.
+            this.m_diskExpirationCtlr.ExpireAllScheduledDisksNow();
+
             LogUtility.WriteLog(eLogLevel.DEBUG, "Destroying session data cache.");
             this.m_SourceVMRepository = null;
             this.m_IsConfiguredCached = false;
@@ -426,9 +429,6 @@ namespace RestoreAgentWCFSvc.RestoreSession
                 this.m_vDiskExecutor.Dispose();
                 this.m_vDiskExecutor = null;
             }
-
-            // although expiration is not actually a part of session, it is safe to clear it off here.
-            this.m_diskExpirationCtlr.ExpireAllScheduledDisksNow();
         }
 
         #endregion

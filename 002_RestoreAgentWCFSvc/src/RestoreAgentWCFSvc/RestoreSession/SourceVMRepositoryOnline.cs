@@ -8,7 +8,6 @@ namespace RestoreAgentWCFSvc.RestoreSession
     using System.ServiceModel.Channels;
     using System.Linq;
     using RestoreAgentUtils;
-    using RestoreAgentUtils.Planning;
     using vDiskClient;
 
     public class SourceVMRepositoryOnline : SourceVMRepository
