@@ -77,7 +77,7 @@ namespace SnapDriveSnapIn
             }
 
             AddStep( new DiskWizIGroupManagementTypePage(this), szCreateDiskWiziGroupManagementPage);	        
-            AddStep( new DiskInitiatorsTwoNodePage(this), szCreateDiskTwoNodeInitiatorsPage);
+            AddStep( new TwoNodeInitiatorsPage(this), szCreateDiskTwoNodeInitiatorsPage);
 	        AddStep( new IGroupSelectionPage ( this), szCreateDiskiGroupSelectionPage);
 	        AddStep( new IGroupClusterSelectionPage(this), szCreateDiskIGroupClusterSelectionPage);
 	        AddStep( new DiskWizClusterGroupPage(this), szCreateDiskWizClusterGroupPage);

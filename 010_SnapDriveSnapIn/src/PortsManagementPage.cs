@@ -60,12 +60,13 @@ namespace SnapDriveSnapIn
                 foreach (VDSysInfo node in hostInitiator.vdsysinfobuffer.Buffer)
                 {
                     AddHeader(node.szNodeName);
-                    PopulateInitiators(node.szNodeName);
+                    PopulateInitiators(node.szNodeName, "    ");
                 }
             }
             else
             {
-                PopulateInitiators(null);
+                // A dedicated disk on a cluster gets paths from this node only.
+                PopulateInitiators(hostInitiator.vdsysinfobuffer.bClusterSystem ? hostInitiator.sdServerName : null, "");
             }
             UpdateOKButton();
         }
@@ -74,7 +75,7 @@ namespace SnapDriveSnapIn
         /// Adds the initiators of one node (null: all nodes) under a header per initiator kind,
         /// each ticked when its path exists.
         /// </summary>
-        private void PopulateInitiators(string szNodeName)
+        private void PopulateInitiators(string szNodeName, string szIndent)
         {
             string[] headers = new string[] {
                 SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_DISKINIT_FIBERCH_415"),
@@ -93,7 +94,7 @@ namespace SnapDriveSnapIn
 
                     if (!bHeaderAdded)
                     {
-                        AddHeader((szNodeName != null ? "    " : "") + headers[kind]);
+                        AddHeader(szIndent + headers[kind]);
                         bHeaderAdded = true;
                     }
 

@@ -27,6 +27,7 @@ namespace SnapDriveSnapIn
 
         public SnapDriveExtensionSnapIn()
         {
+            SnapInAssemblyResolver.Register();
             
             #region Setup inter-snapin communication
 

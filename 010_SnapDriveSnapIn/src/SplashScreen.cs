@@ -31,7 +31,7 @@ namespace SnapDriveSnapIn
                 Label label = new Label();
                 label.Dock = DockStyle.Fill;
                 label.TextAlign = ContentAlignment.MiddleCenter;
-                label.Text = "Connecting to the SnapDrive servers...";
+                label.Text = "Loading SnapDrive...";
                 form.Controls.Add(label);
 
                 Timer timer = new Timer();

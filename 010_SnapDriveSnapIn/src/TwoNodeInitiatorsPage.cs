@@ -44,11 +44,13 @@ namespace SnapDriveSnapIn
             }
 
             ApplyCurrentNodeInfo(sysInfoBuffer);
+            ShowClusterNodes(sysInfoBuffer);
 
             foreach (KeyValuePair<VDInitiator, InitiatorStateInfo> kvp in this.InitiatorInfo)
             {
                 // The list boxes hold display strings, not VDInitiator keys.
-                listBoxMain.Items.Add(VDInitiatorStringify.stringify(kvp.Key));
+                if (!listBoxMain.Items.Contains(VDInitiatorStringify.stringify(kvp.Key)) && !listBoxLatest.Items.Contains(VDInitiatorStringify.stringify(kvp.Key)))
+                    listBoxMain.Items.Add(VDInitiatorStringify.stringify(kvp.Key));
             }
 
         }
@@ -179,6 +181,7 @@ namespace SnapDriveSnapIn
                                     for (int l = 0; l < fcpPortPropList.Count; l++)
                                     {
                                         VDInitiator initiator = new VDInitiator();
+                                        initiator.fcpInitiator = new VDFcpInitiator();
                                         initiator.fcpInitiator.initiatorPortName = fcpPortPropList[l].portWWN;
                                         initiator.initiatorType = M_EInitiatorType.EINITIATOR_FCPORT;
 
