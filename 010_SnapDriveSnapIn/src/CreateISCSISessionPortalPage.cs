@@ -81,8 +81,39 @@ namespace SnapDriveSnapIn
                 item.Tag = targetPortal;
                 targetPortal.iItemNumber = TargetPortalListView.Items.Add(item).Index;
             }
-            if (TargetPortalListView.Items.Count > 0)
-                TargetPortalListView.Items[0].Selected = true;
+            GreyOutConnectedTargetPortals();
+        }
+
+        /// <summary>
+        /// Greys out the storage system portals the chosen host portal is already connected to and
+        /// selects the first one left.
+        /// </summary>
+        private void GreyOutConnectedTargetPortals()
+        {
+            HBA_PORTAL_INFO hbaPortal = HostPortalListView.SelectedItems.Count > 0 ? (HBA_PORTAL_INFO)HostPortalListView.SelectedItems[0].Tag : null;
+            ListViewItem firstFree = null;
+            foreach (ListViewItem item in TargetPortalListView.Items)
+            {
+                TARGET_PORTAL_INFO targetPortal = (TARGET_PORTAL_INFO)item.Tag;
+                targetPortal.bIsGreyOut = false;
+                if (hbaPortal != null)
+                {
+                    foreach (IscsiPortal connected in hbaPortal.ConnectedPortals)
+                    {
+                        bool bSameIP = (targetPortal.Portal.strIPAddress != null && connected.strIPAddress != null)
+                            ? IPAddresses.IsIPSame(targetPortal.Portal.strIPAddress, connected.strIPAddress)
+                            : targetPortal.Portal.IPAddress == connected.IPAddress;
+                        if (bSameIP && targetPortal.Portal.IPPort == connected.IPPort)
+                            targetPortal.bIsGreyOut = true;
+                    }
+                }
+                item.ForeColor = targetPortal.bIsGreyOut ? SystemColors.GrayText : TargetPortalListView.ForeColor;
+                item.Selected = false;
+                if (firstFree == null && !targetPortal.bIsGreyOut)
+                    firstFree = item;
+            }
+            if (firstFree != null)
+                firstFree.Selected = true;
         }
 
         private void HostPortalListView_SelectedIndexChanged(object sender, EventArgs e)
@@ -91,6 +122,16 @@ namespace SnapDriveSnapIn
             foreach (ListViewItem item in HostPortalListView.SelectedItems)
             {
                 if (((HBA_PORTAL_INFO)item.Tag).bIsGreyOut)
+                    item.Selected = false;
+            }
+            GreyOutConnectedTargetPortals();
+        }
+
+        private void TargetPortalListView_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            foreach (ListViewItem item in TargetPortalListView.SelectedItems)
+            {
+                if (((TARGET_PORTAL_INFO)item.Tag).bIsGreyOut)
                     item.Selected = false;
             }
         }
@@ -210,6 +251,7 @@ namespace SnapDriveSnapIn
             this.TargetPortalListView.MultiSelect = false;
             this.TargetPortalListView.Columns.Add("Portal", 140);
             this.TargetPortalListView.Columns.Add("Target", 330);
+            this.TargetPortalListView.SelectedIndexChanged += new EventHandler(this.TargetPortalListView_SelectedIndexChanged);
             // 
             // ChapCheckEdit
             // 

@@ -70,6 +70,7 @@ namespace SnapDriveSnapIn
         protected override void OnFinish()
         {
             base.OnFinish();
+            iGroupWizard.bKeepOpen = false;
 
             IGroupInfoHolder info = iGroupWizard.IGroupInfo;
             string szIGroupName = NameTextEdit.Text.Trim();

@@ -28,7 +28,8 @@ namespace SnapDriveSnapIn
         public bool bIsSharedDisk;
 
         /// <summary>
-        /// Set by a page whose Finish failed, so the wizard stays open once.
+        /// Set by a page whose Finish failed, so the wizard stays open until the next Finish or a
+        /// Cancel.
         /// </summary>
         public bool bKeepOpen;
 
@@ -91,11 +92,9 @@ namespace SnapDriveSnapIn
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (bKeepOpen && DialogResult == DialogResult.OK)
+            if (bKeepOpen && DialogResult != DialogResult.Cancel)
             {
-                bKeepOpen = false;
                 e.Cancel = true;
-                DialogResult = DialogResult.None;
                 return;
             }
             base.OnFormClosing(e);

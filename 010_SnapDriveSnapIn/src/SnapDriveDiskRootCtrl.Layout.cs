@@ -264,7 +264,7 @@ namespace SnapDriveSnapIn
             this.Description,
             this.CSVDisk});
             this.DiskTreeList.Name = "DiskTreeList";
-            this.DiskTreeList.Size = new Size(790, 250);
+            this.DiskTreeList.Size = new Size(790, 200);
             this.DiskTreeList.TabIndex = 0;
             this.DiskTreeList.CreateCustomNode += new CreateCustomNodeEventHandler(this.treeList1_CreateCustomNode);
             this.DiskTreeList.BeforeFocusNode += new BeforeFocusNodeEventHandler(this.treeList1_BeforeFocusNode);
@@ -281,7 +281,7 @@ namespace SnapDriveSnapIn
             // then two pages it keeps hidden
             // 
             this.DiskRootTabControl.Name = "DiskRootTabControl";
-            this.DiskRootTabControl.Size = new Size(790, 220);
+            this.DiskRootTabControl.Size = new Size(790, 290);
             this.DiskRootTabControl.TabIndex = 1;
             this.DiskRootTabControl.TabPages.AddRange(new XtraTabPage[] {
             this.DiskDetailsTabPage,
@@ -510,7 +510,7 @@ namespace SnapDriveSnapIn
             this.layoutControlItem2});
             this.DiskListGroup.Location = new Point(0, 78);
             this.DiskListGroup.Name = "DiskListGroup";
-            this.DiskListGroup.Size = new Size(800, 272);
+            this.DiskListGroup.Size = new Size(800, 212);
             this.DiskListGroup.TextVisible = false;
             // 
             // layoutControlItem2
@@ -518,12 +518,12 @@ namespace SnapDriveSnapIn
             this.layoutControlItem2.Control = this.DiskTreeList;
             this.layoutControlItem2.Location = new Point(0, 0);
             this.layoutControlItem2.Name = "layoutControlItem2";
-            this.layoutControlItem2.Size = new Size(794, 266);
+            this.layoutControlItem2.Size = new Size(794, 206);
             this.layoutControlItem2.TextVisible = false;
             // 
             // splitterItem1
             // 
-            this.splitterItem1.Location = new Point(0, 350);
+            this.splitterItem1.Location = new Point(0, 290);
             this.splitterItem1.Name = "splitterItem1";
             this.splitterItem1.Size = new Size(800, 6);
             // 
@@ -531,9 +531,9 @@ namespace SnapDriveSnapIn
             // 
             this.DetailsGroup.Items.AddRange(new BaseLayoutItem[] {
             this.layoutControlItem3});
-            this.DetailsGroup.Location = new Point(0, 356);
+            this.DetailsGroup.Location = new Point(0, 296);
             this.DetailsGroup.Name = "DetailsGroup";
-            this.DetailsGroup.Size = new Size(800, 244);
+            this.DetailsGroup.Size = new Size(800, 304);
             this.DetailsGroup.TextVisible = false;
             // 
             // layoutControlItem3
@@ -541,7 +541,7 @@ namespace SnapDriveSnapIn
             this.layoutControlItem3.Control = this.DiskRootTabControl;
             this.layoutControlItem3.Location = new Point(0, 0);
             this.layoutControlItem3.Name = "layoutControlItem3";
-            this.layoutControlItem3.Size = new Size(794, 238);
+            this.layoutControlItem3.Size = new Size(794, 298);
             this.layoutControlItem3.TextVisible = false;
             // 
             // DiskBarManager: its items are the disk tree's popup menu; their ImageIndex values
