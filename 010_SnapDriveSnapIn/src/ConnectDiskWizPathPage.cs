@@ -145,7 +145,7 @@ namespace SnapDriveSnapIn
 
         private void FilerNameTextBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (FilerNameTextBox.SelectedIndex != -1)
+            if (FilerNameTextBox.SelectedIndex != -1 && !info.bConnectToSnapshot)
                 AddStorageSystem();
         }
 

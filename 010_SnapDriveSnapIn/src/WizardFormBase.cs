@@ -423,7 +423,7 @@ namespace SnapDriveSnapIn
             // 
             // WizardFormBase
             // 
-            this.ClientSize = new Size(563, 373);
+            this.ClientSize = new Size(563, 412);
             this.Controls.Add(this.layoutControl1);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;

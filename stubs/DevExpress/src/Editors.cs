@@ -127,6 +127,17 @@ namespace DevExpress.XtraEditors
         public RepositoryItemComboBox Properties { get { return properties; } }
         public object StyleController { get; set; }
 
+        /// <summary>As in the editor, the index of the item equal to the text, also when the text was typed.</summary>
+        public override int SelectedIndex
+        {
+            get
+            {
+                int index = base.SelectedIndex;
+                return index != -1 || DropDownStyle == ComboBoxStyle.DropDownList ? index : Items.IndexOf(Text);
+            }
+            set { base.SelectedIndex = value; }
+        }
+
         /// <summary>Raised when the drop-down closes.</summary>
         public event ClosedEventHandler Closed;
 
