@@ -52,8 +52,8 @@ namespace SnapDriveSnapIn
                         if (operation is SpaceReclaimOperation && operation.OperationType == SDOperationType.SpaceReclaimer)
                         {
                             SpaceReclaimOperation newRecOper = (SpaceReclaimOperation)operation;
-                            SpaceReclaimOperation oldRecOper = (SpaceReclaimOperation)op.sdoperation;
-                            if (newRecOper.VirtualDiskInfo.szDiskSerialNum != oldRecOper.VirtualDiskInfo.szDiskSerialNum)
+                            SpaceReclaimOperation oldRecOper = op.sdoperation as SpaceReclaimOperation;
+                            if (oldRecOper == null || newRecOper.VirtualDiskInfo.szDiskSerialNum != oldRecOper.VirtualDiskInfo.szDiskSerialNum)
                                 continue;
                         }
                         else if (op.sdoperation.OperationType != operation.OperationType)
@@ -94,14 +94,13 @@ namespace SnapDriveSnapIn
                 {
                     if (string.Compare(op.sHostName, server, true) == 0)
                     {
-                        // Any SpaceReclaimOperation is matched here by disk serial number alone,
-                        // without checking its type. This mirrors the matching in
-                        // AddOperationProgressMessage.
+                        // A SpaceReclaimOperation is matched against listed space reclaims by disk
+                        // serial number. This mirrors the matching in AddOperationProgressMessage.
                         if (operation is SpaceReclaimOperation)
                         {
                             SpaceReclaimOperation newRecOper = (SpaceReclaimOperation)operation;
-                            SpaceReclaimOperation oldRecOper = (SpaceReclaimOperation)op.sdoperation;
-                            if (newRecOper.VirtualDiskInfo.szDiskSerialNum != oldRecOper.VirtualDiskInfo.szDiskSerialNum)
+                            SpaceReclaimOperation oldRecOper = op.sdoperation as SpaceReclaimOperation;
+                            if (oldRecOper == null || newRecOper.VirtualDiskInfo.szDiskSerialNum != oldRecOper.VirtualDiskInfo.szDiskSerialNum)
                                 continue;
                         }
                         else if (op.sdoperation.OperationType != operation.OperationType)
