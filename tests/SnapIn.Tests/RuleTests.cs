@@ -1,0 +1,59 @@
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Microsoft.ManagementConsole;
+using SnapDriveSnapIn;
+using Xunit;
+
+namespace SnapIn.Tests
+{
+    /// <summary>The rules and error paths the jobs rest on.</summary>
+    [Collection("console")]
+    public class RuleTests
+    {
+        readonly SnapInConsole c;
+
+        public RuleTests(SnapInConsole console)
+        {
+            c = console;
+        }
+
+        [Fact]
+        public void AServerAlreadyManagedIsNotAddedAgain()
+        {
+            var form = c.Register("LOCALHOST", c.Port);
+            c.Press(form, "addButton");
+            Assert.Contains("already managed", c.Answer("already managed", DialogResult.OK));
+            c.Ui(() => form.Close());
+            Assert.Single(c.Ui(() => c.Root.Children.OfType<SnapDriveInstanceNode>().ToList()));
+        }
+
+        [Fact]
+        public void AnUnreachableServerOffersOnlyRefreshAndRemoval()
+        {
+            var node = c.AddServer("127.0.0.1", SnapInConsole.FreePort());
+            var actions = c.WaitFor(() => node.DisplayName == "127.0.0.1" && node.ActionsPaneItems.Count > 0
+                ? node.ActionsPaneItems.OfType<Microsoft.ManagementConsole.Action>().Select(a => a.DisplayName).ToList() : null);
+            Assert.Equal(new[] { ActionItemConstants.actionUnmanageServer }, actions);
+            Assert.Equal(StandardVerbs.Refresh, node.EnabledStandardVerbs);
+            Assert.Empty(c.Ui(() => node.Children.OfType<ScopeNode>().ToList()));
+            c.Trigger(node, ActionItemConstants.actionUnmanageServer);
+            c.Answer("Are you sure", DialogResult.Yes);
+            c.WaitFor(() => !c.Root.Children.OfType<SnapDriveInstanceNode>().Contains(node));
+        }
+
+        [Fact]
+        public void TheCreateDiskWizardRefusesTheNameOfAnExistingLun()
+        {
+            c.NewDisk("lunr1", "F:");
+            var wizard = c.CreateDisk("lunr1");
+            var browser = SnapInConsole.Get<FilerBrowserCtrl>(c.Page<CreateDiskWizPathPage>(wizard), "StorageSystemExplorer");
+            var name = SnapInConsole.Get<Control>(browser, "LunNameTextBox");
+            c.Ui(() => wizard.btnNext.PerformClick());
+            var error = SnapInConsole.Get<ErrorProvider>(browser, "ErrorProvider");
+            Assert.Contains("already exists", c.WaitFor(() => error.GetError(name) != "" ? error.GetError(name) : null));
+            Assert.IsType<CreateDiskWizPathPage>(c.Page<WizardPageBase>(wizard));
+            c.Ui(() => wizard.btnCancel.PerformClick());
+        }
+    }
+}
