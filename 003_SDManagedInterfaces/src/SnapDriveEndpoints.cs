@@ -65,8 +65,9 @@ namespace SDManagedInterfaces
 
         /// <summary>
         /// The binding of every client and endpoint: net.tcp without transport or message
-        /// security, with room for long lists of disks and snapshots. A service host gives all its
-        /// endpoints this one instance, so that they share one listener on the port.
+        /// security, with room for long lists of disks and snapshots, and a channel open that ends
+        /// within ten seconds. A service host gives all its endpoints this one instance, so that
+        /// they share one listener on the port.
         /// </summary>
         public static readonly Binding Binding = CreateBinding();
 
@@ -76,6 +77,7 @@ namespace SDManagedInterfaces
             binding.MaxReceivedMessageSize = 16 * 1024 * 1024;
             binding.ReaderQuotas.MaxArrayLength = 16 * 1024 * 1024;
             binding.ReaderQuotas.MaxStringContentLength = 16 * 1024 * 1024;
+            binding.OpenTimeout = TimeSpan.FromSeconds(10);
             return binding;
         }
     }

@@ -31,17 +31,38 @@ namespace SDManagedInterfaces
         /// <summary>
         /// Opens a channel of TChannel at the address of the contract on the server; this object
         /// receives the callbacks of the contract.
+        /// The open is bounded by the binding's OpenTimeout and made once more on a new connection
+        /// when that runs out: Mono's net.tcp listener, which serves all contracts of a port, drops
+        /// a connection it has just taken in when another session on the port is ending at that
+        /// moment (its check of the accepted sessions throws on the ending one's reset or disposed
+        /// socket), and Mono's channel waits for the preamble ack of that connection with no timeout.
         /// </summary>
         protected TChannel OpenChannel<TChannel>(string addressFormat)
         {
             string address = SnapDriveEndpoints.FormatAddress(addressFormat, server.ServerName, server.PortNo);
-            LogUtility.WriteLog(string.Format("Opening {0} at {1}", typeof(TChannel).Name, address));
-            DuplexChannelFactory<TChannel> factory = new DuplexChannelFactory<TChannel>(new InstanceContext(this), SnapDriveEndpoints.Binding, new EndpointAddress(address));
-            communicationObjects.Add(factory);
-            TChannel channel = factory.CreateChannel();
-            communicationObjects.Add((ICommunicationObject)channel);
-            ((ICommunicationObject)channel).Open();
-            return channel;
+            for (int attempt = 1; ; attempt++)
+            {
+                LogUtility.WriteLog(string.Format("Opening {0} at {1}", typeof(TChannel).Name, address));
+                DuplexChannelFactory<TChannel> factory = new DuplexChannelFactory<TChannel>(new InstanceContext(this), SnapDriveEndpoints.Binding, new EndpointAddress(address));
+                communicationObjects.Add(factory);
+                TChannel channel = factory.CreateChannel();
+                ICommunicationObject channelObject = (ICommunicationObject)channel;
+                communicationObjects.Add(channelObject);
+                IAsyncResult opening = channelObject.BeginOpen(null, null);
+                if (opening.AsyncWaitHandle.WaitOne(SnapDriveEndpoints.Binding.OpenTimeout))
+                {
+                    channelObject.EndOpen(opening);
+                    return channel;
+                }
+                channelObject.Abort();
+                if (attempt == 2)
+                {
+                    throw new TimeoutException(string.Format("Opening {0} at {1} timed out", typeof(TChannel).Name, address));
+                }
+                factory.Abort();
+                communicationObjects.Remove(channelObject);
+                communicationObjects.Remove(factory);
+            }
         }
 
         /// <summary>
