@@ -105,6 +105,10 @@ namespace RestoreAgent.Tests
             Exception ex;
             agent.GetBackups(FileServer, out ex);
             string mountPoint = Path.Combine(Path.GetTempPath(), "restore-" + Guid.NewGuid().ToString("N"));
+            // A folder that holds a subfolder is not an empty mount point.
+            Directory.CreateDirectory(Path.Combine(mountPoint, "data"));
+            Assert.Throws<FaultException<RAFault>>(() => agent.Mount("FileServer-backup-0002", new VDiskIdentifier { Value = "FileServer-disk1" }, mountPoint));
+            Directory.Delete(mountPoint, true);
 
             var clone = agent.Mount("FileServer-backup-0002", new VDiskIdentifier { Value = "FileServer-disk1" }, mountPoint);
             Assert.Equal("FileServer-backup-0002", clone.BackupClonedFrom.ID);

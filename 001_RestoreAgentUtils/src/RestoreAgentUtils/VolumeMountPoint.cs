@@ -23,10 +23,9 @@ namespace RestoreAgentUtils
         {
             try
             {
-                // Only files are counted, so a folder that holds only subfolders is reported
-                // empty. Any failure returns false, so false does not prove the folder has
-                // content.
-                string[] dirs = Directory.GetFiles(path);
+                // Files and subfolders both count as content. Any failure returns false, so
+                // false does not prove the folder has content.
+                string[] dirs = Directory.GetFileSystemEntries(path);
                 if (dirs.Length == 0)
                 {
                     return true;
