@@ -9,22 +9,8 @@ using Xunit;
 
 namespace SDManagedInterfaces.Tests
 {
-    // The few operations of the disk provisioning and configuration contracts that the tests call,
-    // under the contract names, and so the actions, of the clients.
-    [ServiceContract(Name = "ILUNProvisioningService", CallbackContract = typeof(ILUNProvisioningServiceEvent))]
-    public interface ITestLunService
-    {
-        [OperationContract]
-        void Subscribe();
-        [OperationContract]
-        void UnSubscribe();
-        [OperationContract]
-        void EnumVirtualDisks(out List<VDInfo> pBuffer);
-        [OperationContract]
-        [FaultContract(typeof(SDResult))]
-        void GetVirtualDiskSystemInfo(bool bInternalCall, out VDSysInfoBuffer pBuffer);
-    }
-
+    // The configuration contract's version listing, under the contract name, and so the actions, of
+    // the clients: a server that reports several versions of one service.
     [ServiceContract(Name = "IConfigManagementService", CallbackContract = typeof(IGenericEvent))]
     public interface ITestConfigService
     {
@@ -32,25 +18,9 @@ namespace SDManagedInterfaces.Tests
         void GetWebServicesInfo(out GetWebServicesInfoResponse response);
     }
 
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public class TestService : ITestLunService, ITestConfigService
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+    public class TestConfigService : ITestConfigService
     {
-        private ILUNProvisioningServiceEvent subscriber;
-
-        public void Subscribe() { subscriber = OperationContext.Current.GetCallbackChannel<ILUNProvisioningServiceEvent>(); }
-        public void UnSubscribe() { subscriber = null; }
-
-        public void EnumVirtualDisks(out List<VDInfo> pBuffer)
-        {
-            subscriber.VirtualDiskEvent("/vol/vol1/lun1", "host1", M_EPROGTYPE.PROG_VLD_CONNECT);
-            pBuffer = new List<VDInfo> { new VDInfo("/vol/vol1/lun1") };
-        }
-
-        public void GetVirtualDiskSystemInfo(bool bInternalCall, out VDSysInfoBuffer pBuffer)
-        {
-            throw new FaultException<SDResult>(new SDResult(7, "system information unavailable"), "system information unavailable");
-        }
-
         public void GetWebServicesInfo(out GetWebServicesInfoResponse response)
         {
             response = new GetWebServicesInfoResponse { WebServicesInfo = new List<SDWebServiceInfo> {
@@ -77,35 +47,29 @@ namespace SDManagedInterfaces.Tests
             return port.ToString();
         }
 
-        private static SDAPIServiceHost OpenService(string port)
-        {
-            SDAPIServiceHost host = new SDAPIServiceHost(new TestService());
-            host.AddServiceEndpoint(typeof(ITestLunService), SnapDriveEndpoints.Binding, SnapDriveEndpoints.FormatAddress(SnapDriveEndpoints.LUNProvisioningService, "127.0.0.1", port));
-            host.AddServiceEndpoint(typeof(ITestConfigService), SnapDriveEndpoints.Binding, SnapDriveEndpoints.FormatAddress(SnapDriveEndpoints.ConfigManagementService, "127.0.0.1", port));
-            host.Open();
-            return host;
-        }
-
         [Fact]
         public void FactoryKeepsOneClientPerServerWhoseChannelReachesTheService()
         {
             string port = FreePort();
-            SDAPIServiceHost host = OpenService(port);
+            ServiceHost host = SnapDriveService.Program.Start(SnapDriveService.ServiceState.CreateInitial("localhost", false), port);
             try
             {
                 LUNProvisioningClient client = LUNProvisioningClientFactory.CreateInstance(new SnapDriveServer("127.0.0.1", port));
                 Assert.Same(client, LUNProvisioningClientFactory.CreateInstance(new SnapDriveServer("127.0.0.1", port)));
 
                 ManualResetEvent progressed = new ManualResetEvent(false);
-                client.vldProgressEvent += (path, machine, progress) => { if (progress == M_EPROGTYPE.PROG_VLD_CONNECT) progressed.Set(); };
+                client.vldProgressEvent += (path, machine, progress) => progressed.Set();
+                VDInfo created;
+                VDInitiator fcPort = new VDInitiator { initiatorType = M_EInitiatorType.eInitiatorType_FCP, fcpInitiator = new VDFcpInitiator { initiatorPortName = "10:00:00:00:5e:00:53:01" } };
+                client.CreateVirtualDisk(new VDCreateParam { filername = "filer1", filerpath = "/vol/vol1/lun1", szDrvLet = "E", uiDskSize = 1024,
+                    mscs = new List<MSCSNodeInitiators> { new MSCSNodeInitiators { MSCSNodeName = "localhost", ports = new List<VDInitiator> { fcPort } } } }, out created);
                 List<VDInfo> disks;
                 client.channel.EnumVirtualDisks(out disks);
-                Assert.Equal("/vol/vol1/lun1", disks[0].szFilerDiskPath);
+                Assert.Contains(disks, d => d.szFilerDiskPath == "/vol/vol1/lun1");
                 Assert.True(progressed.WaitOne(10000));
 
-                VDSysInfoBuffer info;
-                var fault = Assert.Throws<FaultException<SDResult>>(() => client.channel.GetVirtualDiskSystemInfo(false, out info));
-                Assert.Equal("system information unavailable", new SDExceptionHandler(fault).sdResult._message);
+                var fault = Assert.Throws<FaultException<SDResult>>(() => client.channel.DeleteVirtualDiskUsingFilerNameAndPath("filer1", "/vol/vol1/nolun", false));
+                Assert.Contains("does not exist", new SDExceptionHandler(fault).sdResult._message);
 
                 LUNProvisioningClientFactory.RemoveClient("127.0.0.1");
                 Assert.NotSame(client, LUNProvisioningClientFactory.CreateInstance(new SnapDriveServer("127.0.0.1", port)));
@@ -121,7 +85,9 @@ namespace SDManagedInterfaces.Tests
         public void WebServiceVersionIsTheHighestReportedOrTenWhenUnreachable()
         {
             string port = FreePort();
-            SDAPIServiceHost host = OpenService(port);
+            SDAPIServiceHost host = new SDAPIServiceHost(new TestConfigService());
+            host.AddServiceEndpoint(typeof(ITestConfigService), SnapDriveEndpoints.Binding, SnapDriveEndpoints.FormatAddress(SnapDriveEndpoints.ConfigManagementService, "127.0.0.1", port));
+            host.Open();
             try
             {
                 WebServiceVersionProvider provider = new WebServiceVersionProvider(new SnapDriveServer("127.0.0.1", port));
