@@ -102,8 +102,8 @@ namespace SnapDriveSnapIn
                     bUIOperationStarted = false;
                     if (form.UserActionType == ChangeDriveLetterUserActionType.AddOperation)
                     {
-                        // Drive letters go to the front of the list and paths to the end, so a
-                        // letter, when present, is element 0.
+                        // Drive letters go to the front of the list, as one character, and paths
+                        // to the end, so a letter, when present, is element 0.
                         if (false == DiskCreateInfo.IsItADriveLetter(form.strNewMount))
                         {
                             volume_path_names.Add(form.strNewMount);
@@ -111,7 +111,7 @@ namespace SnapDriveSnapIn
                         else
                         {
                             List<string> list = new List<string>();
-                            list.Add(form.strNewMount);
+                            list.Add(DiskCreateInfo.AddSlashesInMountPoint(form.strNewMount));
                             for (int iIndex = 0; iIndex < volume_path_names.Count; iIndex++)
                             {
                                 list.Add(volume_path_names[iIndex]);
@@ -126,7 +126,7 @@ namespace SnapDriveSnapIn
                     else if (form.UserActionType == ChangeDriveLetterUserActionType.ChangeOperation)
                     {
                         // Relies on the letter-first ordering: a change always replaces element 0.
-                        volume_path_names[0] = form.strNewMount;
+                        volume_path_names[0] = DiskCreateInfo.AddSlashesInMountPoint(form.strNewMount);
                     }
                 }
                 else if (form.UserActionType == ChangeDriveLetterUserActionType.DeleteOperation)

@@ -350,10 +350,7 @@ namespace SnapDriveSnapIn
 
                if (scopeNode.server.CSVEnabled == true && info.bCSVDisk)
                {
-                     // The cell list here differs from the one in PopulateControls: it includes
-                     // bCSVDisk, and in the CSV branch also szCSVReparsePoint. Cells are filled by
-                     // position, so these rows may line up differently with the columns than fully
-                     // refreshed rows do.
+                     // Cells are filled by position, in the column order PopulateControls uses.
                      virtualDiskRootNode = DiskTreeList.AppendNode(new object[] { info.VirtualDiskName,
                                                                                 info.szFilerName,
                                                                                 info.szFilerName+":"+info.szFilerDiskPath  ,
@@ -364,13 +361,14 @@ namespace SnapDriveSnapIn
                                                                                 info.szMountPoints,
                                                                                 info.szBackedBySnapPath ,
                                                                                 szSnapMirStatus,
-                                                                                info.bCSVDisk,
-                                                                                info.szCSVReparsePoint,
                                                                                 info.VirtualDiskType,
                                                                                 info.szDiskSerialNum,
                                                                                 DiskPartitionType.ToString(info.eLUNPartitionStyle),
                                                                                 szLunRestoreStatus,
-                                                                                info.szLunDescription
+                                                                                info.szRdmFileName,
+                                                                                info.szDataStoreName,
+                                                                                info.szLunDescription,
+                                                                                "Yes"
                                                                               },
                                                                                 null);
                      
@@ -387,11 +385,12 @@ namespace SnapDriveSnapIn
                                                                                 info.szMountPoints,
                                                                                 info.szBackedBySnapPath ,
                                                                                 szSnapMirStatus,
-                                                                                info.bCSVDisk,
                                                                                 info.VirtualDiskType,
                                                                                 info.szDiskSerialNum,
                                                                                 DiskPartitionType.ToString(info.eLUNPartitionStyle),
                                                                                 szLunRestoreStatus,
+                                                                                info.szRdmFileName,
+                                                                                info.szDataStoreName,
                                                                                 info.szLunDescription
                                                                               },
                                                                                 null);

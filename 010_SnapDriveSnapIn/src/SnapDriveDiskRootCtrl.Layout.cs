@@ -209,38 +209,39 @@ namespace SnapDriveSnapIn
             this.LunCountLabel.TextAlign = ContentAlignment.MiddleRight;
             // 
             // DiskTreeList columns: the cells of a disk row are appended in this order
+            // (field names as UpdateDiskTreeNode sets the cells, names as the lookups by name use)
             // 
-            this.VirtualDiskName.FieldName = "VirtualDiskName";
+            this.VirtualDiskName.FieldName = "Disk Identification";
             this.VirtualDiskName.Name = "VirtualDiskName";
-            this.FilerName.FieldName = "FilerName";
+            this.FilerName.FieldName = "Storage System";
             this.FilerName.Name = "FilerName";
-            this.FilerPath.FieldName = "FilerPath";
+            this.FilerPath.FieldName = "Path";
             this.FilerPath.Name = "FilerPath";
-            this.LUNSize.FieldName = "LUNSize";
+            this.LUNSize.FieldName = "LUN Size";
             this.LUNSize.Name = "LUNSize";
             this.VolumeName.FieldName = "VolumeName";
             this.VolumeName.Name = "VolumeName";
             this.MountPoint.FieldName = "Mount Point";
             this.MountPoint.Name = "MountPoint";
-            this.BackedBySnapshotPath.FieldName = "BackedBySnapshotPath";
+            this.BackedBySnapshotPath.FieldName = "Backed By Snapshot Path";
             this.BackedBySnapshotPath.Name = "BackedBySnapshotPath";
             this.SnapMirror.FieldName = "SnapMirror";
             this.SnapMirror.Name = "SnapMirror";
-            this.DiskType.FieldName = "DiskType";
+            this.DiskType.FieldName = "Disk Type";
             this.DiskType.Name = "DiskType";
-            this.DiskSerialNumber.FieldName = "DiskSerialNumber";
+            this.DiskSerialNumber.FieldName = "Disk Serial Number";
             this.DiskSerialNumber.Name = "DiskSerialNumber";
-            this.ParitionType.FieldName = "ParitionType";
+            this.ParitionType.FieldName = "Partition Type";
             this.ParitionType.Name = "ParitionType";
-            this.RestoreStatus.FieldName = "RestoreStatus";
+            this.RestoreStatus.FieldName = "Restore Status";
             this.RestoreStatus.Name = "RestoreStatus";
-            this.RdmFileName.FieldName = "RdmFileName";
+            this.RdmFileName.FieldName = "RDM File Name";
             this.RdmFileName.Name = "RdmFileName";
-            this.DataStoreName.FieldName = "DataStoreName";
+            this.DataStoreName.FieldName = "DataStore Name";
             this.DataStoreName.Name = "DataStoreName";
             this.Description.FieldName = "Description";
             this.Description.Name = "Description";
-            this.CSVDisk.FieldName = "CSVDisk";
+            this.CSVDisk.FieldName = "CSV Disk";
             this.CSVDisk.Name = "CSVDisk";
             this.CSVDisk.Visible = false;
             // 

@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
 using SDManagedInterfaces;
 using SnapDriveSnapIn;
 using Xunit;
@@ -34,6 +37,21 @@ namespace SnapIn.Tests
 
             var created = c.WaitFor(() => c.ServiceDisks().FirstOrDefault(d => d.szFilerDiskPath == "/vol/vol1/lun04"), false);
             Assert.StartsWith("M:", c.DiskNode(created.szDiskSerialNum).DisplayName);
+            AssertRowAsRefreshed(created.szDiskSerialNum);
+        }
+
+        /// <summary>
+        /// The Disks view's row of the disk, as an operation left it, holds in every column what
+        /// a refresh of the list shows there.
+        /// </summary>
+        void AssertRowAsRefreshed(string serial)
+        {
+            var tree = SnapInConsole.Get<TreeList>(c.Ui(() => c.Window.ShownView.Control), "DiskTreeList");
+            System.Func<List<string>> row = () => c.Ui(() => tree.Nodes.Cast<TreeListNode>().Where(n => ((VDInfo)n.Tag).szDiskSerialNum == serial)
+                .Select(n => tree.Columns.Cast<TreeListColumn>().Select(col => col.Name + "=" + n.GetDisplayText(col)).ToList()).Single());
+            List<string> shown = row();
+            c.RefreshedDisk(serial);
+            Assert.Equal(row(), shown);
         }
 
         [Fact]
@@ -92,8 +110,11 @@ namespace SnapIn.Tests
         public void Job08_ExpandAndShrinkADisk()
         {
             VDInfo disk = c.NewDisk("lun08", "Q:");
+            c.Show<SnapDriveDiskRootCtrl>(c.Disks);
             Resize(c.RefreshedDisk(disk.szDiskSerialNum), ActionItemConstants.actionExpandDisk, 3);
             c.WaitFor(() => c.ServiceDisks().Single(d => d.szDiskSerialNum == disk.szDiskSerialNum).uiDiskSize == 3072, false);
+            c.Idle(c.Disks);
+            AssertRowAsRefreshed(disk.szDiskSerialNum);
             Resize(c.DiskNode(disk.szDiskSerialNum), ActionItemConstants.actionShrinkDisk, 2);
             c.WaitFor(() => c.ServiceDisks().Single(d => d.szDiskSerialNum == disk.szDiskSerialNum).uiDiskSize == 2048, false);
         }
@@ -123,6 +144,12 @@ namespace SnapIn.Tests
             });
             c.WaitFor(() => c.ServiceDisks().Single(d => d.szDiskSerialNum == disk.szDiskSerialNum).MountPoints.StartsWith("S:"), false);
             c.WaitFor(() => c.DiskNode(disk.szDiskSerialNum).DisplayName.StartsWith("S:"));
+
+            // The new letter is removed again in the same session.
+            c.Press(c.Open<ChangeDriveLetterPathForm>(c.DiskNode(disk.szDiskSerialNum), ActionItemConstants.actionChangeDriveLetterAndPath), "removeButton");
+            c.Answer("S:", DialogResult.Yes);
+            c.WaitFor(() => c.ServiceDisks().Single(d => d.szDiskSerialNum == disk.szDiskSerialNum).MountPoints == "", false);
+            c.WaitFor(() => !c.DiskNode(disk.szDiskSerialNum).DisplayName.Contains("S:"));
         }
 
         [Fact]
