@@ -1,3 +1,5 @@
+using System.Runtime.InteropServices;
+
 namespace SDAdaptor
 {
     public partial class StringMarshaler
@@ -8,18 +10,7 @@ namespace SDAdaptor
         /// </summary>
         public static unsafe char* ManagedToNativeComString(string strClr)
         {
-            if (strClr == null)
-            {
-                return null;
-            }
-
-            char* ptr = (char*)Module1.CoTaskMemAlloc((uint)((strClr.Length + 1) << 1));
-            for (int i = 0; i < strClr.Length; i++)
-            {
-                ptr[i] = strClr[i];
-            }
-            ptr[strClr.Length] = '\0';
-            return ptr;
+            return (char*)Marshal.StringToCoTaskMemUni(strClr);
         }
     }
 }

@@ -28,11 +28,5 @@ namespace SnapDriveSnapIn
             if (root != null)
                 root.RemoveStorageSystem(storageSystem);
         }
-
-        public override void ManageActionItemState()
-        {
-            foreach (Microsoft.ManagementConsole.Action action in ActionsPaneItems)
-                action.Enabled = !IsBusy();
-        }
     }
 }

@@ -1,7 +1,6 @@
 namespace SnapDriveSnapIn
 {
     using SDManagedInterfaces;
-    using SDManagedResources;
 
     /// <summary>
     /// Initiator dialog for a disk shared by the cluster nodes: the initiators and existing paths
@@ -13,7 +12,6 @@ namespace SnapDriveSnapIn
             : base(hostInitiator, sdServer, vdInfo, true)
         {
             this.Name = "PortsManagemenClusterPage";
-            this.Text = SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_PORTSMAN_INITIAT_183");
         }
     }
 }

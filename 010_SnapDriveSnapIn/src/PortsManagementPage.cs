@@ -17,8 +17,6 @@ namespace SnapDriveSnapIn
     public class PortsManagementPage : XtraForm
     {
         protected HostInitiator hostInitiator;
-        protected SnapDriveServer sdServer;
-        protected VDInfo vdInfo;
 
         /// <summary>
         /// Initiator key of each list entry; a group header has no key.
@@ -47,8 +45,6 @@ namespace SnapDriveSnapIn
         protected PortsManagementPage(HostInitiator hostInitiator, SnapDriveServer sdServer, VDInfo vdInfo, bool bShared)
         {
             this.hostInitiator = hostInitiator;
-            this.sdServer = sdServer;
-            this.vdInfo = vdInfo;
 
             InitializeComponent();
 

@@ -1,4 +1,5 @@
 global using LogUtility = GaldaLor.SnapManager.LogUtility;
+global using RuntimeCheck = RestoreAgentUtils.RARuntimeException;
 using System;
 using System.Text;
 using System.Drawing;

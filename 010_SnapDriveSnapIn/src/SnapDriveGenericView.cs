@@ -7,10 +7,6 @@ namespace SnapDriveSnapIn
     /// </summary>
     public class SnapDriveGenericView : FormView
     {
-        public SnapDriveGenericView()
-        {
-        }
-
         protected override void OnInitialize(AsyncStatus status)
         {
             base.OnInitialize(status);

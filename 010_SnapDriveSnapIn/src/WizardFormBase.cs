@@ -30,7 +30,6 @@ namespace SnapDriveSnapIn
         private int currentStep = -1;
         private string nextText;
         private Image sideBarImage;
-        private System.ComponentModel.IContainer components = null;
 
         protected LayoutControl layoutControl1;
         protected LayoutControlGroup layoutControlGroup1;
@@ -253,18 +252,8 @@ namespace SnapDriveSnapIn
             Close();
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new System.ComponentModel.Container();
             this.layoutControl1 = new LayoutControl();
             this.layoutControlGroup1 = new LayoutControlGroup();
             this.layoutControlGroup2 = new LayoutControlGroup();

@@ -13,7 +13,6 @@ namespace SnapDriveSnapIn
     public class iSCSIConnectionsNode : SnapDriveGenericNode
     {
         public static string szDisplayName = GlobalConstants.iSCSICaption;
-        public SnapDriveInstanceNode parent;
 
         public delegate void RefreshDelegate();
 
@@ -21,7 +20,6 @@ namespace SnapDriveSnapIn
             : base(svr)
         {
             this.HelpTopic = String.Format(@"{0}::/{1}", HelpConstants.GetHelpPathName(), HelpConstants.IDS_ISCSI_BASE_TOPIC);
-            this.parent = parent;
             DisplayName = szDisplayName;
             ImageIndex = AppImages.I_ISCSIINITIATOR;
             SelectedImageIndex = AppImages.I_ISCSIINITIATOR;
@@ -66,22 +64,6 @@ namespace SnapDriveSnapIn
                 SDExceptionHandler handler = new SDExceptionHandler(e);
                 XtraMessageBoxEx.Show(handler.sdResult._message, szDisplayName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-        }
-
-        public override void SetBusy(bool b)
-        {
-            m_busy = b;
-        }
-
-        public override bool IsBusy()
-        {
-            return m_busy;
-        }
-
-        public override void ManageActionItemState()
-        {
-            foreach (Microsoft.ManagementConsole.Action action in ActionsPaneItems)
-                action.Enabled = !IsBusy();
         }
     }
 }

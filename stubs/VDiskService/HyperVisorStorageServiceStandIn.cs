@@ -58,21 +58,16 @@ namespace VDiskService
         }
 
         /// <summary>
-        /// The disks attached to the requesting guest: its own and the clones attached to it. All
-        /// are file-backed.
+        /// The disks attached to the requesting guest: its own and the clones attached to it, all
+        /// file-backed (the agent asks for all disks or for the file-backed ones).
         /// </summary>
         public VDiskDiscoverResponse VDiskDiscover(VDiskDiscoverRequest request)
         {
             lock (m_Lock)
             {
                 InventoryGuest requester = Requester(request.GuestIdentificationHeader);
-                VDiskBackingTypeDiscoveryFilter filter = request.DiscoveryFilter as VDiskBackingTypeDiscoveryFilter;
-                List<HyperVisorVisibleVDiskInfo> disks = new List<HyperVisorVisibleVDiskInfo>();
-                if (filter == null || filter.BackingType == VDiskBackingType.File)
-                {
-                    disks.AddRange(requester.Disks.Select(disk => ToVDisk(requester, disk)));
-                    disks.AddRange(ClonesOf(requester).Select(CurrentInfo));
-                }
+                List<HyperVisorVisibleVDiskInfo> disks = requester.Disks.Select(disk => ToVDisk(requester, disk)).ToList();
+                disks.AddRange(ClonesOf(requester).Select(CurrentInfo));
                 return new VDiskDiscoverResponse(Complete(new VDiskDiscoverResult { VDisks = disks.ToArray() }, null));
             }
         }

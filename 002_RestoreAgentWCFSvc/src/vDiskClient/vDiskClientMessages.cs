@@ -1,7 +1,4 @@
-#pragma warning disable 1591
-
 namespace vDiskClient {
-    using System.ServiceModel;
     
     
     [System.ServiceModel.MessageContractAttribute(WrapperName="HostBusAdapterListResponse", WrapperNamespace="http://www.galdalor.com/vdisk/v1", IsWrapped=true)]
@@ -9,11 +6,6 @@ namespace vDiskClient {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     public class HostBusAdapterListResponse
     {
-        #region Constructors
-        public HostBusAdapterListResponse()
-        {
-        }
-        #endregion
     }
 
     
@@ -22,25 +14,6 @@ namespace vDiskClient {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     public class StorageResourceAttachRequest
     {
-        #region Message Input Headers
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.galdalor.com/vdisk/v1")]
-        public VersionHeader VersionHeader;
-
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.galdalor.com/vdisk/v1")]
-        public ClientIdentificationHeader ClientIdentificationHeader;
-
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.galdalor.com/vdisk/v1")]
-        public GuestIdentificationHeader GuestIdentificationHeader;
-
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.galdalor.com/vdisk/v1")]
-        public AuthenticationHeader AuthenticationHeader;
-        #endregion
-
-        #region Constructors
-        public StorageResourceAttachRequest()
-        {
-        }
-        #endregion
     }
 
     
@@ -49,11 +22,6 @@ namespace vDiskClient {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     public class StorageResourceAttachResponse
     {
-        #region Constructors
-        public StorageResourceAttachResponse()
-        {
-        }
-        #endregion
     }
 
     
@@ -62,25 +30,6 @@ namespace vDiskClient {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     public class StorageResourceDetachRequest
     {
-        #region Message Input Headers
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.galdalor.com/vdisk/v1")]
-        public VersionHeader VersionHeader;
-
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.galdalor.com/vdisk/v1")]
-        public ClientIdentificationHeader ClientIdentificationHeader;
-
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.galdalor.com/vdisk/v1")]
-        public GuestIdentificationHeader GuestIdentificationHeader;
-
-        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.galdalor.com/vdisk/v1")]
-        public AuthenticationHeader AuthenticationHeader;
-        #endregion
-
-        #region Constructors
-        public StorageResourceDetachRequest()
-        {
-        }
-        #endregion
     }
 
     
@@ -89,12 +38,5 @@ namespace vDiskClient {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
     public class StorageResourceDetachResponse
     {
-        #region Constructors
-        public StorageResourceDetachResponse()
-        {
-        }
-        #endregion
     }
 }
-
-#pragma warning restore 1591

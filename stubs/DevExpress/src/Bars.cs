@@ -11,7 +11,6 @@ namespace DevExpress.XtraBars
 {
     public class BarManager : Component
     {
-        public BarManager() { }
         public BarManager(IContainer container) { if (container != null) container.Add(this); }
 
         public BarManagerItems Items { get; } = new BarManagerItems();
@@ -54,7 +53,6 @@ namespace DevExpress.XtraBars
         readonly List<BarItem> links = new List<BarItem>();
         ContextMenuStrip strip;
 
-        public PopupMenu() { }
         public PopupMenu(IContainer container) { if (container != null) container.Add(this); }
 
         public BarManager Manager { get; set; }

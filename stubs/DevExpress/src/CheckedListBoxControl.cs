@@ -24,7 +24,6 @@ namespace DevExpress.XtraEditors
             list.ItemHeight = Math.Max(CheckSize + 4, Font.Height + 2);
             list.DrawItem += List_DrawItem;
             list.MouseClick += List_MouseClick;
-            list.KeyPress += List_KeyPress;
             Controls.Add(list);
             AppearanceBinder.Bind(Appearance, list);
         }
@@ -89,15 +88,6 @@ namespace DevExpress.XtraEditors
             Rectangle bounds = list.GetItemRectangle(index);
             if (CheckOnClick || e.X < bounds.X + CheckSize + 4)
                 Toggle(index);
-        }
-
-        void List_KeyPress(object sender, KeyPressEventArgs e)
-        {
-            if (e.KeyChar == ' ')
-            {
-                Toggle(list.SelectedIndex);
-                e.Handled = true;
-            }
         }
 
         void List_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)

@@ -49,10 +49,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 imageAlignment = value;
-                ImageAlign = value == HorzAlignment.Center ? ContentAlignment.MiddleCenter
-                    : value == HorzAlignment.Far ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft;
-                if (value != HorzAlignment.Center)
-                    TextImageRelation = TextImageRelation.ImageBeforeText;
+                ImageAlign = value == HorzAlignment.Center ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
             }
         }
     }

@@ -11,27 +11,22 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum BorderStyles { Default, NoBorder, Simple, Flat }
 
-    public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, Ellipsis, Combo, Minus, Plus, OK, Delete, Undo, Redo, Search, Clear }
+    public enum ButtonPredefines { Combo }
 
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
-    public enum ExceptionMode { Default, DisplayError, ThrowException, NoAction, Ignore }
+    public enum ExceptionMode { Default, DisplayError, NoAction, Ignore }
 
     /// <summary>A button of a button editor; the stand-in editors draw their own drop-down or spin buttons.</summary>
     public class EditorButton
     {
-        public EditorButton() : this(ButtonPredefines.Ellipsis) { }
-        public EditorButton(ButtonPredefines kind) { Kind = kind; }
-
-        internal ButtonPredefines Kind { get; private set; }
+        public EditorButton() { }
+        public EditorButton(ButtonPredefines kind) { }
     }
 
-    public class EditorButtonCollection : List<EditorButton>
-    {
-        public new void AddRange(IEnumerable<EditorButton> buttons) { base.AddRange(buttons); }
-    }
+    public class EditorButtonCollection : List<EditorButton> { }
 
     /// <summary>
     /// The items of a combo box editor. When the editor is a control, the items are the control's own list, so
@@ -147,7 +142,7 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Mask
 {
-    public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
+    public enum MaskType { None, RegEx }
 
     public class MaskProperties
     {
@@ -157,9 +152,7 @@ namespace DevExpress.XtraEditors.Mask
         /// <summary>Whether the text is allowed by the mask; only regular-expression masks restrict input.</summary>
         internal bool Accepts(string text)
         {
-            if (MaskType != MaskType.RegEx && MaskType != MaskType.Regular)
-                return true;
-            if (string.IsNullOrEmpty(EditMask))
+            if (MaskType != MaskType.RegEx || string.IsNullOrEmpty(EditMask))
                 return true;
             return System.Text.RegularExpressions.Regex.IsMatch(text ?? "", "^(?:" + EditMask + ")$");
         }
@@ -180,6 +173,14 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>The editor control these settings belong to, if any.</summary>
         internal Control OwnerEdit;
 
+        /// <summary>Applies a setting to the editor control, when these settings belong to one of type T.</summary>
+        internal void ToEdit<T>(Action<T> apply) where T : Control
+        {
+            T edit = OwnerEdit as T;
+            if (edit != null)
+                apply(edit);
+        }
+
         public virtual void BeginInit() { }
         public virtual void EndInit() { }
     }
@@ -197,25 +198,13 @@ namespace DevExpress.XtraEditors.Repository
         public int MaxLength
         {
             get { return maxLength; }
-            set
-            {
-                maxLength = value;
-                TextBox box = OwnerEdit as TextBox;
-                if (box != null)
-                    box.MaxLength = value > 0 ? value : 32767;
-            }
+            set { maxLength = value; ToEdit<TextBox>(box => box.MaxLength = value > 0 ? value : 32767); }
         }
 
         public char PasswordChar
         {
             get { return passwordChar; }
-            set
-            {
-                passwordChar = value;
-                TextBox box = OwnerEdit as TextBox;
-                if (box != null)
-                    box.PasswordChar = value;
-            }
+            set { passwordChar = value; ToEdit<TextBox>(box => box.PasswordChar = value); }
         }
 
         /// <summary>Raised when the value in an editor using these settings changes.</summary>
@@ -253,22 +242,14 @@ namespace DevExpress.XtraEditors.Repository
             set
             {
                 textEditStyle = value;
-                ComboBox box = OwnerEdit as ComboBox;
-                if (box != null)
-                    box.DropDownStyle = value == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+                ToEdit<ComboBox>(box => box.DropDownStyle = value == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList);
             }
         }
 
         public bool Sorted
         {
             get { return sorted; }
-            set
-            {
-                sorted = value;
-                ComboBox box = OwnerEdit as ComboBox;
-                if (box != null)
-                    box.Sorted = value;
-            }
+            set { sorted = value; ToEdit<ComboBox>(box => box.Sorted = value); }
         }
 
         internal void Attach(ComboBox box)
@@ -287,20 +268,16 @@ namespace DevExpress.XtraEditors.Repository
 
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
 
-        /// <summary>A numeric format such as "f1" or "n2"; its digit count sets the decimal places shown.</summary>
+        /// <summary>A fixed-point format such as "f1"; its digit count sets the decimal places shown.</summary>
         public string EditMask
         {
             get { return editMask; }
             set
             {
                 editMask = value ?? "";
-                NumericUpDown spin = OwnerEdit as NumericUpDown;
                 int places;
-                if (spin != null && editMask.Length > 1 && "fFnN".IndexOf(editMask[0]) >= 0 && int.TryParse(editMask.Substring(1), out places))
-                {
-                    spin.DecimalPlaces = places;
-                    spin.ThousandsSeparator = char.ToLower(editMask[0]) == 'n';
-                }
+                if (editMask.Length > 1 && char.ToLower(editMask[0]) == 'f' && int.TryParse(editMask.Substring(1), out places))
+                    ToEdit<NumericUpDown>(spin => spin.DecimalPlaces = places);
             }
         }
     }
@@ -312,12 +289,7 @@ namespace DevExpress.XtraEditors.Repository
         public string Caption
         {
             get { return caption; }
-            set
-            {
-                caption = value ?? "";
-                if (OwnerEdit != null)
-                    OwnerEdit.Text = caption;
-            }
+            set { caption = value ?? ""; ToEdit<CheckBox>(box => box.Text = caption); }
         }
 
         internal void Attach(CheckBox box)
@@ -345,25 +317,13 @@ namespace DevExpress.XtraEditors.Repository
         public int Minimum
         {
             get { return minimum; }
-            set
-            {
-                minimum = value;
-                ProgressBar bar = OwnerEdit as ProgressBar;
-                if (bar != null)
-                    bar.Minimum = value;
-            }
+            set { minimum = value; ToEdit<ProgressBar>(bar => bar.Minimum = value); }
         }
 
         public int Maximum
         {
             get { return maximum; }
-            set
-            {
-                maximum = value;
-                ProgressBar bar = OwnerEdit as ProgressBar;
-                if (bar != null)
-                    bar.Maximum = value;
-            }
+            set { maximum = value; ToEdit<ProgressBar>(bar => bar.Maximum = value); }
         }
     }
 
@@ -376,26 +336,17 @@ namespace DevExpress.XtraEditors.Repository
         public int MarqueeAnimationSpeed
         {
             get { return speed; }
-            set
-            {
-                speed = value;
-                ProgressBar bar = OwnerEdit as ProgressBar;
-                if (bar != null)
-                    bar.MarqueeAnimationSpeed = value;
-            }
+            set { speed = value; ToEdit<ProgressBar>(bar => bar.MarqueeAnimationSpeed = value); }
         }
     }
 
     /// <summary>The repository items of a grid.</summary>
-    public class RepositoryItemCollection : List<RepositoryItem>
-    {
-        public new void AddRange(IEnumerable<RepositoryItem> range) { base.AddRange(range); }
-    }
+    public class RepositoryItemCollection : List<RepositoryItem> { }
 }
 
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
-    public enum ErrorType { None, Default, Information, Warning, Critical, User1, User2, User3, User4, User5, User6, User7, User8, User9 }
+    public enum ErrorType { Critical }
 
     /// <summary>Shows an error icon with its text beside a control.</summary>
     public class DXErrorProvider : ErrorProvider

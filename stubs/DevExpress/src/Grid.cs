@@ -117,7 +117,6 @@ namespace DevExpress.XtraGrid.Columns
     {
         string caption = "", toolTip = "";
         int width;
-        bool visible = true;
         RepositoryItem columnEdit;
         internal GridView View;
         internal DataGridViewColumn Column;
@@ -129,10 +128,8 @@ namespace DevExpress.XtraGrid.Columns
         }
 
         public string FieldName { get; set; } = "";
-        public string Name { get; set; } = "";
         public string Caption { get { return caption; } set { caption = value ?? ""; Apply(); } }
         public int Width { get { return Column != null ? Column.Width : width; } set { width = value; Apply(); } }
-        public bool Visible { get { return visible; } set { visible = value; Apply(); } }
         public string ToolTip { get { return toolTip; } set { toolTip = value ?? ""; Apply(); } }
         /// <summary>The column rows are grouped by; the stand-in shows rows ungrouped.</summary>
         public int GroupIndex { get; set; } = -1;
@@ -156,7 +153,6 @@ namespace DevExpress.XtraGrid.Columns
             if (Column == null || View == null)
                 return;
             Column.HeaderText = caption;
-            Column.Visible = visible;
             Column.ToolTipText = toolTip;
             Column.ReadOnly = !View.OptionsBehavior.Editable || !OptionsColumn.AllowEdit || View.IsReadOnlyField(FieldName);
             Column.SortMode = View.OptionsCustomization.AllowSort && !(Column is DataGridViewComboBoxColumn) ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
@@ -218,14 +214,12 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class CellValueChangedEventArgs : EventArgs
     {
-        internal CellValueChangedEventArgs(int rowHandle, GridColumn column, object value)
+        internal CellValueChangedEventArgs(GridColumn column, object value)
         {
-            RowHandle = rowHandle;
             Column = column;
             Value = value;
         }
 
-        public int RowHandle { get; private set; }
         public GridColumn Column { get; private set; }
         public object Value { get; private set; }
     }
@@ -266,7 +260,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+    public enum DrawFocusRectStyle { None, CellFocus, RowFocus }
 
     public enum GridMultiSelectMode { RowSelect, CellSelect }
 
@@ -448,7 +442,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 GridColumn column = new GridColumn();
                 column.FieldName = dataColumn.ColumnName;
-                column.Name = "col" + dataColumn.ColumnName;
                 column.Caption = dataColumn.Caption;
                 column.View = this;
                 columns.Add(column);
@@ -713,7 +706,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (edit != null)
                 edit.RaiseEditValueChanged(control);
             if (CellValueChanging != null)
-                CellValueChanging(this, new CellValueChangedEventArgs(Table.CurrentCell.RowIndex, column, control.Text));
+                CellValueChanging(this, new CellValueChangedEventArgs(column, control.Text));
         }
 
         void Table_CurrentCellDirtyStateChanged(object sender, EventArgs e)
@@ -761,7 +754,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             modifiedRow = e.RowIndex;
             if (CellValueChanged != null)
-                CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, ColumnOf(Table.Columns[e.ColumnIndex]), Table.Rows[e.RowIndex].Cells[e.ColumnIndex].Value));
+                CellValueChanged(this, new CellValueChangedEventArgs(ColumnOf(Table.Columns[e.ColumnIndex]), Table.Rows[e.RowIndex].Cells[e.ColumnIndex].Value));
         }
 
         void Table_CellEndEdit(object sender, DataGridViewCellEventArgs e)

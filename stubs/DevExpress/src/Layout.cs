@@ -40,7 +40,7 @@ namespace DevExpress.XtraLayout
     using Padding = DevExpress.XtraLayout.Utils.Padding;
     using LayoutType = DevExpress.XtraLayout.Utils.LayoutType;
 
-    public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
+    public enum SizeConstraintsType { Default, Custom }
 
     public abstract class BaseLayoutItem : Component, ISupportInitialize
     {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraNavBar
 {
-    public enum NavBarGroupStyle { Default, LargeIconsText, SmallIconsText, LargeIconsList, SmallIconsList, ControlContainer }
+    public enum NavBarGroupStyle { Default, ControlContainer }
 
     public class NavBarGroup : Component
     {

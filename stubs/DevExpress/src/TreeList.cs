@@ -1,6 +1,6 @@
 // Stands in for DevExpress (DevExpress.XtraTreeList): a multi-column tree drawn on a System.Windows.Forms.Control,
 // with column headers (click to sort, drag an edge to resize, right-click for the column menu), expandable nodes
-// with images, keyboard and mouse focus, scrolling, a column chooser and the layout kept in the registry.
+// with images, mouse focus, scrolling, a column chooser and the layout kept in the registry.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,9 +18,9 @@ using Microsoft.Win32;
 
 namespace DevExpress.XtraTreeList
 {
-    public enum TreeListState { Regular, Editing, ColumnSizing, ColumnDragging, NodePressed }
+    public enum TreeListState { Regular, ColumnSizing }
 
-    public enum HitInfoType { None, Empty, Cell, Column, ColumnEdge, RowIndicator, Button, SelectImage, Row, VScrollBar, HScrollBar }
+    public enum HitInfoType { None, Empty, Cell, Column, ColumnEdge, RowIndicator, Button, Row }
 
     public class TreeListHitInfo
     {
@@ -486,26 +486,37 @@ namespace DevExpress.XtraTreeList
         public int TopVisibleNodeIndex
         {
             get { return vScroll.Visible ? vScroll.Value : 0; }
-            set
-            {
-                if (!vScroll.Visible)
-                    return;
-                int max = Math.Max(0, vScroll.Maximum - vScroll.LargeChange + 1);
-                vScroll.Value = Math.Max(0, Math.Min(max, value));
-            }
+            set { ScrollTo(vScroll, value); }
         }
 
         /// <summary>The horizontal scroll position in pixels.</summary>
         public int LeftCoord
         {
             get { return hScroll.Visible ? hScroll.Value : 0; }
-            set
+            set { ScrollTo(hScroll, value); }
+        }
+
+        static void ScrollTo(ScrollBar bar, int value)
+        {
+            if (bar.Visible)
+                bar.Value = Math.Max(0, Math.Min(Math.Max(0, bar.Maximum - bar.LargeChange + 1), value));
+        }
+
+        /// <summary>Shows a scroll bar over a total of which a page is in view, or hides it at 0.</summary>
+        static void SetScrollRange(ScrollBar bar, bool needed, int total, int page, int step)
+        {
+            bar.Visible = needed;
+            if (!needed)
             {
-                if (!hScroll.Visible)
-                    return;
-                int max = Math.Max(0, hScroll.Maximum - hScroll.LargeChange + 1);
-                hScroll.Value = Math.Max(0, Math.Min(max, value));
+                bar.Value = 0;
+                return;
             }
+            bar.Minimum = 0;
+            bar.LargeChange = page;
+            bar.SmallChange = step;
+            bar.Maximum = Math.Max(0, total - 1);
+            if (bar.Value > Math.Max(0, total - page))
+                bar.Value = Math.Max(0, total - page);
         }
 
         void UpdateScrollBars()
@@ -520,35 +531,8 @@ namespace DevExpress.XtraTreeList
             bool needV = rowCount > page;
             if (needV && !needH)
                 needH = TotalColumnWidth > dataWidth - vScroll.Width;
-            vScroll.Visible = needV;
-            if (needV)
-            {
-                vScroll.Minimum = 0;
-                vScroll.LargeChange = page;
-                vScroll.SmallChange = 1;
-                vScroll.Maximum = Math.Max(0, rowCount - 1);
-                if (vScroll.Value > Math.Max(0, rowCount - page))
-                    vScroll.Value = Math.Max(0, rowCount - page);
-            }
-            else
-            {
-                vScroll.Value = 0;
-            }
-            hScroll.Visible = needH;
-            if (needH)
-            {
-                int visibleWidth = Math.Max(1, dataWidth - (needV ? vScroll.Width : 0));
-                hScroll.Minimum = 0;
-                hScroll.LargeChange = visibleWidth;
-                hScroll.SmallChange = 20;
-                hScroll.Maximum = Math.Max(0, TotalColumnWidth - 1);
-                if (hScroll.Value > Math.Max(0, TotalColumnWidth - visibleWidth))
-                    hScroll.Value = Math.Max(0, TotalColumnWidth - visibleWidth);
-            }
-            else
-            {
-                hScroll.Value = 0;
-            }
+            SetScrollRange(vScroll, needV, rowCount, page, 1);
+            SetScrollRange(hScroll, needH, TotalColumnWidth, Math.Max(1, dataWidth - (needV ? vScroll.Width : 0)), 20);
         }
 
         protected override void OnResize(EventArgs e)
@@ -722,7 +706,7 @@ namespace DevExpress.XtraTreeList
 
         #endregion
 
-        #region Mouse and keyboard
+        #region Mouse
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -791,7 +775,7 @@ namespace DevExpress.XtraTreeList
             {
                 TreeListHitInfo hit = CalcHitInfo(e.Location);
                 if (hit.HitInfoType == HitInfoType.Column || hit.HitInfoType == HitInfoType.ColumnEdge)
-                    ShowColumnMenu(hit.Column, e.Location);
+                    ShowColumnMenu(e.Location);
             }
             base.OnMouseUp(e);
         }
@@ -810,63 +794,6 @@ namespace DevExpress.XtraTreeList
             TopVisibleNodeIndex -= e.Delta / 40;
         }
 
-        protected override bool IsInputKey(Keys keyData)
-        {
-            switch (keyData & Keys.KeyCode)
-            {
-                case Keys.Up:
-                case Keys.Down:
-                case Keys.Left:
-                case Keys.Right:
-                case Keys.Home:
-                case Keys.End:
-                case Keys.PageUp:
-                case Keys.PageDown:
-                    return true;
-            }
-            return base.IsInputKey(keyData);
-        }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            base.OnKeyDown(e);
-            if (e.Handled)
-                return;
-            List<TreeListNode> visible = VisibleRows;
-            if (visible.Count == 0)
-                return;
-            int index = focusedNode == null ? -1 : visible.IndexOf(focusedNode);
-            switch (e.KeyCode)
-            {
-                case Keys.Down: index = Math.Min(visible.Count - 1, index + 1); break;
-                case Keys.Up: index = Math.Max(0, index - 1); break;
-                case Keys.PageDown: index = Math.Min(visible.Count - 1, index + RowsPerPage); break;
-                case Keys.PageUp: index = Math.Max(0, index - RowsPerPage); break;
-                case Keys.Home: index = 0; break;
-                case Keys.End: index = visible.Count - 1; break;
-                case Keys.Right:
-                case Keys.Add:
-                    if (focusedNode != null && focusedNode.HasChildren && !focusedNode.Expanded)
-                        focusedNode.Expanded = true;
-                    else if (focusedNode != null && focusedNode.Expanded && focusedNode.Nodes.Count > 0)
-                        index = index + 1;
-                    break;
-                case Keys.Left:
-                case Keys.Subtract:
-                    if (focusedNode != null && focusedNode.Expanded)
-                        focusedNode.Expanded = false;
-                    else if (focusedNode != null && focusedNode.ParentNode != null)
-                        index = visible.IndexOf(focusedNode.ParentNode);
-                    break;
-                default:
-                    return;
-            }
-            e.Handled = true;
-            visible = VisibleRows;
-            if (index >= 0 && index < visible.Count)
-                SetFocus(visible[index], true);
-        }
-
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
@@ -879,16 +806,10 @@ namespace DevExpress.XtraTreeList
             Invalidate();
         }
 
-        /// <summary>The column header menu: sorting and the column chooser; ShowTreeListMenu may change it first.</summary>
-        void ShowColumnMenu(TreeListColumn column, Point location)
+        /// <summary>The column header menu: the column chooser; ShowTreeListMenu may change it first.</summary>
+        void ShowColumnMenu(Point location)
         {
             DXPopupMenu menu = new DXPopupMenu();
-            if (column != null)
-            {
-                menu.Items.Add(new DXMenuItem("Sort Ascending", delegate { SortBy(column, SortOrder.Ascending); }));
-                menu.Items.Add(new DXMenuItem("Sort Descending", delegate { SortBy(column, SortOrder.Descending); }));
-                menu.Items.Add(new DXMenuItem("Clear Sorting", delegate { SortBy(column, SortOrder.None); }));
-            }
             menu.Items.Add(new DXMenuItem("Column Chooser", delegate { ColumnsCustomization(); }));
             if (ShowTreeListMenu != null)
                 ShowTreeListMenu(this, new TreeListMenuEventArgs(menu));

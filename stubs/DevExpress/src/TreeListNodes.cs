@@ -87,17 +87,13 @@ namespace DevExpress.XtraTreeList.Nodes
             return value == null ? "" : value.ToString();
         }
 
-        /// <summary>Sets a cell; the column is given as a TreeListColumn, its field name or its index.</summary>
+        /// <summary>Sets a cell; the column is given as a TreeListColumn or its field name.</summary>
         public void SetValue(object columnId, object value)
         {
-            int index = -1;
             TreeListColumn column = columnId as TreeListColumn;
-            if (column != null)
-                index = column.AbsoluteIndex;
-            else if (columnId is string && TreeList != null && TreeList.Columns[(string)columnId] != null)
-                index = TreeList.Columns[(string)columnId].AbsoluteIndex;
-            else if (columnId is int)
-                index = (int)columnId;
+            if (column == null && columnId is string && TreeList != null)
+                column = TreeList.Columns[(string)columnId];
+            int index = column == null ? -1 : column.AbsoluteIndex;
             if (index < 0)
                 return;
             if (index >= values.Length)
@@ -284,7 +280,6 @@ namespace DevExpress.XtraTreeList.Columns
 
         internal TreeListColumnCollection(TreeList treeList) { this.treeList = treeList; }
 
-        public int Count { get { return columns.Count; } }
         public TreeListColumn this[int index] { get { return columns[index]; } }
 
         /// <summary>The column bound to a field (or, failing that, of that name), or null.</summary>
@@ -327,8 +322,5 @@ namespace DevExpress.XtraTreeList.StyleFormatConditions
     {
     }
 
-    public class StyleFormatConditionCollection : List<StyleFormatCondition>
-    {
-        public new void AddRange(IEnumerable<StyleFormatCondition> conditions) { base.AddRange(conditions); }
-    }
+    public class StyleFormatConditionCollection : List<StyleFormatCondition> { }
 }

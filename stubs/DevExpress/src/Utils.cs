@@ -8,13 +8,13 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { True, Default }
 
-    public enum FormatType { None, Numeric, DateTime, Custom }
+    public enum FormatType { Numeric }
 
-    public enum HorzAlignment { Default, Near, Center, Far }
+    public enum HorzAlignment { Default, Center }
 
-    public enum GroupElementLocation { Default, BeforeText, AfterText }
+    public enum GroupElementLocation { Default, AfterText }
 
     /// <summary>Display or edit format of an editor.</summary>
     public class FormatInfo
@@ -52,25 +52,18 @@ namespace DevExpress.Utils
         }
     }
 
-    /// <summary>Super tips are not shown; the controller only keeps the tip per control.</summary>
+    /// <summary>Super tips are a look only; they are not shown.</summary>
     public class ToolTipController : Component
     {
-        readonly System.Collections.Generic.Dictionary<Control, object> tips = new System.Collections.Generic.Dictionary<Control, object>();
-
-        public ToolTipController() { }
         public ToolTipController(IContainer container) { if (container != null) container.Add(this); }
 
-        public void SetSuperTip(Control control, object superTip)
-        {
-            if (superTip == null) tips.Remove(control); else tips[control] = superTip;
-        }
+        public void SetSuperTip(Control control, object superTip) { }
     }
 
     /// <summary>A small modeless "please wait" window, shown as soon as it is created.</summary>
     public class WaitDialogForm : Form
     {
         readonly Label captionLabel = new Label();
-        readonly LookAndFeel.UserLookAndFeel lookAndFeel = new LookAndFeel.UserLookAndFeel();
 
         public WaitDialogForm(string caption, string title, Size size)
         {
@@ -95,7 +88,7 @@ namespace DevExpress.Utils
             set { captionLabel.Text = value; captionLabel.Refresh(); }
         }
 
-        public LookAndFeel.UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
+        public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
     }
 }
 
@@ -143,7 +136,7 @@ namespace DevExpress.Utils.Menu
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
+    public enum LookAndFeelStyle { Flat, Office2003, Skin }
 
     /// <summary>Skin and style settings; stored only.</summary>
     public class UserLookAndFeel
@@ -157,7 +150,6 @@ namespace DevExpress.LookAndFeel
 
     public class DefaultLookAndFeel : Component
     {
-        public DefaultLookAndFeel() { }
         public DefaultLookAndFeel(IContainer container) { if (container != null) container.Add(this); }
 
         public UserLookAndFeel LookAndFeel { get { return UserLookAndFeel.Default; } }
@@ -184,6 +176,8 @@ namespace DevExpress.UserSkins
 
 namespace DevExpress.Data
 {
-    /// <summary>Column data kinds (the snap-in imports this namespace without using its types).</summary>
-    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+    /// <summary>Placeholder of a namespace the snap-in imports without using its types.</summary>
+    public class UnboundColumnType
+    {
+    }
 }

@@ -395,7 +395,7 @@ namespace MmcHost
         }
 
         /// <summary>Calls OnExpand the first time a node is expanded or selected.</summary>
-        public void ExpandScopeNode(ScopeNode node)
+        private void ExpandScopeNode(ScopeNode node)
         {
             if (!expanded.Add(node))
             {
@@ -661,7 +661,7 @@ namespace MmcHost
         }
 
         /// <summary>The Refresh verb of a view's selection: the view's OnRefresh.</summary>
-        public void RefreshView(FormView view)
+        private void RefreshView(FormView view)
         {
             AsyncStatus status = NewStatus();
             RunSnapInCall("Refreshing the view failed", () => view.DoRefresh(status));
@@ -705,17 +705,13 @@ namespace MmcHost
             {
                 text = text.Length > 0 ? status.Title + ": " + text : status.Title;
             }
-            if (!status.IsRunning && !status.Succeeded)
-            {
-                text += " (failed)";
-            }
             if (status.IsRunning)
             {
                 ShowStatus(text, status.WorkProcessed, status.TotalWork);
             }
             else
             {
-                ShowStatus(text, -1, -1);
+                ShowStatus(status.Succeeded ? text : text + " (failed)", -1, -1);
             }
         }
 

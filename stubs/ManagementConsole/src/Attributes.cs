@@ -1,21 +1,19 @@
 // Stands in for MMC 3.0 (Microsoft.ManagementConsole): the attributes that describe a snap-in and
-// its node types. MmcHost finds the snap-in class through SnapInSettingsAttribute.
+// its node types. MmcHost finds the snap-in class through SnapInSettingsAttribute. The guids serve
+// MMC's registration, which is not rebuilt, so they are not kept.
 using System;
 
 namespace Microsoft.ManagementConsole
 {
     /// <summary>
-    /// Marks the snap-in class and gives its identity and the texts MMC shows for it.
+    /// Marks the snap-in class and gives the texts MMC shows for it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class SnapInSettingsAttribute : Attribute
     {
         public SnapInSettingsAttribute(string guid)
         {
-            Guid = new Guid(guid);
         }
-
-        public Guid Guid { get; private set; }
 
         public string DisplayName { get; set; }
 
@@ -30,10 +28,7 @@ namespace Microsoft.ManagementConsole
     {
         public PublishesNodeTypeAttribute(string guid)
         {
-            Guid = new Guid(guid);
         }
-
-        public Guid Guid { get; private set; }
     }
 
     /// <summary>
@@ -44,10 +39,7 @@ namespace Microsoft.ManagementConsole
     {
         public NodeTypeAttribute(string guid)
         {
-            Guid = new Guid(guid);
         }
-
-        public Guid Guid { get; private set; }
 
         public string Description { get; set; }
     }

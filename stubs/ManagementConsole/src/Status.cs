@@ -30,11 +30,6 @@ namespace Microsoft.ManagementConsole
             get { lock (sync) { return manualCompletion; } }
         }
 
-        internal bool IsCompleted
-        {
-            get { lock (sync) { return completed; } }
-        }
-
         /// <summary>The call that received this status no longer ends the work when it returns;
         /// Complete does.</summary>
         public void EnableManualCompletion()

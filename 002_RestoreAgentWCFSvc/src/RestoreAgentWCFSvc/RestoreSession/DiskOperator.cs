@@ -14,10 +14,6 @@ namespace RestoreAgentWCFSvc.RestoreSession
     /// </summary>
     public class DiskOperator
     {
-        public DiskOperator()
-        {
-        }
-
         public HyperVisorVisibleVDiskCloneInfo Mount(string backupId, VDiskIdentifier vDiskId, string mountPoint)
         {
             LogUtility.WriteInfo("Mounting disk <{0}> of backup <{1}> at <{2}>", vDiskId.Value, backupId, mountPoint);

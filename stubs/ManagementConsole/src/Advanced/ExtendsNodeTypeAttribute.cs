@@ -1,5 +1,5 @@
 // Stands in for MMC 3.0 (Microsoft.ManagementConsole.Advanced): the attribute naming a node type
-// that a namespace extension hangs its nodes under.
+// that a namespace extension hangs its nodes under (MmcHost plays that node; the guid is not kept).
 using System;
 
 namespace Microsoft.ManagementConsole.Advanced
@@ -9,9 +9,6 @@ namespace Microsoft.ManagementConsole.Advanced
     {
         public ExtendsNodeTypeAttribute(string guid)
         {
-            Guid = new Guid(guid);
         }
-
-        public Guid Guid { get; private set; }
     }
 }
