@@ -18,21 +18,7 @@ namespace RestoreAgentHost
         public static int Main(string[] args)
         {
             int port = int.Parse(args.Length > 0 ? args[0] : ConfigurationManager.AppSettings["RestoreAgentPort"]);
-            ServiceHost host = Start(port);
-            Console.WriteLine("Restore agent listening at {0}. Press Ctrl+C to stop.", host.Description.Endpoints[0].Address);
-
-            ManualResetEvent stop = new ManualResetEvent(false);
-            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-            stop.WaitOne();
-
-            Stop(host);
-            return 0;
-        }
-
-        public static ServiceHost Start(int port)
-        {
             LogUtility.GetUniqueInstance("RestoreAgent.log");
-            LogUtility.WriteInfo("Restore agent starting on port {0}.", port);
             Singleton<RestoreAgentWCFSvc.RestoreSession.RestoreSession>.Instance.Startup();
 
             ServiceHost host = new ServiceHost(typeof(RestoreAgent));
@@ -40,15 +26,16 @@ namespace RestoreAgentHost
             host.AddServiceEndpoint(typeof(IRestoreAgent), new NetTcpBinding(SecurityMode.None),
                 string.Format("net.tcp://127.0.0.1:{0}/RestoreAgentWCFSvc/RestoreAgent", port));
             host.Open();
-            return host;
-        }
+            Console.WriteLine("Restore agent listening at {0}. Press Ctrl+C to stop.", host.Description.Endpoints[0].Address);
 
-        public static void Stop(ServiceHost host)
-        {
+            ManualResetEvent stop = new ManualResetEvent(false);
+            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+            stop.WaitOne();
+
             host.Close();
             Singleton<RestoreAgentWCFSvc.RestoreSession.RestoreSession>.Instance.Shutdown();
             Singleton<RestoreAgentWCFSvc.RestoreSession.RestoreSession>.Instance.Dispose();
-            LogUtility.WriteInfo("Restore agent stopped.");
+            return 0;
         }
     }
 }

@@ -59,6 +59,7 @@ namespace SnapDriveService
         public static ServiceHost Start(ServiceState state, string port)
         {
             SDAPIServiceHost host = new SDAPIServiceHost(new SnapDriveServiceStandIn(state, port));
+            host.Description.Behaviors.Add(new SDResultFaultBehavior());
             // Each snap-in keeps a session open per contract, more than the default limit of ten.
             ServiceThrottlingBehavior throttle = new ServiceThrottlingBehavior();
             throttle.MaxConcurrentSessions = 1000;

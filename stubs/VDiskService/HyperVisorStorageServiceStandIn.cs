@@ -1,7 +1,9 @@
 // Stand-in for the vDisk web service the restore agent calls (the hypervisor's storage service,
 // not rebuilt). It serves the operations the agent calls from state kept in memory: the guests,
 // disks, access permissions and backups of its inventory file, and the clones and long-running
-// operations the calls create. Operations the agent does not call answer UnsupportedOperation.
+// operations the calls create. The other operations answer UnsupportedOperation: the agent calls
+// none of them from a method a job reaches (SourceVMInfoOnline's backup create, restore, query,
+// rename and delete and its version lookup call some, but nothing calls those methods).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using RestoreAgentUtils;
 using Xunit;
@@ -39,7 +41,10 @@ namespace Libraries.Tests
 
         public WcfExecutorTests()
         {
-            int port = new Random().Next(20000, 40000);
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
             address = new EndpointAddress("net.tcp://127.0.0.1:" + port + "/calc");
             host = new ServiceHost(service);
             host.AddServiceEndpoint(typeof(ICalculator), new NetTcpBinding(SecurityMode.None), address.Uri);

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using RestoreAgentWCFSvc;
 using VDiskService;
@@ -22,13 +24,13 @@ namespace RestoreAgent.Tests
 
         public AgentFixture()
         {
-            int port = new Random().Next(20000, 40000);
-            VDiskPort = port;
-            ShortLivedVDiskPort = port + 1;
-            agentPort = port + 2;
             string dir = AppDomain.CurrentDomain.BaseDirectory;
+            // Each port is taken once the one before it is in use, so no two are the same.
+            VDiskPort = FreePort();
             vdisk = Program.Start(VDiskPort, Inventory.Load(Path.Combine(dir, "inventory.xml")), TimeSpan.FromHours(1));
+            ShortLivedVDiskPort = FreePort();
             shortLivedVDisk = Program.Start(ShortLivedVDiskPort, Inventory.Load(Path.Combine(dir, "inventory.xml")), TimeSpan.FromSeconds(2));
+            agentPort = FreePort();
 
             string host = Path.Combine(dir, "RestoreAgentHost.exe");
             bool mono = Type.GetType("Mono.Runtime") != null;
@@ -42,6 +44,15 @@ namespace RestoreAgent.Tests
             {
                 throw new InvalidOperationException("Restore agent did not start: " + line);
             }
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public IRestoreAgent Connect(IRestoreAgentCallBack callback)

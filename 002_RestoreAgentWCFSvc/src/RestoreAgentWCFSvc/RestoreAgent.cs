@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
-using GaldaLor.SnapManager;
 using RestoreAgentResources;
 using RestoreAgentUtils;
 using RestoreAgentWCFSvc.RestoreSession;
@@ -27,14 +26,12 @@ namespace RestoreAgentWCFSvc
         }
 
         /// <summary>
-        /// Tells every subscribed client that the disk expired; clients whose channel is no longer
-        /// open are dropped from the list first.
+        /// Tells every subscribed client that the disk expired.
         /// </summary>
         public static void CallClients(HyperVisorVisibleVDiskCloneInfo disk)
         {
             lock (s_Clients)
             {
-                s_Clients.RemoveAll(client => ((ICommunicationObject)client).State != CommunicationState.Opened);
                 foreach (IRestoreAgentCallBack client in s_Clients)
                 {
                     client.OnBackupExpired(disk);
@@ -124,7 +121,6 @@ namespace RestoreAgentWCFSvc
                     s_Clients.Add(client);
                 }
             }
-            LogUtility.WriteInfo("Client subscribed to expiration notices.");
         }
 
         public void RemoveFromServerCallBackList()
@@ -134,7 +130,6 @@ namespace RestoreAgentWCFSvc
             {
                 s_Clients.Remove(client);
             }
-            LogUtility.WriteInfo("Client removed from expiration notices.");
         }
 
         private static SourceVMInfo FindSourceVM(GuestIdentifier guest)

@@ -17,7 +17,7 @@ namespace Microsoft.ManagementConsole
 
         public string DisplayName { get; set; }
 
-        public string Description { get; set; }
+        public string Description;
     }
 
     /// <summary>
@@ -41,6 +41,6 @@ namespace Microsoft.ManagementConsole
         {
         }
 
-        public string Description { get; set; }
+        public string Description;
     }
 }

@@ -1,6 +1,6 @@
 // Stands in for MMC 3.0 (Microsoft.ManagementConsole): data shared between snap-ins under clipboard
-// format names. SharedData receives what the primary node publishes; WritableSharedData holds what
-// a node publishes itself.
+// format names. SharedData receives what the primary node publishes; WritableSharedData takes what
+// a node publishes itself, which no snap-in here extends, so it is not kept.
 using System;
 using System.Collections.Generic;
 
@@ -89,18 +89,12 @@ namespace Microsoft.ManagementConsole
     /// </summary>
     public class WritableSharedData
     {
-        private readonly List<WritableSharedDataItem> items = new List<WritableSharedDataItem>();
-
         internal WritableSharedData()
         {
         }
 
         public void Add(WritableSharedDataItem item)
         {
-            lock (items)
-            {
-                items.Add(item);
-            }
         }
     }
 }

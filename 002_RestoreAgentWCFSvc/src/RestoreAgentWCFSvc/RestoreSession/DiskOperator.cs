@@ -17,20 +17,8 @@ namespace RestoreAgentWCFSvc.RestoreSession
         public HyperVisorVisibleVDiskCloneInfo Mount(string backupId, VDiskIdentifier vDiskId, string mountPoint)
         {
             LogUtility.WriteInfo("Mounting disk <{0}> of backup <{1}> at <{2}>", vDiskId.Value, backupId, mountPoint);
-            bool createdFolder = PrepareMountPoint(mountPoint);
-            HyperVisorVisibleVDiskCloneInfo clonedDisk;
-            try
-            {
-                clonedDisk = CreateClone(backupId, vDiskId);
-            }
-            catch
-            {
-                if (createdFolder)
-                {
-                    VolumeMountPoint.DeleateDirectoryForMountPt(mountPoint);
-                }
-                throw;
-            }
+            PrepareMountPoint(mountPoint);
+            HyperVisorVisibleVDiskCloneInfo clonedDisk = CreateClone(backupId, vDiskId);
             clonedDisk.AccessPoint = mountPoint;
             LogUtility.WriteInfo("Disk <{0}> mounted at <{1}>", clonedDisk.ID.Value, mountPoint);
             return clonedDisk;
@@ -58,9 +46,9 @@ namespace RestoreAgentWCFSvc.RestoreSession
         }
 
         /// <summary>
-        /// Checks the mount point and creates its folder if missing; returns true if it did.
+        /// Checks the mount point and creates its folder if missing.
         /// </summary>
-        private static bool PrepareMountPoint(string mountPoint)
+        private static void PrepareMountPoint(string mountPoint)
         {
             if (string.IsNullOrEmpty(mountPoint))
             {
@@ -72,7 +60,7 @@ namespace RestoreAgentWCFSvc.RestoreSession
                 {
                     throw new RAException(MessageConstants.ERR_INVALID_MOUNT_POINT);
                 }
-                return false;
+                return;
             }
             if (VolumeMountPoint.DoesPathExixt(mountPoint))
             {
@@ -80,13 +68,12 @@ namespace RestoreAgentWCFSvc.RestoreSession
                 {
                     throw new RAException(MessageConstants.ERR_INVALID_MOUNT_POINT);
                 }
-                return false;
+                return;
             }
             if (!VolumeMountPoint.CreateDirectoryForMountPt(mountPoint))
             {
                 throw new RAException(MessageConstants.ERR_ON_ASSIGN_MOUNT_POINT);
             }
-            return true;
         }
     }
 }

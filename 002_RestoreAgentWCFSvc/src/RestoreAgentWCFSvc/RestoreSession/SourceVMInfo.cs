@@ -14,25 +14,15 @@ namespace RestoreAgentWCFSvc.RestoreSession
     public abstract class SourceVMInfo
     {
         private HyperVisorVisibleGuestInfo m_VMInfo;
-        private bool m_IsDestinationVM;
 
         protected SourceVMInfo(HyperVisorVisibleGuestInfo vmInfo, bool isDestinationVM)
         {
             m_VMInfo = vmInfo;
-            m_IsDestinationVM = isDestinationVM;
         }
 
         public HyperVisorVisibleGuestInfo VMInfo
         {
             get { return m_VMInfo; }
-        }
-
-        /// <summary>
-        /// True when this source VM is the guest the agent runs in.
-        /// </summary>
-        public bool IsDestinationVM
-        {
-            get { return m_IsDestinationVM; }
         }
 
         public abstract IEnumerable<Backup> GetBackups(out Exception exFromHyperVisor);

@@ -34,8 +34,7 @@ namespace RestoreAgentWCFSvc.RestoreSession
         public IEnumerable<SourceVMInfo> GetSourceVMs(out Exception exFromHyperVisor)
         {
             IEnumerable<HyperVisorVisibleGuestInfo> guestList;
-            int waterMark = GetSourceVMsInfo(out guestList, out exFromHyperVisor);
-            GaldaLor.SnapManager.LogUtility.WriteVerbose("Source VMs obtained, watermark {0}", waterMark);
+            GetSourceVMsInfo(out guestList, out exFromHyperVisor);
             return guestList.Select(guestInfo => CreateSourceVM(guestInfo)).ToList();
         }
 
