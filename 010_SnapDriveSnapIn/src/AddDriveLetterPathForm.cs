@@ -119,14 +119,6 @@ namespace SnapDriveSnapIn
             }
 
             string szFolder = folderText.Text.Trim();
-            // A folder is given with its drive, e.g. "C:\mnt\data".
-            if (szFolder.Length <= 3 || !char.IsLetter(szFolder[0]) || szFolder[1] != ':' || szFolder[2] != '\\')
-            {
-                XtraMessageBox.Show("Enter the full path of an empty folder, for example C:\\mnt\\data.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                DialogResult = DialogResult.None;
-                folderText.Focus();
-                return;
-            }
             if (!szFolder.EndsWith("\\"))
                 szFolder += "\\";
             strNewMount = szFolder;

@@ -114,9 +114,6 @@ namespace SnapDriveSnapIn
             string szSelected = pathList.SelectedItem as string;
             if (szSelected == null)
                 return;
-            if (XtraMessageBox.Show("Programs that rely on " + szSelected + " might not run correctly. Do you want to remove it?",
-                Text, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
-                return;
             szText = szSelected;
             UserActionType = ChangeDriveLetterUserActionType.DeleteOperation;
             DialogResult = DialogResult.OK;

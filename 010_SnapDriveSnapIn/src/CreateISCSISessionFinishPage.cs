@@ -37,7 +37,7 @@ namespace SnapDriveSnapIn
             summary.AppendLine();
             summary.AppendLine("Host: " + info.szComputerName);
             summary.AppendLine(SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_CREATEIS_STORAGE_231") + ": " + info.FilerName);
-            summary.AppendLine("Target: " + info.TargetPortalInfoList[0].TargetName);
+            summary.AppendLine("Target: " + info.TargetPortalInfoList.Find(p => p.bIsSelected).TargetName);
             summary.AppendLine("Host adapter: " + info.session.adapter.name);
             summary.AppendLine("Host portal: " + CreateISCSISessionPortalPage.PortalText(connection.initiator_portal));
             summary.AppendLine("Target portal: " + CreateISCSISessionPortalPage.PortalText(connection.target_portal));

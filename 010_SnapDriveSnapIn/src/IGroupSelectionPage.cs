@@ -96,7 +96,7 @@ namespace SnapDriveSnapIn
                 IGroupsHelpers.FilterIGroupsBySelectedInitiators(selectedInitiators, iGroups ?? new List<IGroupInformation>(), bGuestOS, bShared, bEsx, ref iGroupListItems);
                 foreach (IGroupListItem item in iGroupListItems)
                 {
-                    IGroupsCheckListBox.Items.Add(item.iGroupInfo.szIGroupName + "  (" + item.iGroupInfo.eIGroupType + ")", false);
+                    IGroupsCheckListBox.Items.Add(item.iGroupInfo.szIGroupName + "  (" + ManageIGroupListPage.TypeText(item.iGroupInfo.eIGroupType) + ")", false);
                 }
             }
             catch (Exception ex)

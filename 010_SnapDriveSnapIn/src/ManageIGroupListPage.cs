@@ -61,13 +61,17 @@ namespace SnapDriveSnapIn
                 {
                     initiators.Add(initiator.szName);
                 }
-                string szType = iGroup.iGroupInfo.eIGroupType == M_EInitiatorGroupType.eInitiatorGroupTypeFCP ? "FCP"
-                    : iGroup.iGroupInfo.eIGroupType == M_EInitiatorGroupType.eInitiatorGroupTypeISCSI ? "iSCSI"
-                    : SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_CREATEIS_UNKNOWN_485");
-                ListViewItem item = new ListViewItem(new string[] { iGroup.iGroupInfo.szIGroupName, szType, String.Join(", ", initiators.ToArray()) });
+                ListViewItem item = new ListViewItem(new string[] { iGroup.iGroupInfo.szIGroupName, TypeText(iGroup.iGroupInfo.eIGroupType), String.Join(", ", initiators.ToArray()) });
                 item.Tag = iGroup;
                 IGroupListView.Items.Add(item);
             }
+        }
+
+        internal static string TypeText(M_EInitiatorGroupType eType)
+        {
+            return eType == M_EInitiatorGroupType.eInitiatorGroupTypeFCP ? "FCP"
+                : eType == M_EInitiatorGroupType.eInitiatorGroupTypeISCSI ? "iSCSI"
+                : SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_CREATEIS_UNKNOWN_485");
         }
 
         private IGroupListItem GetSelectedIGroup()
@@ -84,9 +88,6 @@ namespace SnapDriveSnapIn
         {
             IGroupListItem iGroup = GetSelectedIGroup();
             if (iGroup == null)
-                return;
-            if (XtraMessageBox.Show("Are you sure you want to delete the initiator group " + iGroup.iGroupInfo.szIGroupName + "?",
-                    ManageIGroupMainWizard.szManageIGroupWizard, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
 
             RunAndRefresh(delegate(IiGroupManagementService service)

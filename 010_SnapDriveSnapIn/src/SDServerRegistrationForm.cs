@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using SDManagedInterfaces;
 using SDManagedResources;
 
 namespace SnapDriveSnapIn
@@ -50,12 +49,6 @@ namespace SnapDriveSnapIn
             {
                 XtraMessageBox.Show("Enter the port of the SnapDrive service, a number between 1 and 65535.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 portText.Focus();
-                return;
-            }
-            if (SnapDriveServerManager.GetUniqueInstance().DoesServerExist(szServerName))
-            {
-                XtraMessageBox.Show("The SnapDrive server " + szServerName + " is already managed.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                serverNameText.Focus();
                 return;
             }
 

@@ -139,13 +139,6 @@ namespace SnapDriveSnapIn
             if (handler != null)
                 handler();
         }
-
-        public void Fire_DeleteDummyNode(bool bFocusNext)
-        {
-            DeleteDummyNodeDelegate handler = DeleteDummyNode;
-            if (handler != null)
-                handler(bFocusNext);
-        }
         #endregion
 
         #region UI on the console thread

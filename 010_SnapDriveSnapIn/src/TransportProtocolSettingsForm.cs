@@ -125,12 +125,6 @@ namespace SnapDriveSnapIn
                     portText.Focus();
                     return null;
                 }
-                if (userNameText.Text.Trim().Length == 0)
-                {
-                    XtraMessageBox.Show("Enter the user name for the storage system.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    userNameText.Focus();
-                    return null;
-                }
                 tp.port = port;
                 tp.userName = userNameText.Text.Trim();
                 tp.password = passwordText.Text;

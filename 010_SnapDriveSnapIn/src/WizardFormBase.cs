@@ -88,12 +88,7 @@ namespace SnapDriveSnapIn
             {
                 if (defaultSideBarImage == null)
                 {
-                    Bitmap bitmap = new Bitmap(164, 276);
-                    using (Graphics g = Graphics.FromImage(bitmap))
-                    {
-                        g.Clear(Color.FromArgb(0, 103, 197));
-                    }
-                    defaultSideBarImage = bitmap;
+                    defaultSideBarImage = new Bitmap(164, 276);
                 }
                 return defaultSideBarImage;
             }

@@ -112,7 +112,7 @@ namespace SnapDriveSnapIn
                 IiSCSIManagementService iscsiService = (IiSCSIManagementService)IISCSIFabricServiceFactory.CreateInstance(sdServer).channel;
                 iscsiService.EstablishSession(
                     szComputerName,
-                    TargetPortalInfoList[0].TargetName,
+                    TargetPortalInfoList.Find(p => p.bIsSelected).TargetName,
                     session,
                     Authorization);
 

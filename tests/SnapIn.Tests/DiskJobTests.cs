@@ -147,7 +147,6 @@ namespace SnapIn.Tests
 
             // The new letter is removed again in the same session.
             c.Press(c.Open<ChangeDriveLetterPathForm>(c.DiskNode(disk.szDiskSerialNum), ActionItemConstants.actionChangeDriveLetterAndPath), "removeButton");
-            c.Answer("S:", DialogResult.Yes);
             c.WaitFor(() => c.ServiceDisks().Single(d => d.szDiskSerialNum == disk.szDiskSerialNum).MountPoints == "", false);
             c.WaitFor(() => !c.DiskNode(disk.szDiskSerialNum).DisplayName.Contains("S:"));
         }

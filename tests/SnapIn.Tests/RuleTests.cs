@@ -19,16 +19,6 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void AServerAlreadyManagedIsNotAddedAgain()
-        {
-            var form = c.Register("LOCALHOST", c.Port);
-            c.Press(form, "addButton");
-            Assert.Contains("already managed", c.Answer("already managed", DialogResult.OK));
-            c.Ui(() => form.Close());
-            Assert.Single(c.Ui(() => c.Root.Children.OfType<SnapDriveInstanceNode>().ToList()));
-        }
-
-        [Fact]
         public void AnUnreachableServerOffersOnlyRefreshAndRemoval()
         {
             var node = c.AddServer("127.0.0.1", SnapInConsole.FreePort());
