@@ -69,6 +69,28 @@ namespace SnapIn.Tests
         }
 
         [Fact]
+        public void Job14_AnEmptySnapshotNameKeepsTheDialogOpenForTheName()
+        {
+            VDInfo disk = c.NewDisk("lun14e", "J:");
+            var node = c.RefreshedDisk(disk.szDiskSerialNum);
+            c.Show<SnapDriveDiskRootCtrl>(node);
+            var form = c.Open<SnapCreateForm>(node, ActionItemConstants.actionCreateSnapshot);
+            var name = SnapInConsole.Get<TextEdit>(form, "SnapNameTextBox");
+            var ok = SnapInConsole.Get<SimpleButton>(form, "OKButton");
+            c.Ui(() => ok.PerformClick());
+            Assert.Equal(SDManagedResources.SDResourceAccessor.GetString(SDManagedResources.MessageConstants.IDS_DLG_ERR_SNAPNAME_NOENTRY),
+                c.Ui(() => SnapInConsole.Get<ErrorProvider>(form, "ErrorProvider").GetError(name)));
+            Assert.True(c.Ui(() => form.Visible));
+            c.Ui(() =>
+            {
+                name.Text = "snap14e";
+                ok.PerformClick();
+            });
+            c.WaitFor(() => Snapshots(disk.MountPoints).Contains("snap14e"), false);
+            c.Idle(node);
+        }
+
+        [Fact]
         public void Job14_RestoreADiskFromASnapshotAndConnectToASnapshot()
         {
             VDInfo disk = c.NewDisk("lun14r", "Y:");

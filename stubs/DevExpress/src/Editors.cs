@@ -3,6 +3,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -52,14 +53,34 @@ namespace DevExpress.XtraEditors
                 ImageAlign = value == HorzAlignment.Center ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
             }
         }
+
+        /// <summary>
+        /// As on .NET, the form holds the button's DialogResult while the Click handlers run and closes only after
+        /// them, not when one set it back to None. Mono's Form closes a modal form as soon as its DialogResult is
+        /// set, so the value goes into Mono's field until the handlers are done.
+        /// </summary>
+        protected override void OnClick(EventArgs e)
+        {
+            DialogResult result = DialogResult;
+            Form form = FindForm();
+            DialogResult = DialogResult.None;
+            if (form != null && result != DialogResult.None)
+                typeof(Form).GetField("dialog_result", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, result);
+            base.OnClick(e);
+            DialogResult = result;
+            if (form != null && form.DialogResult != DialogResult.None)
+                form.DialogResult = form.DialogResult;
+        }
     }
 
     public class LabelControl : Label
     {
         BorderStyles borderStyle = BorderStyles.Default;
 
+        /// <summary>Sized to its text, as the editor's label is unless the form sets AutoSize to false.</summary>
         public LabelControl()
         {
+            AutoSize = true;
             AppearanceBinder.Bind(Appearance, this);
         }
 

@@ -306,10 +306,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsView : ViewOptions
     {
-        bool evenRow, oddRow, columnHeaders = true, horzLines = true, vertLines = true, indicator = true;
+        bool columnHeaders = true, horzLines = true, vertLines = true, indicator = true;
 
-        public bool EnableAppearanceEvenRow { get { return evenRow; } set { evenRow = value; Changed(); } }
-        public bool EnableAppearanceOddRow { get { return oddRow; } set { oddRow = value; Changed(); } }
+        /// <summary>Even and odd row colours are a look only; stored, not drawn.</summary>
+        public bool EnableAppearanceEvenRow { get; set; }
+        public bool EnableAppearanceOddRow { get; set; }
         public bool ShowColumnHeaders { get { return columnHeaders; } set { columnHeaders = value; Changed(); } }
         public bool ShowHorzLines { get { return horzLines; } set { horzLines = value; Changed(); } }
         public bool ShowVertLines { get { return vertLines; } set { vertLines = value; Changed(); } }
@@ -630,11 +631,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             table.MultiSelect = OptionsSelection.MultiSelect;
             table.SelectionMode = OptionsSelection.MultiSelect && OptionsSelection.MultiSelectMode == GridMultiSelectMode.CellSelect
                 ? DataGridViewSelectionMode.CellSelect : DataGridViewSelectionMode.FullRowSelect;
-            Color even = Appearance.EvenRow.BackColor, odd = Appearance.OddRow.BackColor;
-            if (OptionsView.EnableAppearanceEvenRow && !even.IsEmpty && even.A == 255)
-                table.RowsDefaultCellStyle.BackColor = even;
-            if (OptionsView.EnableAppearanceOddRow && !odd.IsEmpty && odd.A == 255)
-                table.AlternatingRowsDefaultCellStyle.BackColor = odd;
             foreach (GridColumn column in columns)
                 column.Apply();
         }

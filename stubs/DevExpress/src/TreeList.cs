@@ -20,7 +20,7 @@ namespace DevExpress.XtraTreeList
 {
     public enum TreeListState { Regular, ColumnSizing }
 
-    public enum HitInfoType { None, Empty, Cell, Column, ColumnEdge, RowIndicator, Button, Row }
+    public enum HitInfoType { None, Cell, Column, ColumnEdge, RowIndicator, Button, Row }
 
     public class TreeListHitInfo
     {
@@ -54,19 +54,14 @@ namespace DevExpress.XtraTreeList
     public class TreeListOptionsView
     {
         internal TreeList Owner;
-        bool showColumns = true, showHorzLines = true, showVertLines = true, showIndicator = true, showFocusedFrame = true;
+        bool showColumns = true;
 
-        public bool ShowColumns { get { return showColumns; } set { showColumns = value; Changed(); } }
-        public bool ShowHorzLines { get { return showHorzLines; } set { showHorzLines = value; Changed(); } }
-        public bool ShowVertLines { get { return showVertLines; } set { showVertLines = value; Changed(); } }
-        public bool ShowIndicator { get { return showIndicator; } set { showIndicator = value; Changed(); } }
-        public bool ShowFocusedFrame { get { return showFocusedFrame; } set { showFocusedFrame = value; Changed(); } }
-
-        void Changed()
-        {
-            if (Owner != null)
-                Owner.ColumnsChanged();
-        }
+        public bool ShowColumns { get { return showColumns; } set { showColumns = value; if (Owner != null) Owner.ColumnsChanged(); } }
+        /// <summary>Grid lines, the row indicator and the focus frame are a look only; stored, not drawn.</summary>
+        public bool ShowHorzLines { get; set; } = true;
+        public bool ShowVertLines { get; set; } = true;
+        public bool ShowIndicator { get; set; } = true;
+        public bool ShowFocusedFrame { get; set; } = true;
     }
 
     public class TreeListAppearanceCollection
@@ -125,7 +120,7 @@ namespace DevExpress.XtraTreeList
         TreeListColumn pressedHeader;
         TreeListCustomizationForm customizationForm;
         BorderStyles borderStyle = BorderStyles.Default;
-        const int IndentWidth = 18, IndicatorWidth = 14, ImageSize = 16;
+        const int IndentWidth = 18, ImageSize = 16;
 
         public TreeList()
         {
@@ -428,17 +423,17 @@ namespace DevExpress.XtraTreeList
 
         int HeaderHeight { get { return OptionsView.ShowColumns ? Font.Height + 8 : 0; } }
         int RowHeight { get { return Math.Max(Font.Height + 4, ImageSize + 2); } }
-        int LeftOffset { get { return (OptionsView.ShowIndicator ? IndicatorWidth : 0) + (borderStyle == BorderStyles.NoBorder ? 0 : 1); } }
-        int TopOffset { get { return borderStyle == BorderStyles.NoBorder ? 0 : 1; } }
+        /// <summary>The width of the border round the headers and rows.</summary>
+        int Border { get { return borderStyle == BorderStyles.NoBorder ? 0 : 1; } }
 
         Rectangle DataArea
         {
             get
             {
-                int right = ClientSize.Width - (vScroll.Visible ? vScroll.Width : 0) - (borderStyle == BorderStyles.NoBorder ? 0 : 1);
-                int bottom = ClientSize.Height - (hScroll.Visible ? hScroll.Height : 0) - (borderStyle == BorderStyles.NoBorder ? 0 : 1);
-                int top = TopOffset + HeaderHeight;
-                return Rectangle.FromLTRB(LeftOffset, top, Math.Max(LeftOffset, right), Math.Max(top, bottom));
+                int right = ClientSize.Width - (vScroll.Visible ? vScroll.Width : 0) - Border;
+                int bottom = ClientSize.Height - (hScroll.Visible ? hScroll.Height : 0) - Border;
+                int top = Border + HeaderHeight;
+                return Rectangle.FromLTRB(Border, top, Math.Max(Border, right), Math.Max(top, bottom));
             }
         }
 
@@ -459,7 +454,7 @@ namespace DevExpress.XtraTreeList
         /// <summary>The left edge of a visible column, in client coordinates.</summary>
         int ColumnLeft(TreeListColumn target)
         {
-            int x = LeftOffset - LeftCoord;
+            int x = Border - LeftCoord;
             foreach (TreeListColumn column in columns)
             {
                 if (!column.Visible)
@@ -524,9 +519,9 @@ namespace DevExpress.XtraTreeList
             if (unboundLoadCount > 0)
                 return;
             int rowCount = VisibleRows.Count;
-            int dataWidth = ClientSize.Width - LeftOffset - 2;
+            int dataWidth = ClientSize.Width - Border - 2;
             bool needH = TotalColumnWidth > dataWidth;
-            int dataHeight = ClientSize.Height - TopOffset - HeaderHeight - (needH ? hScroll.Height : 0) - 2;
+            int dataHeight = ClientSize.Height - Border - HeaderHeight - (needH ? hScroll.Height : 0) - 2;
             int page = Math.Max(1, dataHeight / RowHeight);
             bool needV = rowCount > page;
             if (needV && !needH)
@@ -547,11 +542,11 @@ namespace DevExpress.XtraTreeList
             ColumnsChanged();
         }
 
-        /// <summary>What lies at a point in client coordinates: a column header or its edge, a cell, an expand button or the row indicator.</summary>
+        /// <summary>What lies at a point in client coordinates: a column header or its edge, a cell or an expand button.</summary>
         public TreeListHitInfo CalcHitInfo(Point point)
         {
             Rectangle data = DataArea;
-            if (OptionsView.ShowColumns && point.Y >= TopOffset && point.Y < TopOffset + HeaderHeight)
+            if (OptionsView.ShowColumns && point.Y >= Border && point.Y < Border + HeaderHeight)
             {
                 foreach (TreeListColumn column in columns)
                 {
@@ -565,15 +560,11 @@ namespace DevExpress.XtraTreeList
                 }
                 return new TreeListHitInfo(HitInfoType.None, null, null);
             }
-            if (!data.Contains(point) && !(OptionsView.ShowIndicator && point.X < LeftOffset && point.Y >= data.Top && point.Y < data.Bottom))
-                return new TreeListHitInfo(HitInfoType.None, null, null);
             int index = TopVisibleNodeIndex + (point.Y - data.Top) / RowHeight;
             List<TreeListNode> visible = VisibleRows;
-            if (index < 0 || index >= visible.Count)
-                return new TreeListHitInfo(HitInfoType.Empty, null, null);
+            if (!data.Contains(point) || index < 0 || index >= visible.Count)
+                return new TreeListHitInfo(HitInfoType.None, null, null);
             TreeListNode node = visible[index];
-            if (point.X < LeftOffset)
-                return new TreeListHitInfo(HitInfoType.RowIndicator, node, null);
             TreeListColumn first = FirstVisibleColumn;
             foreach (TreeListColumn column in columns)
             {
@@ -621,16 +612,6 @@ namespace DevExpress.XtraTreeList
                 Color back = highlighted ? (Focused || !focused ? SystemColors.Highlight : SystemColors.ControlDark) : BackColor;
                 Color fore = highlighted ? SystemColors.HighlightText : ForeColor;
                 Rectangle rowBounds = new Rectangle(data.Left, y, data.Width, rowHeight);
-                if (OptionsView.ShowIndicator)
-                {
-                    Rectangle indicator = new Rectangle(LeftOffset - IndicatorWidth, y, IndicatorWidth, rowHeight);
-                    g.FillRectangle(SystemBrushes.Control, indicator);
-                    if (focused)
-                    {
-                        int cy = y + rowHeight / 2;
-                        g.FillPolygon(SystemBrushes.ControlText, new[] { new Point(indicator.X + 4, cy - 4), new Point(indicator.X + 4, cy + 4), new Point(indicator.X + 8, cy) });
-                    }
-                }
                 g.SetClip(rowBounds);
                 foreach (TreeListColumn column in columns)
                 {
@@ -667,21 +648,15 @@ namespace DevExpress.XtraTreeList
                     Rectangle text = new Rectangle(textLeft, y, cell.Right - textLeft - 2, rowHeight);
                     TextRenderer.DrawText(g, node.GetDisplayText(column), Font, text, cellHighlighted ? fore : ForeColor,
                         TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
-                    if (OptionsView.ShowVertLines)
-                        g.DrawLine(SystemPens.ControlLight, cell.Right - 1, y, cell.Right - 1, y + rowHeight - 1);
                 }
-                if (OptionsView.ShowHorzLines)
-                    g.DrawLine(SystemPens.ControlLight, data.Left, y + rowHeight - 1, data.Right, y + rowHeight - 1);
-                if (focused && OptionsView.ShowFocusedFrame && Focused)
-                    ControlPaint.DrawFocusRectangle(g, new Rectangle(data.Left, y, Math.Min(data.Width, TotalColumnWidth - LeftCoord), rowHeight));
                 g.Clip = clip;
             }
         }
 
         void PaintHeaders(Graphics g, Rectangle data)
         {
-            Rectangle header = new Rectangle(LeftOffset, TopOffset, data.Width, HeaderHeight);
-            g.FillRectangle(SystemBrushes.Control, new Rectangle(TopOffset, TopOffset, data.Right - TopOffset, HeaderHeight));
+            Rectangle header = new Rectangle(Border, Border, data.Width, HeaderHeight);
+            g.FillRectangle(SystemBrushes.Control, header);
             Region clip = g.Clip;
             g.SetClip(header);
             foreach (TreeListColumn column in columns)
@@ -824,7 +799,7 @@ namespace DevExpress.XtraTreeList
             if (customizationForm == null)
             {
                 customizationForm = new TreeListCustomizationForm(this);
-                customizationForm.Location = PointToScreen(new Point(Width / 2, TopOffset + HeaderHeight));
+                customizationForm.Location = PointToScreen(new Point(Width / 2, Border + HeaderHeight));
                 customizationForm.FormClosed += delegate
                 {
                     customizationForm = null;
