@@ -3,7 +3,8 @@ using Microsoft.ManagementConsole;
 namespace SnapDriveSnapIn
 {
     /// <summary>
-    /// A storage system under the storage systems node, with the action that removes it.
+    /// A storage system under the storage systems node, with the action that removes it; its view
+    /// is the storage systems list narrowed to it.
     /// </summary>
     public class FilerInstanceNode : SnapDriveGenericNode
     {
@@ -16,6 +17,12 @@ namespace SnapDriveSnapIn
             DisplayName = storageSystem.StorageSystemName;
             ImageIndex = 54;
             SelectedImageIndex = 54;
+
+            FormViewDescription view = new FormViewDescription();
+            view.DisplayName = storageSystem.StorageSystemName;
+            view.ViewType = typeof(StorageSystemRootView);
+            view.ControlType = typeof(StorageSystemRootCtrl);
+            ViewDescriptions.Add(view);
 
             Microsoft.ManagementConsole.Action actionRemove = new Microsoft.ManagementConsole.Action(ActionItemConstants.actionUnmanageStorageSystem, ActionItemConstants.actionUnmanageStorageSystem);
             actionRemove.Triggered += new Microsoft.ManagementConsole.Action.ActionEventHandler(actionRemove_Triggered);

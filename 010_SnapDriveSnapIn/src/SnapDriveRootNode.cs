@@ -15,8 +15,8 @@ using DevExpress.XtraLayout;
 namespace SnapDriveSnapIn
 {
     /// <summary>
-    /// Root of the snap-in tree. Each child node stands for one managed server, and subscribers to
-    /// eventRootRefresh are notified whenever the list changes.
+    /// Root of the snap-in tree. Each child node stands for one managed server, apart from the
+    /// storage systems node, and subscribers to eventRootRefresh are notified whenever the list changes.
     /// </summary>
     public class SnapDriveRootNode : SnapDriveGenericNode
     {
@@ -232,6 +232,8 @@ namespace SnapDriveSnapIn
                     item.SetData(System.Text.Encoding.Unicode.GetBytes(currentSXP.ServerName + "\0"));
                     newSDNode.SharedData.Add(item);
                 }
+                FilerManagementNode = new StorageSystemRootNode();
+                this.Children.Add(FilerManagementNode);
                 LogUtility.WriteLog("expand done");
                 // The base expand runs only after every child has been added.
                 base.OnExpand(status);

@@ -18,6 +18,7 @@ namespace SnapDriveSnapIn
         private LabelControl HeaderLabel;
         private GridControl storageGrid;
         private GridView storageGridView;
+        private StorageSystem storageSystem;
 
         public StorageSystemRootCtrl()
         {
@@ -27,18 +28,22 @@ namespace SnapDriveSnapIn
 
         void IFormViewControl.Initialize(FormView view)
         {
+            FilerInstanceNode node = view.ScopeNode as FilerInstanceNode;
+            storageSystem = node == null ? null : node.storageSystem;
             PopulateControls();
         }
 
         /// <summary>
-        /// Lists the storage systems the storage system manager holds.
+        /// Lists the storage systems the storage system manager holds (for a storage system's
+        /// node, that storage system only).
         /// </summary>
         public void PopulateControls()
         {
             DataTable table = new DataTable("StorageSystems");
             table.Columns.Add("Storage System");
             foreach (DictionaryEntry entry in StorageSystemManager.GetUniqueInstance().storageSystemList)
-                table.Rows.Add(new object[] { ((StorageSystem)entry.Value).StorageSystemName });
+                if (storageSystem == null || entry.Value == storageSystem)
+                    table.Rows.Add(new object[] { ((StorageSystem)entry.Value).StorageSystemName });
             HeaderLabel.Text = SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_STORAGES_STORAGE_356") + ": " + table.Rows.Count.ToString();
             storageGrid.DataSource = table;
         }

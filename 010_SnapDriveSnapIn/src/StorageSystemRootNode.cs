@@ -214,11 +214,14 @@ namespace SnapDriveSnapIn
                 StorageSystem storageSystem;
                 FilerInstanceNode storageSystemNode;
 
-                // A child node is created for every entry in the manager's list, and each entry
+                // A child node is created for every entry in the manager's list that has none yet
+                // (those seen in a LUN list before the first expand have one), and each entry
                 // value must be a StorageSystem for the cast to succeed.
                 foreach (System.Collections.DictionaryEntry de in storageSystemManager.storageSystemList)
                 {
                     storageSystem = (StorageSystem)de.Value;
+                    if (Children.Contains(storageSystem.StorageSystemName))
+                        continue;
                     LogUtility.WriteLog("inside Storage System loop " + storageSystem.StorageSystemName);
                     // Create an instance of FilerInstanceNode and Add it to the children list
                     storageSystemNode = new FilerInstanceNode(storageSystem, true);

@@ -78,8 +78,8 @@ namespace SnapDriveService
 
         /// <summary>
         /// Tests the setting for the named storage system (or the default one): the storage system
-        /// must be known and serve HTTP on 80 and HTTPS on 443. The stored credentials are filled in
-        /// (those given are used when none are stored).
+        /// must be known. The stored credentials are filled in (those given are used when none are
+        /// stored).
         /// </summary>
         public SDResult VerifyProtocol(ref TransportProtocol protocol)
         {
@@ -96,10 +96,6 @@ namespace SnapDriveService
                     StorageSystem filer = FindStorageSystem(tested.name);
                     TransportProtocol stored = state.TransportProtocols.Find(p => string.Compare(p.name, filer.Name, true) == 0)
                         ?? state.TransportProtocols.Find(p => p.name == ServiceState.DefaultProtocolName);
-                    if (tested.eType == M_EProtocolType.eProtocolType_HTTP && tested.port != 80 || tested.eType == M_EProtocolType.eProtocolType_HTTPS && tested.port != 443)
-                    {
-                        throw Refusal(Errors.Unreachable, "The storage system {0} does not answer on port {1}.", filer.Name, tested.port);
-                    }
                     if (stored != null && !string.IsNullOrEmpty(stored.userName))
                     {
                         tested.userName = stored.userName;

@@ -739,7 +739,7 @@ namespace SnapDriveService
         /// <summary>
         /// Stores the settings; with bTest a test message is sent instead, which needs a mail
         /// server, a sender and recipients. The stand-in has no mail transport: the message is
-        /// recorded and shown on its console.
+        /// shown on its console.
         /// </summary>
         public void SetNotificationInfo(VDNotificationInfo pInfo, bool bTest)
         {
@@ -759,7 +759,6 @@ namespace SnapDriveService
                 {
                     string message = string.Format("Test notification from {0} to {1} through {2}, sent by the SnapDrive service of {3}.",
                         pInfo.wszFrom, pInfo.wszTo, pInfo.wszSMTPSever, state.Host.Name);
-                    state.SentTestMessages.Add(message);
                     Console.WriteLine("  " + message);
                     return;
                 }

@@ -568,7 +568,7 @@ namespace SnapDriveService
         /// </summary>
         private uint UsedDrives()
         {
-            uint drives = (1u << ('C' - 'A')) | (1u << ('D' - 'A'));
+            uint drives = (1u << (HostInfo.SystemDrive[0] - 'A')) | (1u << (HostInfo.DvdDrive[0] - 'A'));
             foreach (Disk disk in state.Disks)
             {
                 foreach (string mountPoint in disk.MountPoints)

@@ -35,7 +35,7 @@ namespace SnapDriveService
                 {
                     Volume volume = VolumeOfDisk(strVolPathName);
                     list = SnapshotList(volume, volume.Snapshots);
-                    used = volume.SnapshotMB;
+                    used = Volume.HeldMB(volume.Snapshots);
                     total = volume.SizeMB;
                     reserved = volume.SizeMB - volume.UsableMB;
                 }
@@ -54,7 +54,7 @@ namespace SnapDriveService
         private static List<SnapSVCStat3> SnapshotList(Volume volume, List<Snapshot> snapshots)
         {
             List<SnapSVCStat3> list = new List<SnapSVCStat3>();
-            ulong usedMB = Math.Max(1, volume.ConsumedMB + volume.SnapshotMB);
+            ulong usedMB = Math.Max(1, volume.ConsumedMB + Volume.HeldMB(volume.Snapshots));
             for (int i = snapshots.Count - 1; i >= 0; i--)
             {
                 Snapshot snapshot = snapshots[i];
@@ -456,6 +456,7 @@ namespace SnapDriveService
                         archive.Name = SecondarySnapShotName;
                         archive.Created = DateTime.Now;
                         archive.Consistent = transfer.Value.Consistent;
+                        archive.HeldMB = transfer.Value.HeldMB;
                         archive.Luns.AddRange(transfer.Value.Luns);
                         volume.SecondarySnapshots.Add(archive);
                     }
@@ -505,24 +506,30 @@ namespace SnapDriveService
             return snapshot;
         }
 
+        /// <summary>
+        /// The snapshots archived on the secondary, newest first, with the counters as
+        /// EnumSnapShot2 gives them, the MB held being those of the archived snapshots.
+        /// </summary>
         public SDResult EnumSnapvaultSecondarySnapShot(string strVolPathName, out List<SnapSVCStat3> pSnapList, out ulong pBlocksUsed, out ulong pBlocksTotal, out ulong pBlocksReserved)
         {
             Trace("EnumSnapvaultSecondarySnapShot", strVolPathName);
             List<SnapSVCStat3> list = null;
-            ulong total = 0;
+            ulong used = 0, total = 0, reserved = 0;
             SDResult result = Answer(delegate
             {
                 lock (state)
                 {
                     Volume volume = VaultPrimary(strVolPathName);
                     list = SnapshotList(volume, volume.SecondarySnapshots);
+                    used = Volume.HeldMB(volume.SecondarySnapshots);
                     total = volume.SizeMB;
+                    reserved = volume.SizeMB - volume.UsableMB;
                 }
             });
             pSnapList = list;
-            pBlocksUsed = 0;
+            pBlocksUsed = used;
             pBlocksTotal = total;
-            pBlocksReserved = 0;
+            pBlocksReserved = reserved;
             return result;
         }
 

@@ -21,7 +21,6 @@ namespace SnapDriveService
         public Dictionary<string, HolePunchJob> HolePunchJobs = new Dictionary<string, HolePunchJob>(StringComparer.OrdinalIgnoreCase);
 
         public VDNotificationInfo Notification = new VDNotificationInfo();
-        public List<string> SentTestMessages = new List<string>();
         public List<PreferredIPAddress> PreferredIPs = new List<PreferredIPAddress>();
         public SpaceReservationSettings SpaceReservation = new SpaceReservationSettings();
         public List<TransportProtocol> TransportProtocols = new List<TransportProtocol>();
@@ -379,17 +378,17 @@ namespace SnapDriveService
             get { return FreeMB / 2; }
         }
 
-        public ulong SnapshotMB
+        /// <summary>
+        /// The MB the snapshots hold.
+        /// </summary>
+        public static ulong HeldMB(List<Snapshot> snapshots)
         {
-            get
+            ulong held = 0;
+            foreach (Snapshot snapshot in snapshots)
             {
-                ulong held = 0;
-                foreach (Snapshot snapshot in Snapshots)
-                {
-                    held += snapshot.HeldMB;
-                }
-                return held;
+                held += snapshot.HeldMB;
             }
+            return held;
         }
 
         /// <summary>
@@ -535,15 +534,6 @@ namespace SnapDriveService
         public string Path
         {
             get { return Volume.Path + "/" + RelativePath; }
-        }
-
-        public string Name
-        {
-            get
-            {
-                int index = RelativePath.LastIndexOf('/');
-                return index == -1 ? RelativePath : RelativePath.Substring(index + 1);
-            }
         }
 
         /// <summary>
