@@ -31,14 +31,12 @@ namespace SDManagedInterfaces
         }
 
         /// <summary>
-        /// The default resource allocation settings of a resource type and subtype (or, where the
-        /// subtype is null, of that "other" resource type), or null.
+        /// The default resource allocation settings of a resource type and subtype, or null. The
+        /// only caller passes a subtype and no "other" resource type, which is not looked at.
         /// </summary>
         public static ManagementObject GetResourceAllocationsettingDataDefault(ManagementScope scope, int resourceType, string resourceSubType, string otherResourceType)
         {
-            string query = resourceSubType != null
-                ? string.Format("select * from Msvm_AllocationCapabilities where ResourceType = {0} and ResourceSubType = '{1}'", resourceType, resourceSubType)
-                : string.Format("select * from Msvm_AllocationCapabilities where ResourceType = {0} and OtherResourceType = '{1}'", resourceType, otherResourceType);
+            string query = string.Format("select * from Msvm_AllocationCapabilities where ResourceType = {0} and ResourceSubType = '{1}'", resourceType, resourceSubType);
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, new ObjectQuery(query)))
             {
                 foreach (ManagementObject capabilities in searcher.Get())

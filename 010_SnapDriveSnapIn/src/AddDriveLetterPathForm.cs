@@ -73,21 +73,18 @@ namespace SnapDriveSnapIn
         private List<char> GetFreeDriveLetters()
         {
             uint usedDrives = 0;
-            if (sysInfoBuffer != null && sysInfoBuffer.Buffer != null)
+            bool bNodeFound = false;
+            foreach (VDSysInfo node in sysInfoBuffer.Buffer)
             {
-                bool bNodeFound = false;
+                if (!bShared && string.Compare(node.szNodeName, server.HostName, true) != 0)
+                    continue;
+                usedDrives |= node.dwDrives;
+                bNodeFound = true;
+            }
+            if (!bNodeFound)
+            {
                 foreach (VDSysInfo node in sysInfoBuffer.Buffer)
-                {
-                    if (!bShared && string.Compare(node.szNodeName, server.HostName, true) != 0)
-                        continue;
                     usedDrives |= node.dwDrives;
-                    bNodeFound = true;
-                }
-                if (!bNodeFound)
-                {
-                    foreach (VDSysInfo node in sysInfoBuffer.Buffer)
-                        usedDrives |= node.dwDrives;
-                }
             }
 
             List<char> letters = new List<char>();

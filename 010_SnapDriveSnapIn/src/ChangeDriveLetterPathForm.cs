@@ -40,7 +40,7 @@ namespace SnapDriveSnapIn
         {
             server = svr;
             sysInfoBuffer = vdSysInfoBuffer;
-            this.volumePathNames = volumePathNames ?? new List<string>();
+            this.volumePathNames = volumePathNames;
             pVolumeName = volume;
             this.bShared = bShared;
             InitializeComponent();
@@ -111,10 +111,7 @@ namespace SnapDriveSnapIn
 
         private void removeButton_Click(object sender, EventArgs e)
         {
-            string szSelected = pathList.SelectedItem as string;
-            if (szSelected == null)
-                return;
-            szText = szSelected;
+            szText = (string)pathList.SelectedItem;
             UserActionType = ChangeDriveLetterUserActionType.DeleteOperation;
             DialogResult = DialogResult.OK;
             Close();

@@ -67,7 +67,7 @@ namespace SnapDriveSnapIn
                     item.Tag = hbaPortal;
                     if (hbaPortal.bIsGreyOut)
                         item.ForeColor = SystemColors.GrayText;
-                    hbaPortal.iItemNumber = HostPortalListView.Items.Add(item).Index;
+                    HostPortalListView.Items.Add(item);
                     item.Selected = hbaPortal.bIsSelected;
                 }
             }
@@ -79,7 +79,7 @@ namespace SnapDriveSnapIn
                     continue;
                 ListViewItem item = new ListViewItem(new string[] { PortalText(targetPortal.Portal), targetPortal.TargetName });
                 item.Tag = targetPortal;
-                targetPortal.iItemNumber = TargetPortalListView.Items.Add(item).Index;
+                TargetPortalListView.Items.Add(item);
             }
             GreyOutConnectedTargetPortals();
         }

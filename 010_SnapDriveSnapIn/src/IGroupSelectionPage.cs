@@ -85,7 +85,7 @@ namespace SnapDriveSnapIn
                     {
                         foreach (VDInitiator port in node.ports)
                         {
-                            selectedInitiators.Add(port.initiatorType == M_EInitiatorType.fcp ? port.fcpInitiator.initiatorPortName : port.iscsiInitiator.nodeName);
+                            selectedInitiators.Add(VDInitiatorStringify.stringify(port));
                         }
                     }
                 }

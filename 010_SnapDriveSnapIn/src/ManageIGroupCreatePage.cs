@@ -128,7 +128,7 @@ namespace SnapDriveSnapIn
                         foreach (VDInitiator initiator in info.pInitiatorArr)
                         {
                             IGroupInitiator member = new IGroupInitiator();
-                            member.szName = initiator.initiatorType == M_EInitiatorType.fcp ? initiator.fcpInitiator.initiatorPortName : initiator.iscsiInitiator.nodeName;
+                            member.szName = VDInitiatorStringify.stringify(initiator);
                             iGroup.initiatorsArr.Add(member);
                         }
                         service.CreateFilerIGroup(info.filername, iGroup, info.szComputerName);

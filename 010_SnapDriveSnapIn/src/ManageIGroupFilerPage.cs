@@ -85,7 +85,6 @@ namespace SnapDriveSnapIn
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                info.IsFilerNameChanged = String.Compare(info.filername, szFilerName, true) != 0;
                 info.filername = szFilerName;
                 info.szComputerName = Wizard.SDServer.HostName;
                 if (info.hostinitiatorInfo == null)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SDManagedResources;
@@ -60,19 +59,6 @@ namespace SnapDriveSnapIn
         }
 
         /// <summary>
-        /// Host initiator names: FC port names and iSCSI node names.
-        /// </summary>
-        public List<string> GetHostInitiatorNames()
-        {
-            List<string> names = new List<string>();
-            foreach (KeyValuePair<string, InitiatorInfo> item in iGroupInfo.hostinitiatorInfo.InitiatorInfoDictionary)
-            {
-                names.Add(item.Key);
-            }
-            return names;
-        }
-
-        /// <summary>
         /// Reads the storage system's igroups again and keeps those of this host.
         /// </summary>
         public void RefreshIGroups()
@@ -87,7 +73,8 @@ namespace SnapDriveSnapIn
             {
                 bIsEsxEnabled = vdsysinfobuffer.Buffer[0].bIsEsxEnabled;
             }
-            IGroupsHelpers.FilterIGroupsBySelectedInitiators(GetHostInitiatorNames(), iGroupInfo.iGroupList, bGuestOS, bIsSharedDisk, bIsEsxEnabled, ref HostIGroups);
+            // The host initiators are keyed by their names: FC port names and iSCSI node names.
+            IGroupsHelpers.FilterIGroupsBySelectedInitiators(new List<string>(iGroupInfo.hostinitiatorInfo.InitiatorInfoDictionary.Keys), iGroupInfo.iGroupList, bGuestOS, bIsSharedDisk, bIsEsxEnabled, ref HostIGroups);
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

@@ -29,17 +29,13 @@ namespace SnapDriveSnapIn
         {
             InitializeComponent();
             timeOutSpin.Value = m_TimeOut;
-
-            if (statistics != null)
-            {
-                statisticsLabel.Text = string.Format(
-                    "Disk size: {0}\nUsed by the host: {1}\nUsed on the storage system: {2}\nSpace that can be reclaimed: {3}",
-                    FormatBytes(statistics.uiTotalLUNSizeonHost), FormatBytes(statistics.nOccupiedSizeonHost),
-                    FormatBytes(statistics.nOccupiedSizeonFiler), FormatBytes(statistics.dwdifference));
-                recommendationLabel.Text = statistics.bIsRequired
-                    ? "Space reclamation is recommended for this disk."
-                    : "Little space can be reclaimed on this disk; space reclamation is not needed now.";
-            }
+            statisticsLabel.Text = string.Format(
+                "Disk size: {0}\nUsed by the host: {1}\nUsed on the storage system: {2}\nSpace that can be reclaimed: {3}",
+                FormatBytes(statistics.uiTotalLUNSizeonHost), FormatBytes(statistics.nOccupiedSizeonHost),
+                FormatBytes(statistics.nOccupiedSizeonFiler), FormatBytes(statistics.dwdifference));
+            recommendationLabel.Text = statistics.bIsRequired
+                ? "Space reclamation is recommended for this disk."
+                : "Little space can be reclaimed on this disk; space reclamation is not needed now.";
         }
 
         private static string FormatBytes(ulong bytes)

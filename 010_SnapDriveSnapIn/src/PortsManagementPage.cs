@@ -22,7 +22,6 @@ namespace SnapDriveSnapIn
         /// Initiator key of each list entry; a group header has no key.
         /// </summary>
         private Dictionary<CheckedListBoxItem, string> itemKeys = new Dictionary<CheckedListBoxItem, string>();
-        private List<CheckedListBoxItem> listItems = new List<CheckedListBoxItem>();
 
         private LabelControl DiskLabel;
         private LabelControl InfoLabel;
@@ -96,7 +95,6 @@ namespace SnapDriveSnapIn
 
                     CheckedListBoxItem listItem = new CheckedListBoxItem(item.Key);
                     InitiatorsCheckListBox.Items.Add(listItem, item.Value.bIsSelected ? CheckState.Checked : CheckState.Unchecked, true);
-                    listItems.Add(listItem);
                     itemKeys[listItem] = item.Key;
                 }
             }
@@ -111,9 +109,7 @@ namespace SnapDriveSnapIn
 
         private void AddHeader(string text)
         {
-            CheckedListBoxItem header = new CheckedListBoxItem(text, CheckState.Unchecked, false);
-            InitiatorsCheckListBox.Items.Add(header);
-            listItems.Add(header);
+            InitiatorsCheckListBox.Items.Add(new CheckedListBoxItem(text, CheckState.Unchecked, false));
         }
 
         private InitiatorInfo GetInitiator(CheckedListBoxItem item)
@@ -130,7 +126,7 @@ namespace SnapDriveSnapIn
         private int GetCheckedCount(string szNodeName)
         {
             int count = 0;
-            foreach (CheckedListBoxItem item in listItems)
+            foreach (CheckedListBoxItem item in InitiatorsCheckListBox.Items)
             {
                 InitiatorInfo info = GetInitiator(item);
                 if (info != null && item.CheckState == CheckState.Checked && string.Compare(info.sNodeName, szNodeName, true) == 0)
@@ -155,7 +151,7 @@ namespace SnapDriveSnapIn
         /// </summary>
         private void InitiatorsCheckListBox_ItemChecking(object sender, ItemCheckingEventArgs e)
         {
-            CheckedListBoxItem item = listItems[e.Index];
+            CheckedListBoxItem item = InitiatorsCheckListBox.Items[e.Index];
             InitiatorInfo info = GetInitiator(item);
             if (info == null)
             {
@@ -181,7 +177,7 @@ namespace SnapDriveSnapIn
         private void UpdateOKButton()
         {
             bool bAnyChecked = false;
-            foreach (CheckedListBoxItem item in listItems)
+            foreach (CheckedListBoxItem item in InitiatorsCheckListBox.Items)
             {
                 if (GetInitiator(item) != null && item.CheckState == CheckState.Checked)
                     bAnyChecked = true;
@@ -191,7 +187,7 @@ namespace SnapDriveSnapIn
 
         private void OKButton_Click(object sender, EventArgs e)
         {
-            foreach (CheckedListBoxItem item in listItems)
+            foreach (CheckedListBoxItem item in InitiatorsCheckListBox.Items)
             {
                 InitiatorInfo info = GetInitiator(item);
                 if (info != null)

@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -24,12 +23,9 @@ namespace SnapDriveSnapIn
             server = svr;
             InitializeComponent();
 
-            Version snapInVersion = Assembly.GetExecutingAssembly().GetName().Version;
-            string szServiceVersion = (server.SdAdapterInstance != null && server.SdAdapterInstance.SDVersion != null)
-                ? server.SdAdapterInstance.SDVersion.ToString() : "";
             detailsLabel.Text = string.Format(
                 "Snap-in version: {0}\n\nServer: {1}\nHost name: {2}\nSnapDrive service version: {3}\nSystem type: {4}",
-                snapInVersion, server.ServerName, server.HostName, szServiceVersion, server.SystemType);
+                Assembly.GetExecutingAssembly().GetName().Version, server.ServerName, server.HostName, server.SdAdapterInstance.SDVersion, server.SystemType);
         }
 
         private void InitializeComponent()

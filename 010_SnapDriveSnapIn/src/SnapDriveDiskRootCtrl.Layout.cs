@@ -62,18 +62,6 @@ namespace SnapDriveSnapIn
             this.DataStoreName = new TreeListColumn();
             this.Description = new TreeListColumn();
             this.CSVDisk = new TreeListColumn();
-            this.treeListColumn1 = new TreeListColumn();
-            this.treeListColumn2 = new TreeListColumn();
-            this.treeListColumn3 = new TreeListColumn();
-            this.treeListColumn4 = new TreeListColumn();
-            this.treeListColumn5 = new TreeListColumn();
-            this.treeListColumn6 = new TreeListColumn();
-            this.treeListColumn7 = new TreeListColumn();
-            this.treeListColumn8 = new TreeListColumn();
-            this.treeListColumn9 = new TreeListColumn();
-            this.treeListColumn10 = new TreeListColumn();
-            this.treeListColumn11 = new TreeListColumn();
-            this.treeListColumn12 = new TreeListColumn();
             this.DiskRootTabControl = new XtraTabControl();
             this.DiskDetailsTabPage = new XtraTabPage();
             this.DiskDetailsGrid = new GridControl();
@@ -87,14 +75,6 @@ namespace SnapDriveSnapIn
             this.OperationStatusPanel = new PanelControl();
             this.labelProgressMessage = new LabelControl();
             this.progressBarControl = new ProgressBarControl();
-            this.xtraTabPage1 = new XtraTabPage();
-            this.gridControl1 = new GridControl();
-            this.gridView1 = new GridView();
-            this.simpleButton3 = new SimpleButton();
-            this.xtraTabPage2 = new XtraTabPage();
-            this.gridControl2 = new GridControl();
-            this.gridView2 = new GridView();
-            this.simpleButton4 = new SimpleButton();
             this.layoutControlGroup1 = new LayoutControlGroup();
             this.OverviewGroup = new LayoutControlGroup();
             this.layoutControlItem1 = new LayoutControlItem();
@@ -123,10 +103,6 @@ namespace SnapDriveSnapIn
             ((ISupportInitialize)(this.DiskDetailsView)).BeginInit();
             ((ISupportInitialize)(this.snapGrid)).BeginInit();
             ((ISupportInitialize)(this.snapGridView)).BeginInit();
-            ((ISupportInitialize)(this.gridControl1)).BeginInit();
-            ((ISupportInitialize)(this.gridView1)).BeginInit();
-            ((ISupportInitialize)(this.gridControl2)).BeginInit();
-            ((ISupportInitialize)(this.gridView2)).BeginInit();
             ((ISupportInitialize)(this.panelControl2)).BeginInit();
             this.panelControl2.SuspendLayout();
             ((ISupportInitialize)(this.OperationStatusPanel)).BeginInit();
@@ -278,8 +254,7 @@ namespace SnapDriveSnapIn
             this.DiskTreeList.MouseClick += new MouseEventHandler(this.DiskTreeList_MouseClick);
             this.DiskTreeList.MouseUp += new MouseEventHandler(this.DiskTreeList_MouseUp);
             // 
-            // DiskRootTabControl: the four pages the view shows (taken by index in Initialize),
-            // then two pages it keeps hidden
+            // DiskRootTabControl: the four pages the view shows (taken by index in Initialize)
             // 
             this.DiskRootTabControl.Name = "DiskRootTabControl";
             this.DiskRootTabControl.Size = new Size(790, 290);
@@ -288,9 +263,7 @@ namespace SnapDriveSnapIn
             this.DiskDetailsTabPage,
             this.SnapshotTabPage,
             this.OperationStatusPage,
-            this.SpaceReclaimStatusPage,
-            this.xtraTabPage1,
-            this.xtraTabPage2});
+            this.SpaceReclaimStatusPage});
             this.DiskRootTabControl.Enter += new EventHandler(this.DiskRootTabControl_Enter);
             // 
             // DiskDetailsTabPage
@@ -376,55 +349,6 @@ namespace SnapDriveSnapIn
             this.progressBarControl.Dock = DockStyle.Top;
             this.progressBarControl.Name = "progressBarControl";
             this.progressBarControl.Size = new Size(500, 20);
-            // 
-            // xtraTabPage1
-            // 
-            this.xtraTabPage1.Controls.Add(this.gridControl1);
-            this.xtraTabPage1.Controls.Add(this.simpleButton3);
-            this.xtraTabPage1.Name = "xtraTabPage1";
-            this.xtraTabPage1.PageVisible = false;
-            // 
-            // gridControl1
-            // 
-            this.gridControl1.Dock = DockStyle.Fill;
-            this.gridControl1.MainView = this.gridView1;
-            this.gridControl1.Name = "gridControl1";
-            this.gridControl1.ViewCollection.Add(this.gridView1);
-            // 
-            // gridView1
-            // 
-            this.gridView1.GridControl = this.gridControl1;
-            this.gridView1.Name = "gridView1";
-            this.gridView1.CustomRowCellEdit += new CustomRowCellEditEventHandler(this.gridView1_CustomRowCellEdit);
-            // 
-            // simpleButton3
-            // 
-            this.simpleButton3.Dock = DockStyle.Bottom;
-            this.simpleButton3.Name = "simpleButton3";
-            // 
-            // xtraTabPage2
-            // 
-            this.xtraTabPage2.Controls.Add(this.gridControl2);
-            this.xtraTabPage2.Controls.Add(this.simpleButton4);
-            this.xtraTabPage2.Name = "xtraTabPage2";
-            this.xtraTabPage2.PageVisible = false;
-            // 
-            // gridControl2
-            // 
-            this.gridControl2.Dock = DockStyle.Fill;
-            this.gridControl2.MainView = this.gridView2;
-            this.gridControl2.Name = "gridControl2";
-            this.gridControl2.ViewCollection.Add(this.gridView2);
-            // 
-            // gridView2
-            // 
-            this.gridView2.GridControl = this.gridControl2;
-            this.gridView2.Name = "gridView2";
-            // 
-            // simpleButton4
-            // 
-            this.simpleButton4.Dock = DockStyle.Bottom;
-            this.simpleButton4.Name = "simpleButton4";
             // 
             // layoutControlGroup1
             // 
@@ -586,10 +510,6 @@ namespace SnapDriveSnapIn
             ((ISupportInitialize)(this.DiskDetailsView)).EndInit();
             ((ISupportInitialize)(this.snapGrid)).EndInit();
             ((ISupportInitialize)(this.snapGridView)).EndInit();
-            ((ISupportInitialize)(this.gridControl1)).EndInit();
-            ((ISupportInitialize)(this.gridView1)).EndInit();
-            ((ISupportInitialize)(this.gridControl2)).EndInit();
-            ((ISupportInitialize)(this.gridView2)).EndInit();
             ((ISupportInitialize)(this.panelControl2)).EndInit();
             this.panelControl2.ResumeLayout(false);
             ((ISupportInitialize)(this.OperationStatusPanel)).EndInit();

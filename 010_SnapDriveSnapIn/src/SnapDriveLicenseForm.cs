@@ -19,7 +19,7 @@ namespace SnapDriveSnapIn
     public class SnapDriveLicenseForm : XtraForm
     {
         private SnapDriveServer server;
-        private List<ModuleStatus> modules = new List<ModuleStatus>();
+        private List<ModuleStatus> modules;
         private DataTable moduleTable;
 
         private GridControl moduleGrid;
@@ -41,9 +41,7 @@ namespace SnapDriveSnapIn
         /// </summary>
         private void LoadLicenseInformation()
         {
-            List<ModuleStatus> buffer;
-            LUNProvisioningClientFactory.CreateInstance(server).channel.GetLicenseInformation(out buffer);
-            modules = buffer ?? new List<ModuleStatus>();
+            LUNProvisioningClientFactory.CreateInstance(server).channel.GetLicenseInformation(out modules);
 
             moduleTable.Rows.Clear();
             foreach (ModuleStatus module in modules)

@@ -22,7 +22,7 @@ namespace SnapDriveSnapIn
         private const string DefaultStorageSystemText = "(Default)";
 
         private SnapDriveServer server;
-        private List<TransportProtocol> protocols = new List<TransportProtocol>();
+        private List<TransportProtocol> protocols;
         private DataTable protocolTable;
 
         private GridControl protocolGrid;
@@ -59,7 +59,7 @@ namespace SnapDriveSnapIn
         {
             List<TransportProtocol> buffer;
             SDResult.CheckSDResult(Service.GetProtocolInfo(out buffer));
-            protocols = buffer ?? new List<TransportProtocol>();
+            protocols = buffer;
 
             protocolTable.Rows.Clear();
             foreach (TransportProtocol tp in protocols)
@@ -185,26 +185,18 @@ namespace SnapDriveSnapIn
         {
             Cursor currentCursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
-            try
+            foreach (MethodInvoker step in new MethodInvoker[] { call, LoadProtocols })
             {
-                call();
+                try
+                {
+                    step();
+                }
+                catch (Exception ex)
+                {
+                    XtraMessageBox.Show(new SDExceptionHandler(ex).sdResult._message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
-            catch (Exception ex)
-            {
-                XtraMessageBox.Show(new SDExceptionHandler(ex).sdResult._message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            try
-            {
-                LoadProtocols();
-            }
-            catch (Exception ex)
-            {
-                XtraMessageBox.Show(new SDExceptionHandler(ex).sdResult._message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
-            finally
-            {
-                Cursor.Current = currentCursor;
-            }
+            Cursor.Current = currentCursor;
         }
 
         private void InitializeComponent()

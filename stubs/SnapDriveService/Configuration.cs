@@ -83,14 +83,10 @@ namespace SnapDriveService
         /// </summary>
         public SDResult VerifyProtocol(ref TransportProtocol protocol)
         {
-            Trace("VerifyProtocol", protocol == null ? null : protocol.name, protocol == null ? (object)null : protocol.eType, protocol == null ? 0 : protocol.port);
+            Trace("VerifyProtocol", protocol.name, protocol.eType, protocol.port);
             TransportProtocol tested = protocol;
             SDResult result = Answer(delegate
             {
-                if (tested == null)
-                {
-                    throw Refusal(Errors.InvalidArgument, "No transport protocol is given.");
-                }
                 lock (state)
                 {
                     StorageSystem filer = FindStorageSystem(tested.name);
@@ -118,34 +114,17 @@ namespace SnapDriveService
 
         public void GetDFMConfigList(out List<DFMConfig> DFMConfigBuffer)
         {
-            Trace("GetDFMConfigList");
-            lock (state)
-            {
-                DFMConfigBuffer = new List<DFMConfig>(state.DFMConfigs);
-            }
+            throw Uncalled();
         }
 
         public void SetDFMConfig(DFMConfig config)
         {
-            Trace("SetDFMConfig");
-            lock (state)
-            {
-                state.DFMConfigs.Clear();
-                state.DFMConfigs.Add(config ?? new DFMConfig());
-            }
+            throw Uncalled();
         }
 
         public void DeleteDFMConfig(string szHostName, string szUserName)
         {
-            Trace("DeleteDFMConfig", szHostName, szUserName);
-            lock (state)
-            {
-                if (state.DFMConfigs.Count == 0)
-                {
-                    throw Refusal(Errors.NotFound, "No DataFabric Manager server {0} is configured.", szHostName);
-                }
-                state.DFMConfigs.Clear();
-            }
+            throw Uncalled();
         }
 
         /// <summary>
@@ -353,14 +332,9 @@ namespace SnapDriveService
 
         #region Host name and proxy
 
-        /// <summary>
-        /// The connection string with the server name replaced by this host's name.
-        /// </summary>
         public SDResult GetConnectionString(string ServerName, string ConnectionString, ref string Modifiedconnectionstring)
         {
-            Trace("GetConnectionString", ServerName);
-            Modifiedconnectionstring = string.IsNullOrEmpty(ServerName) || ConnectionString == null ? ConnectionString : ConnectionString.Replace(ServerName, state.Host.Name);
-            return new SDResult();
+            throw Uncalled();
         }
 
         /// <summary>

@@ -245,22 +245,7 @@ namespace SnapDriveService
 
         public SDResult GetNTAPDSMInfo(string hostName, out MPIOInfo info)
         {
-            Trace("GetNTAPDSMInfo", hostName);
-            MPIOInfo result = null;
-            SDResult answer = Answer(delegate
-            {
-                lock (state)
-                {
-                    CheckHost(hostName);
-                    if (state.Host.IsGuest)
-                    {
-                        throw Refusal(Errors.NotSupported, "MPIO is not installed on {0}.", state.Host.Name);
-                    }
-                    result = new MPIOInfo();
-                }
-            });
-            info = result;
-            return answer;
+            throw Uncalled();
         }
 
         private Disk FindDiskBySerial(string serial)
@@ -430,30 +415,7 @@ namespace SnapDriveService
 
         public void GetLunMappedIGroups(string lpszFilerName, string lpszLunPath, out List<IGroupInformation> pIGroupsArr)
         {
-            Trace("GetLunMappedIGroups", lpszFilerName, lpszLunPath);
-            lock (state)
-            {
-                StorageSystem filer = FindStorageSystem(lpszFilerName);
-                string path = (lpszLunPath ?? "").Trim().Replace('\\', '/');
-                Lun lun = null;
-                foreach (Volume volume in filer.Volumes)
-                {
-                    lun = lun ?? volume.Luns.Find(l => l.Path == path);
-                }
-                if (lun == null)
-                {
-                    throw Refusal(Errors.NotFound, "The LUN {0}:{1} does not exist.", filer.Name, path);
-                }
-                pIGroupsArr = new List<IGroupInformation>();
-                foreach (string name in lun.MappedIGroups)
-                {
-                    IGroup igroup = filer.FindIGroup(name);
-                    if (igroup != null)
-                    {
-                        pIGroupsArr.Add(igroup.ToInformation());
-                    }
-                }
-            }
+            throw Uncalled();
         }
 
         public void GetFilerIGroups(string lpszFilerName, out List<IGroupInformation> pIGroupsArr)

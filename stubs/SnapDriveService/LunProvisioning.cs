@@ -22,21 +22,12 @@ namespace SnapDriveService
 
         public SDResult SetRemoteServer(string RemoteServer)
         {
-            Trace("SetRemoteServer", RemoteServer);
-            lock (state)
-            {
-                state.RemoteServer = RemoteServer ?? "";
-            }
-            return new SDResult();
+            throw Uncalled();
         }
 
         public SDResult GetRemoteServer(ref string protocol)
         {
-            lock (state)
-            {
-                protocol = state.RemoteServer;
-            }
-            return new SDResult();
+            throw Uncalled();
         }
 
         #endregion
@@ -297,29 +288,7 @@ namespace SnapDriveService
                 List<string> igroups = IGroupsToMap(filer, pConnectParam.mscs, pConnectParam.bManualIGroupMgmt, pConnectParam.pIGroupsArr);
                 string dataStore = CheckDataStore(pConnectParam.szDataStoreName);
 
-                Lun lun;
-                if (path.Snapshot != null)
-                {
-                    // A clone of the LUN in the snapshot: it shares the snapshot's blocks and
-                    // holds only what is written to it.
-                    LunImage image = path.Snapshot.FindLun(path.RelativePath);
-                    lun = new Lun();
-                    lun.Volume = path.Volume;
-                    lun.RelativePath = ".snapshot/" + path.Snapshot.Name + "/" + path.RelativePath;
-                    lun.SizeMB = image.SizeMB;
-                    lun.UsedMB = image.UsedMB;
-                    lun.AllocatedMB = 0;
-                    lun.SpaceReserved = false;
-                    lun.Description = image.Description;
-                    lun.PartitionStyle = image.PartitionStyle;
-                    lun.Serial = state.NextSerialNumber();
-                    lun.BackingSnapshot = path.Snapshot;
-                    path.Volume.Luns.Add(lun);
-                }
-                else
-                {
-                    lun = path.Volume.FindLun(path.RelativePath);
-                }
+                Lun lun = path.Snapshot != null ? AddClone(path.Volume, path.Snapshot, path.Snapshot.FindLun(path.RelativePath)) : path.Volume.FindLun(path.RelativePath);
                 lun.Shared = pConnectParam.bShared;
                 string description = (pConnectParam.szLunDescription ?? "").Trim();
                 if (description.Length > 0)
@@ -943,13 +912,7 @@ namespace SnapDriveService
 
         public void CanCreateVolumeMountPoint(string szNewMountPoint, M_EVolumeCreateParameter pVolumeCreateType, string szVolumeName, out string szClusterGroupName)
         {
-            Trace("CanCreateVolumeMountPoint", szNewMountPoint, pVolumeCreateType, szVolumeName);
-            lock (state)
-            {
-                Disk disk = string.IsNullOrEmpty(szVolumeName) ? null : FindDiskByVolume(szVolumeName);
-                CheckNewMountPoint(szNewMountPoint, disk);
-                szClusterGroupName = "";
-            }
+            throw Uncalled();
         }
 
         /// <summary>
@@ -967,20 +930,12 @@ namespace SnapDriveService
 
         public void DoesFilerVolumeExist(string szFilerName, string szVolumeName, out bool pbVolumeExist)
         {
-            lock (state)
-            {
-                StorageSystem filer = state.FindStorageSystem(szFilerName);
-                string name = (szVolumeName ?? "").StartsWith("/vol/") ? szVolumeName.Substring(5).TrimEnd('/') : szVolumeName;
-                pbVolumeExist = filer != null && filer.FindVolume(name) != null;
-            }
+            throw Uncalled();
         }
 
         public void DoesFilerExist(string szFilerName, out bool pbFilerExist)
         {
-            lock (state)
-            {
-                pbFilerExist = state.FindStorageSystem(szFilerName) != null;
-            }
+            throw Uncalled();
         }
 
         public void GetVolumeList(string szFilerName, out List<VolumeInfo> pBuffer)

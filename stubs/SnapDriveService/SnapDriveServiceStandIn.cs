@@ -118,6 +118,15 @@ namespace SnapDriveService
             }
         }
 
+        /// <summary>
+        /// Refuses an operation of the contracts that no client calls: the stand-in does not carry
+        /// it out.
+        /// </summary>
+        private static Exception Uncalled()
+        {
+            return Refusal(Errors.NotSupported, "The service stand-in does not carry out this operation; no client calls it.");
+        }
+
         private static void Trace(string operation, params object[] args)
         {
             Console.WriteLine("{0:HH:mm:ss} {1}({2})", DateTime.Now, operation, string.Join(", ", Array.ConvertAll(args, a => a == null ? "null" : a.ToString())));
@@ -135,37 +144,40 @@ namespace SnapDriveService
 
         void ILUNProvisioningService.Subscribe()
         {
-            ILUNProvisioningServiceEvent callback = OperationContext.Current.GetCallbackChannel<ILUNProvisioningServiceEvent>();
-            lock (lunSubscribers)
-            {
-                lunSubscribers[SessionKey(callback)] = callback;
-            }
+            Subscribe(lunSubscribers, true);
         }
 
         void ILUNProvisioningService.UnSubscribe()
         {
-            ILUNProvisioningServiceEvent callback = OperationContext.Current.GetCallbackChannel<ILUNProvisioningServiceEvent>();
-            lock (lunSubscribers)
-            {
-                lunSubscribers.Remove(SessionKey(callback));
-            }
+            Subscribe(lunSubscribers, false);
         }
 
         void ISnapShotManagementService.Subscribe()
         {
-            ISnapShotManagementServiceEvent callback = OperationContext.Current.GetCallbackChannel<ISnapShotManagementServiceEvent>();
-            lock (snapSubscribers)
-            {
-                snapSubscribers[SessionKey(callback)] = callback;
-            }
+            Subscribe(snapSubscribers, true);
         }
 
         void ISnapShotManagementService.UnSubscribe()
         {
-            ISnapShotManagementServiceEvent callback = OperationContext.Current.GetCallbackChannel<ISnapShotManagementServiceEvent>();
-            lock (snapSubscribers)
+            Subscribe(snapSubscribers, false);
+        }
+
+        /// <summary>
+        /// Adds (bSubscribe) or drops the calling client's callback channel.
+        /// </summary>
+        private static void Subscribe<T>(Dictionary<string, T> subscribers, bool bSubscribe)
+        {
+            T callback = OperationContext.Current.GetCallbackChannel<T>();
+            lock (subscribers)
             {
-                snapSubscribers.Remove(SessionKey(callback));
+                if (bSubscribe)
+                {
+                    subscribers[SessionKey(callback)] = callback;
+                }
+                else
+                {
+                    subscribers.Remove(SessionKey(callback));
+                }
             }
         }
 
@@ -246,15 +258,10 @@ namespace SnapDriveService
 
         private void CheckHost(string hostName)
         {
-            if (!IsThisHost(hostName))
+            if (string.Compare(hostName, state.Host.Name, true) != 0 && string.Compare(hostName, "localhost", true) != 0)
             {
                 throw Refusal(Errors.Unreachable, "The host {0} is not managed by this service; it manages {1}.", hostName, state.Host.Name);
             }
-        }
-
-        private bool IsThisHost(string hostName)
-        {
-            return string.Compare(hostName, state.Host.Name, true) == 0 || string.Compare(hostName, "localhost", true) == 0;
         }
 
         /// <summary>
@@ -506,7 +513,7 @@ namespace SnapDriveService
             info.bSpaceReservation = lun.SpaceReserved;
             info.bShared = lun.Shared;
             info.bSnapMirSrc = volume.SnapMirrorDestination != null && lun.BackingSnapshot == null;
-            info.bVolumeHasMountPoints = HostsMountPoints(disk);
+            info.bVolumeHasMountPoints = MountPointsInside(disk).Count > 0;
             info.bSnapVaultPrimary = volume.SnapVaultSecondary != null && lun.BackingSnapshot == null;
             info.bHolePunchSupported = true;
             info.SCSIPortNumber = (byte)(bFcp ? 2 : 3);
@@ -536,13 +543,8 @@ namespace SnapDriveService
         }
 
         /// <summary>
-        /// Whether another disk is mounted in a folder of this disk.
+        /// The other disks' mount points in folders of this disk.
         /// </summary>
-        private bool HostsMountPoints(Disk disk)
-        {
-            return MountPointsInside(disk).Count > 0;
-        }
-
         private List<KeyValuePair<Disk, string>> MountPointsInside(Disk disk)
         {
             List<KeyValuePair<Disk, string>> inside = new List<KeyValuePair<Disk, string>>();
@@ -655,6 +657,26 @@ namespace SnapDriveService
             }
             state.Disks.Add(disk);
             return disk;
+        }
+
+        /// <summary>
+        /// A clone of the LUN as the snapshot holds it, backed by the snapshot: it shares the
+        /// snapshot's blocks and holds only what is written to it.
+        /// </summary>
+        private Lun AddClone(Volume volume, Snapshot snapshot, LunImage image)
+        {
+            Lun clone = new Lun();
+            clone.Volume = volume;
+            clone.RelativePath = ".snapshot/" + snapshot.Name + "/" + image.RelativePath;
+            clone.SizeMB = image.SizeMB;
+            clone.UsedMB = image.UsedMB;
+            clone.SpaceReserved = false;
+            clone.Description = image.Description;
+            clone.PartitionStyle = image.PartitionStyle;
+            clone.Serial = state.NextSerialNumber();
+            clone.BackingSnapshot = snapshot;
+            volume.Luns.Add(clone);
+            return clone;
         }
 
         #endregion

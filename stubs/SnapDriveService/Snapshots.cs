@@ -20,22 +20,29 @@ namespace SnapDriveService
             return FindDiskByVolume(strVolPathName).Lun.Volume;
         }
 
-        /// <summary>
-        /// The snapshots of the disk's volume, newest first. The counters are the MB the
-        /// snapshots hold, the volume's size and its snapshot reserve.
-        /// </summary>
         public SDResult EnumSnapShot2(string strVolPathName, out List<SnapSVCStat3> pSnapList, out ulong pBlocksUsed, out ulong pBlocksTotal, out ulong pBlocksReserved)
         {
             Trace("EnumSnapShot2", strVolPathName);
+            return EnumSnapshots(strVolPathName, false, out pSnapList, out pBlocksUsed, out pBlocksTotal, out pBlocksReserved);
+        }
+
+        /// <summary>
+        /// The snapshots of the disk's volume (with bSecondary those archived on its SnapVault
+        /// secondary), newest first. The counters are the MB those snapshots hold, the volume's
+        /// size and its snapshot reserve.
+        /// </summary>
+        private SDResult EnumSnapshots(string strVolPathName, bool bSecondary, out List<SnapSVCStat3> pSnapList, out ulong pBlocksUsed, out ulong pBlocksTotal, out ulong pBlocksReserved)
+        {
             List<SnapSVCStat3> list = null;
             ulong used = 0, total = 0, reserved = 0;
             SDResult result = Answer(delegate
             {
                 lock (state)
                 {
-                    Volume volume = VolumeOfDisk(strVolPathName);
-                    list = SnapshotList(volume, volume.Snapshots);
-                    used = Volume.HeldMB(volume.Snapshots);
+                    Volume volume = bSecondary ? VaultPrimary(strVolPathName) : VolumeOfDisk(strVolPathName);
+                    List<Snapshot> snapshots = bSecondary ? volume.SecondarySnapshots : volume.Snapshots;
+                    list = SnapshotList(volume, snapshots);
+                    used = Volume.HeldMB(snapshots);
                     total = volume.SizeMB;
                     reserved = volume.SizeMB - volume.UsableMB;
                 }
@@ -92,17 +99,13 @@ namespace SnapDriveService
                 lock (state)
                 {
                     List<Volume> volumes = new List<Volume>();
-                    foreach (SnapShotDriveInfo drive in pDriveInfo == null || pDriveInfo.pDriveInfo == null ? new List<SnapShotDriveInfo>() : pDriveInfo.pDriveInfo)
+                    foreach (SnapShotDriveInfo drive in pDriveInfo.pDriveInfo)
                     {
                         Volume volume = VolumeOfDisk(drive.wszVLD);
                         if (!volumes.Contains(volume))
                         {
                             volumes.Add(volume);
                         }
-                    }
-                    if (volumes.Count == 0)
-                    {
-                        throw Refusal(Errors.InvalidArgument, "Select the disks to take the snapshot of.");
                     }
                     foreach (Volume volume in volumes)
                     {
@@ -178,8 +181,21 @@ namespace SnapDriveService
         }
 
         /// <summary>
-        /// Refuses a snapshot that backs a connected LUN; bQueued stays false, as nothing is
-        /// deferred.
+        /// The snapshot, refused while it backs a connected LUN.
+        /// </summary>
+        private static Snapshot FindIdleSnapshot(Volume volume, string name)
+        {
+            Snapshot snapshot = FindSnapshot(volume, name);
+            Lun clone = volume.Luns.Find(l => l.BackingSnapshot == snapshot);
+            if (clone != null)
+            {
+                throw Refusal(Errors.Busy, "The snapshot {0} is busy: it backs the connected LUN {1}.", name, clone.Path);
+            }
+            return snapshot;
+        }
+
+        /// <summary>
+        /// bQueued stays false, as nothing is deferred.
         /// </summary>
         public SDResult DeleteSnapShot(string strVolPathName, string strSnapName, out bool bQueued)
         {
@@ -190,13 +206,7 @@ namespace SnapDriveService
                 lock (state)
                 {
                     Volume volume = VolumeOfDisk(strVolPathName);
-                    Snapshot snapshot = FindSnapshot(volume, strSnapName);
-                    Lun clone = volume.Luns.Find(l => l.BackingSnapshot == snapshot);
-                    if (clone != null)
-                    {
-                        throw Refusal(Errors.Busy, "The snapshot {0} is busy: it backs the connected LUN {1}.", strSnapName, clone.Path);
-                    }
-                    volume.Snapshots.Remove(snapshot);
+                    volume.Snapshots.Remove(FindIdleSnapshot(volume, strSnapName));
                 }
             });
         }
@@ -209,12 +219,7 @@ namespace SnapDriveService
                 lock (state)
                 {
                     Volume volume = VolumeOfDisk(strVolPathName);
-                    Snapshot snapshot = FindSnapshot(volume, strOldSnapName);
-                    Lun clone = volume.Luns.Find(l => l.BackingSnapshot == snapshot);
-                    if (clone != null)
-                    {
-                        throw Refusal(Errors.Busy, "The snapshot {0} is busy: it backs the connected LUN {1}.", strOldSnapName, clone.Path);
-                    }
+                    Snapshot snapshot = FindIdleSnapshot(volume, strOldSnapName);
                     CheckNewSnapshotName(volume, strNewSnapName);
                     snapshot.Name = strNewSnapName;
                 }
@@ -286,18 +291,8 @@ namespace SnapDriveService
                     {
                         throw Refusal(Errors.AlreadyExists, "The LUN {0} of the snapshot {1} is already mounted.", image.RelativePath, strSnapName);
                     }
-                    Lun clone = new Lun();
-                    clone.Volume = volume;
-                    clone.RelativePath = clonePath;
-                    clone.SizeMB = image.SizeMB;
-                    clone.UsedMB = image.UsedMB;
-                    clone.SpaceReserved = false;
-                    clone.Description = image.Description;
-                    clone.PartitionStyle = image.PartitionStyle;
-                    clone.Serial = state.NextSerialNumber();
-                    clone.BackingSnapshot = snapshot;
+                    Lun clone = AddClone(volume, snapshot, image);
                     clone.MappedIGroups.AddRange(source.Lun.MappedIGroups);
-                    volume.Luns.Add(clone);
                     AddDisk(clone, mountPoint).MountedSnapshot = true;
                 }
             });
@@ -356,25 +351,7 @@ namespace SnapDriveService
 
         public SDResult GetSnapvaultRelationshipStatus(string szPrimaryFilerName, string szPrimaryFilerPath, out SnapVaultStatusInfo snapVaultStatusInfo)
         {
-            Trace("GetSnapvaultRelationshipStatus", szPrimaryFilerName, szPrimaryFilerPath);
-            snapVaultStatusInfo = null;
-            SnapVaultStatusInfo status = null;
-            SDResult result = Answer(delegate
-            {
-                lock (state)
-                {
-                    StorageSystem filer = FindStorageSystem(szPrimaryFilerName);
-                    string path = (szPrimaryFilerPath ?? "").Trim();
-                    Volume volume = filer.Volumes.Find(v => path == v.Path || path.StartsWith(v.Path + "/"));
-                    if (volume == null || volume.SnapVaultSecondary == null)
-                    {
-                        throw Refusal(Errors.NotFound, "{0}:{1} has no SnapVault relationship.", filer.Name, path);
-                    }
-                    status = new SnapVaultStatusInfo();
-                }
-            });
-            snapVaultStatusInfo = status;
-            return result;
+            throw Uncalled();
         }
 
         public SDResult FreeSnapVaultStatus(SnapVaultStatusInfo p)
@@ -384,50 +361,17 @@ namespace SnapDriveService
 
         public SDResult GetPrimaryFilerNameandPath(string LUNIdentification, out string swzFilerName, out string swzQtreePath)
         {
-            Trace("GetPrimaryFilerNameandPath", LUNIdentification);
-            string filerName = null, qtreePath = null;
-            SDResult result = Answer(delegate
-            {
-                lock (state)
-                {
-                    Lun lun = FindDiskByVolume(LUNIdentification).Lun;
-                    VaultPrimary(LUNIdentification);
-                    filerName = lun.Volume.Filer.Name;
-                    qtreePath = lun.Volume.Path + (lun.Qtree.Length > 0 ? "/" + lun.Qtree : "");
-                }
-            });
-            swzFilerName = filerName;
-            swzQtreePath = qtreePath;
-            return result;
+            throw Uncalled();
         }
 
         public SDResult VerifySnapVaultConfiguration(InputBackupSet pBackupSet)
         {
-            Trace("VerifySnapVaultConfiguration");
-            return Answer(delegate
-            {
-                lock (state)
-                {
-                    foreach (InputBackupSetElem element in BackupSetElements(pBackupSet))
-                    {
-                        VaultPrimary(element.LUNIdentification);
-                    }
-                }
-            });
-        }
-
-        private static List<InputBackupSetElem> BackupSetElements(InputBackupSet set)
-        {
-            if (set == null || set.InputBackupSetElem == null || set.InputBackupSetElem.Count == 0)
-            {
-                throw Refusal(Errors.InvalidArgument, "The backup set names no disk.");
-            }
-            return set.InputBackupSetElem;
+            throw Uncalled();
         }
 
         /// <summary>
         /// Transfers each disk's source snapshot to the secondary and keeps it there under the
-        /// secondary name; with bForceSecondarySnapshot an archive of that name is replaced.
+        /// secondary name, replacing an archive of that name (the snap-in always forces that).
         /// </summary>
         public SDResult SnapVaultArchive(InputBackupSet pBackupSet, string SecondarySnapShotName, bool bForceSecondarySnapshot)
         {
@@ -437,27 +381,17 @@ namespace SnapDriveService
                 lock (state)
                 {
                     CheckStorageName("snapshot", SecondarySnapShotName);
-                    List<KeyValuePair<Volume, Snapshot>> transfers = new List<KeyValuePair<Volume, Snapshot>>();
-                    foreach (InputBackupSetElem element in BackupSetElements(pBackupSet))
+                    foreach (InputBackupSetElem element in pBackupSet.InputBackupSetElem)
                     {
                         Volume volume = VaultPrimary(element.LUNIdentification);
                         Snapshot source = FindSnapshot(volume, element.SourceSnapshot);
-                        if (volume.FindSecondarySnapshot(SecondarySnapShotName) != null && !bForceSecondarySnapshot)
-                        {
-                            throw Refusal(Errors.AlreadyExists, "The secondary {0} already has a snapshot named {1}.", volume.SnapVaultSecondary, SecondarySnapShotName);
-                        }
-                        transfers.Add(new KeyValuePair<Volume, Snapshot>(volume, source));
-                    }
-                    foreach (KeyValuePair<Volume, Snapshot> transfer in transfers)
-                    {
-                        Volume volume = transfer.Key;
                         volume.SecondarySnapshots.RemoveAll(s => s.Name == SecondarySnapShotName);
                         Snapshot archive = new Snapshot();
                         archive.Name = SecondarySnapShotName;
                         archive.Created = DateTime.Now;
-                        archive.Consistent = transfer.Value.Consistent;
-                        archive.HeldMB = transfer.Value.HeldMB;
-                        archive.Luns.AddRange(transfer.Value.Luns);
+                        archive.Consistent = source.Consistent;
+                        archive.HeldMB = source.HeldMB;
+                        archive.Luns.AddRange(source.Luns);
                         volume.SecondarySnapshots.Add(archive);
                     }
                 }
@@ -506,31 +440,10 @@ namespace SnapDriveService
             return snapshot;
         }
 
-        /// <summary>
-        /// The snapshots archived on the secondary, newest first, with the counters as
-        /// EnumSnapShot2 gives them, the MB held being those of the archived snapshots.
-        /// </summary>
         public SDResult EnumSnapvaultSecondarySnapShot(string strVolPathName, out List<SnapSVCStat3> pSnapList, out ulong pBlocksUsed, out ulong pBlocksTotal, out ulong pBlocksReserved)
         {
             Trace("EnumSnapvaultSecondarySnapShot", strVolPathName);
-            List<SnapSVCStat3> list = null;
-            ulong used = 0, total = 0, reserved = 0;
-            SDResult result = Answer(delegate
-            {
-                lock (state)
-                {
-                    Volume volume = VaultPrimary(strVolPathName);
-                    list = SnapshotList(volume, volume.SecondarySnapshots);
-                    used = Volume.HeldMB(volume.SecondarySnapshots);
-                    total = volume.SizeMB;
-                    reserved = volume.SizeMB - volume.UsableMB;
-                }
-            });
-            pSnapList = list;
-            pBlocksUsed = used;
-            pBlocksTotal = total;
-            pBlocksReserved = reserved;
-            return result;
+            return EnumSnapshots(strVolPathName, true, out pSnapList, out pBlocksUsed, out pBlocksTotal, out pBlocksReserved);
         }
 
         #endregion

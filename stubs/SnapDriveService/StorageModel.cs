@@ -26,8 +26,6 @@ namespace SnapDriveService
         public List<TransportProtocol> TransportProtocols = new List<TransportProtocol>();
         public UserCredentials VirtualServerCredentials;
         public List<ModuleStatus> Modules = new List<ModuleStatus>();
-        public List<DFMConfig> DFMConfigs = new List<DFMConfig>();
-        public string RemoteServer = "";
 
         private int serialCounter;
         private ulong sessionCounter;
@@ -534,18 +532,6 @@ namespace SnapDriveService
         public string Path
         {
             get { return Volume.Path + "/" + RelativePath; }
-        }
-
-        /// <summary>
-        /// The qtree the LUN lies in, or "".
-        /// </summary>
-        public string Qtree
-        {
-            get
-            {
-                int index = RelativePath.IndexOf('/');
-                return index == -1 || RelativePath.StartsWith(".snapshot/") ? "" : RelativePath.Substring(0, index);
-            }
         }
 
         public LunImage Image()

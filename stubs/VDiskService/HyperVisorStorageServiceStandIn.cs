@@ -148,12 +148,7 @@ namespace VDiskService
         {
             lock (m_Lock)
             {
-                OperationInfo operation;
-                if (request.OperationReference == null || !m_Operations.TryGetValue(request.OperationReference.Value, out operation))
-                {
-                    throw Fault(ErrorCode.GenericError, "Unknown operation.");
-                }
-                return new OperationQueryResponse(operation);
+                return new OperationQueryResponse(m_Operations[request.OperationReference.Value]);
             }
         }
 

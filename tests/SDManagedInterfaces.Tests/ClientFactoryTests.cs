@@ -1,10 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
-using SDManagedInterfaces;
 using Xunit;
 
 namespace SDManagedInterfaces.Tests

@@ -1,6 +1,5 @@
 using System;
 using System.ServiceModel;
-using SDManagedInterfaces;
 using Xunit;
 
 namespace SDManagedInterfaces.Tests

@@ -63,13 +63,7 @@ namespace SnapIn.Tests
             var wizard = c.Open<ConnectDiskWizard>(c.Disks, SDManagedResources.SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_CONNECTD_CONNECT_73"));
             c.Page<DiskWizWelcomePage>(wizard);
             c.Next<CreateDiskWizDiskTypePage>(wizard);
-            var path = c.Next<ConnectDiskWizPathPage>(wizard);
-            c.Ui(() =>
-            {
-                SnapInConsole.Get<Control>(path, "FilerNameTextBox").Text = "filer1";
-                SnapInConsole.Get<SimpleButton>(path, "AddStorageSystemButton").PerformClick();
-            });
-            var browser = SnapInConsole.Get<FilerBrowserCtrl>(path, "StorageSystemExplorer");
+            var browser = c.Browse(c.Next<ConnectDiskWizPathPage>(wizard));
             var volume = c.Click(browser.filerBrowserTreeView1, "vol1");
             c.Ui(() => volume.Expanded = true);
             c.Click(browser.filerBrowserTreeView1, "lun05");

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
 using Microsoft.ManagementConsole;
 using SnapDriveSnapIn;
 using Xunit;

@@ -770,7 +770,5 @@ namespace vDiskClient {
     public enum VDiskBackingType {
         
         File,
-        
-        PassThru,
     }
 }

@@ -11,8 +11,8 @@ namespace SDManagedResources
     public class SDResourceAccessor
     {
         /// <summary>
-        /// Base name of the snap-in's resource set (SnapDriveResource.resx beside this file). The
-        /// static getters are called before any GetUniqueInstance, so they start with this one.
+        /// Base name of the snap-in's resource set (SnapDriveResource.resx beside this file), the
+        /// only one; the static getters may be called before any GetUniqueInstance.
         /// </summary>
         public const string DefaultBaseName = "SDManagedResources.SnapDriveResource";
 
@@ -21,8 +21,6 @@ namespace SDManagedResources
 
         ////////  (b) Resource Manager : that actually  get the resources using the key  
         ResourceManager resmgr = null;
-
-        string resBaseName = null;
 
         public ResourceManager resourceManager
         {
@@ -39,15 +37,15 @@ namespace SDManagedResources
         /// Base name of the resource set embedded in this assembly
         /// </param>
         /// <returns>  
-        /// object reference to the Singleton Resource Accessor reading that resource set  
+        /// object reference to the Singleton Resource Accessor, made on the first call  
         /// </returns>  
         public static SDResourceAccessor GetUniqueInstance(string baseName)
         {
-            if (s_ResourceAccessor == null || s_ResourceAccessor.resBaseName != baseName)
+            if (s_ResourceAccessor == null)
             {
                 lock (typeof(SDResourceAccessor))
                 {
-                    if (s_ResourceAccessor == null || s_ResourceAccessor.resBaseName != baseName)
+                    if (s_ResourceAccessor == null)
                     {
                         s_ResourceAccessor = new SDResourceAccessor(baseName);
                     }
@@ -57,19 +55,11 @@ namespace SDManagedResources
             return s_ResourceAccessor;
         }
 
-        /// <summary>
-        /// The current instance; the default resource set when GetUniqueInstance was not called yet.
-        /// </summary>
         internal static SDResourceAccessor Instance
         {
             get
             {
-                SDResourceAccessor resource = s_ResourceAccessor;
-                if (resource == null)
-                {
-                    resource = GetUniqueInstance(DefaultBaseName);
-                }
-                return resource;
+                return GetUniqueInstance(DefaultBaseName);
             }
         }
 
@@ -78,7 +68,6 @@ namespace SDManagedResources
         /// </summary>  
         private SDResourceAccessor(string baseName)
         {
-            resBaseName = baseName;
             resmgr = new ResourceManager(baseName, this.GetType().Assembly);
         }
 

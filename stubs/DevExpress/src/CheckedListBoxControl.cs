@@ -64,8 +64,6 @@ namespace DevExpress.XtraEditors
 
         void Toggle(int index)
         {
-            if (index < 0 || index >= items.Count)
-                return;
             CheckedListBoxItem item = items[index];
             if (!item.Enabled || !Enabled)
                 return;

@@ -257,11 +257,7 @@ namespace DevExpress.XtraEditors
     {
         public GroupControl()
         {
-            AppearanceCaption.Changed += delegate
-            {
-                if (AppearanceCaption.Font != null)
-                    Font = AppearanceCaption.Font;
-            };
+            AppearanceBinder.Bind(AppearanceCaption, this);
         }
 
         public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();

@@ -17,7 +17,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
-    public enum ExceptionMode { Default, DisplayError, NoAction, Ignore }
+    public enum ExceptionMode { DisplayError, NoAction }
 
     /// <summary>A button of a button editor; the stand-in editors draw their own drop-down or spin buttons.</summary>
     public class EditorButton
@@ -46,8 +46,7 @@ namespace DevExpress.XtraEditors.Controls
 
         internal void MoveTo(ComboBox owner)
         {
-            object[] current = new object[List.Count];
-            List.CopyTo(current, 0);
+            object[] current = ToArray();
             items.Clear();
             Owner = owner;
             if (owner != null)
@@ -295,11 +294,7 @@ namespace DevExpress.XtraEditors.Repository
         internal void Attach(CheckBox box)
         {
             OwnerEdit = box;
-            Appearance.Changed += delegate
-            {
-                if (Appearance.Font != null)
-                    box.Font = Appearance.Font;
-            };
+            AppearanceBinder.Bind(Appearance, box);
         }
     }
 

@@ -42,7 +42,7 @@ namespace DevExpress.XtraGrid
             Controls.Add(Table);
         }
 
-        /// <summary>The data shown: a DataTable (or any list the grid can bind to).</summary>
+        /// <summary>The data shown: a DataTable.</summary>
         public object DataSource
         {
             get { return dataSource; }
@@ -379,13 +379,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>The number of data rows.</summary>
         public int RowCount
         {
-            get
-            {
-                DataGridView table = Table;
-                if (table == null)
-                    return 0;
-                return table.Rows.Count - (table.AllowUserToAddRows ? 1 : 0);
-            }
+            get { return Table == null ? 0 : Table.Rows.Count; }
         }
 
         public int FocusedRowHandle
@@ -455,14 +449,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView table = Table;
             if (table == null || rowHandle < 0 || rowHandle >= RowCount)
                 return null;
-            DataGridViewRow row = table.Rows[rowHandle];
-            DataRowView view = row.DataBoundItem as DataRowView;
-            if (view != null)
-                return view.Row.Table.Columns.Contains(fieldName) ? view[fieldName] : null;
-            foreach (DataGridViewColumn column in table.Columns)
-                if (column.DataPropertyName == fieldName)
-                    return row.Cells[column.Index].Value;
-            return null;
+            DataRowView view = (DataRowView)table.Rows[rowHandle].DataBoundItem;
+            return view.Row.Table.Columns.Contains(fieldName) ? view[fieldName] : null;
         }
 
         public object GetRowCellValue(int rowHandle, GridColumn column)
@@ -475,11 +463,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView table = Table;
             if (table == null || rowHandle < 0 || rowHandle >= RowCount)
                 return;
-            DataRowView view = table.Rows[rowHandle].DataBoundItem as DataRowView;
-            if (view != null)
-                view.Delete();
-            else
-                table.Rows.RemoveAt(rowHandle);
+            ((DataRowView)table.Rows[rowHandle].DataBoundItem).Delete();
             CheckRowCount();
         }
 
@@ -506,17 +490,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal bool IsReadOnlyField(string fieldName)
         {
-            DataTable data = DataTableOf(GridControl == null ? null : GridControl.DataSource);
+            DataTable data = GridControl == null ? null : GridControl.DataSource as DataTable;
             return data != null && data.Columns.Contains(fieldName) && data.Columns[fieldName].ReadOnly;
-        }
-
-        static DataTable DataTableOf(object source)
-        {
-            DataTable table = source as DataTable;
-            if (table != null)
-                return table;
-            DataView view = source as DataView;
-            return view == null ? null : view.Table;
         }
 
         int FirstVisibleColumnIndex()
@@ -564,7 +539,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (table == null)
                 return;
             object source = GridControl.DataSource;
-            DataTable data = DataTableOf(source);
+            DataTable data = source as DataTable;
             if (columns.Count == 0 && data != null)
                 PopulateColumns(data);
             modifiedRow = currentRow = -1;
@@ -584,7 +559,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (table == null)
                 return;
             GridColumn focused = FocusedColumn;
-            DataTable data = DataTableOf(GridControl.DataSource);
+            DataTable data = GridControl.DataSource as DataTable;
             table.Columns.Clear();
             foreach (GridColumn column in columns)
             {
@@ -787,12 +762,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             InvalidRowExceptionEventArgs invalid = new InvalidRowExceptionEventArgs();
             if (InvalidRowException != null)
                 InvalidRowException(this, invalid);
-            if (invalid.ExceptionMode == ExceptionMode.Ignore)
-            {
-                modifiedRow = -1;
-                return true;
-            }
-            if (invalid.ExceptionMode == ExceptionMode.DisplayError || invalid.ExceptionMode == ExceptionMode.Default)
+            if (invalid.ExceptionMode == ExceptionMode.DisplayError)
                 MessageBox.Show("The row holds invalid values.");
             return false;
         }

@@ -61,6 +61,9 @@ namespace DevExpress.XtraLayout
         public bool TextVisible { get { return textVisible; } set { textVisible = value; Changed(); } }
 
         internal Rectangle Bounds { get { return new Rectangle(location, size); } }
+        /// <summary>Where the item starts and ends along one axis.</summary>
+        internal int Start(bool vertical) { return vertical ? location.Y : location.X; }
+        internal int End(bool vertical) { return Start(vertical) + (vertical ? size.Height : size.Width); }
 
         /// <summary>The layout control the item belongs to, through its groups.</summary>
         internal LayoutControl Owner
@@ -464,15 +467,13 @@ namespace DevExpress.XtraLayout
                 target[i] = to - from;
                 foreach (BaseLayoutItem item in items)
                 {
-                    int itemStart = vertical ? item.Location.Y : item.Location.X;
-                    int itemEnd = itemStart + (vertical ? item.Size.Height : item.Size.Width);
-                    if (itemStart > from || itemEnd < to)
+                    if (item.Start(vertical) > from || item.End(vertical) < to)
                         continue;
                     LayoutControlGroup group = item as LayoutControlGroup;
                     if (vertical && group != null && !group.Expanded)
                     {
                         fixedBand[i] = true;
-                        if (itemStart == from && itemEnd == to)
+                        if (item.Start(vertical) == from && item.End(vertical) == to)
                             target[i] = group.ShowsFrame && group.TextVisible ? CaptionHeight : 0;
                     }
                     else if (item.IsFixed(vertical))
@@ -515,9 +516,8 @@ namespace DevExpress.XtraLayout
             SortedSet<int> edges = new SortedSet<int>();
             foreach (BaseLayoutItem item in items)
             {
-                int itemStart = vertical ? item.Location.Y : item.Location.X;
-                edges.Add(itemStart);
-                edges.Add(itemStart + (vertical ? item.Size.Height : item.Size.Width));
+                edges.Add(item.Start(vertical));
+                edges.Add(item.End(vertical));
             }
             return new List<int>(edges);
         }
@@ -532,12 +532,8 @@ namespace DevExpress.XtraLayout
             {
                 bool held = false;
                 foreach (BaseLayoutItem item in items)
-                {
-                    int itemStart = vertical ? item.Location.Y : item.Location.X;
-                    int itemEnd = itemStart + (vertical ? item.Size.Height : item.Size.Width);
-                    if (itemStart <= edges[i] && itemEnd >= edges[i + 1] && item.IsFixed(vertical))
+                    if (item.Start(vertical) <= edges[i] && item.End(vertical) >= edges[i + 1] && item.IsFixed(vertical))
                         held = true;
-                }
                 if (!held)
                     return false;
             }

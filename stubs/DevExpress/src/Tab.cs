@@ -23,11 +23,7 @@ namespace DevExpress.XtraTab
             ImageList = new ImageList();
             ImageList.ColorDepth = ColorDepth.Depth32Bit;
             ImageList.ImageSize = new Size(16, 16);
-            Appearance.Changed += delegate
-            {
-                if (Appearance.Font != null)
-                    Font = Appearance.Font;
-            };
+            XtraEditors.AppearanceBinder.Bind(Appearance, this);
         }
 
         /// <summary>All pages, shown or hidden, in their order.</summary>

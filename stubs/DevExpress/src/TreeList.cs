@@ -199,7 +199,7 @@ namespace DevExpress.XtraTreeList
         /// <summary>Adds a node under the node with the given id, or at the root for -1.</summary>
         public TreeListNode AppendNode(object[] nodeData, int parentNodeId)
         {
-            return AppendNode(nodeData, parentNodeId < 0 ? null : FindNodeByID(parentNodeId));
+            return AppendNode(nodeData, FindNodeByID(parentNodeId));
         }
 
         internal TreeListNode FindNodeByID(int nodeId)
@@ -222,12 +222,7 @@ namespace DevExpress.XtraTreeList
             return null;
         }
 
-        public void ClearNodes()
-        {
-            nodes.Clear();
-            SetFocus(null, true);
-            NodesChanged();
-        }
+        public void ClearNodes() { nodes.Clear(); }
 
         static IEnumerable<TreeListNode> AllNodes(TreeListNodes collection)
         {
@@ -259,8 +254,6 @@ namespace DevExpress.XtraTreeList
         /// <summary>The row that takes the focus when a node is removed: the next row outside it, else the one before.</summary>
         internal TreeListNode FocusAfterRemoving(TreeListNode removed)
         {
-            if (focusedNode == null || !focusedNode.IsDescendantOf(removed))
-                return focusedNode;
             List<TreeListNode> visible = VisibleRows;
             int index = visible.IndexOf(removed);
             if (index < 0)
@@ -276,7 +269,7 @@ namespace DevExpress.XtraTreeList
         {
             NodesChanged();
             if (focusRemoved)
-                SetFocus(nextFocus != null && nextFocus.TreeList == this ? nextFocus : null, true);
+                SetFocus(nextFocus);
         }
 
         internal void OnBeforeExpand(TreeListNode node)
@@ -316,10 +309,10 @@ namespace DevExpress.XtraTreeList
         public TreeListNode FocusedNode
         {
             get { return focusedNode; }
-            set { SetFocus(value, true); }
+            set { SetFocus(value); }
         }
 
-        public void SetFocusedNode(TreeListNode node) { SetFocus(node, true); }
+        public void SetFocusedNode(TreeListNode node) { SetFocus(node); }
 
         public TreeListColumn FocusedColumn
         {
@@ -327,13 +320,13 @@ namespace DevExpress.XtraTreeList
             set { focusedColumn = value; Invalidate(); }
         }
 
-        void SetFocus(TreeListNode node, bool raiseEvents)
+        void SetFocus(TreeListNode node)
         {
             if (node == focusedNode)
                 return;
             if (node != null && node.TreeList != this)
                 return;
-            if (raiseEvents && node != null && BeforeFocusNode != null)
+            if (node != null && BeforeFocusNode != null)
                 BeforeFocusNode(this, new BeforeFocusNodeEventArgs(node));
             focusedNode = node;
             if (node != null)
@@ -343,7 +336,7 @@ namespace DevExpress.XtraTreeList
                 MakeVisible(node);
             }
             Invalidate();
-            if (raiseEvents && node != null && AfterFocusNode != null)
+            if (node != null && AfterFocusNode != null)
                 AfterFocusNode(this, new NodeEventArgs(node));
         }
 
@@ -444,9 +437,8 @@ namespace DevExpress.XtraTreeList
             get
             {
                 int total = 0;
-                foreach (TreeListColumn column in columns)
-                    if (column.Visible)
-                        total += column.Width;
+                foreach (TreeListColumn column in VisibleColumns)
+                    total += column.Width;
                 return total;
             }
         }
@@ -455,10 +447,8 @@ namespace DevExpress.XtraTreeList
         int ColumnLeft(TreeListColumn target)
         {
             int x = Border - LeftCoord;
-            foreach (TreeListColumn column in columns)
+            foreach (TreeListColumn column in VisibleColumns)
             {
-                if (!column.Visible)
-                    continue;
                 if (column == target)
                     return x;
                 x += column.Width;
@@ -466,13 +456,22 @@ namespace DevExpress.XtraTreeList
             return x;
         }
 
-        TreeListColumn FirstVisibleColumn
+        IEnumerable<TreeListColumn> VisibleColumns
         {
             get
             {
                 foreach (TreeListColumn column in columns)
                     if (column.Visible)
-                        return column;
+                        yield return column;
+            }
+        }
+
+        TreeListColumn FirstVisibleColumn
+        {
+            get
+            {
+                foreach (TreeListColumn column in VisibleColumns)
+                    return column;
                 return null;
             }
         }
@@ -548,10 +547,8 @@ namespace DevExpress.XtraTreeList
             Rectangle data = DataArea;
             if (OptionsView.ShowColumns && point.Y >= Border && point.Y < Border + HeaderHeight)
             {
-                foreach (TreeListColumn column in columns)
+                foreach (TreeListColumn column in VisibleColumns)
                 {
-                    if (!column.Visible)
-                        continue;
                     int right = ColumnLeft(column) + column.Width;
                     if (Math.Abs(point.X - right) <= 3)
                         return new TreeListHitInfo(HitInfoType.ColumnEdge, null, column);
@@ -566,10 +563,8 @@ namespace DevExpress.XtraTreeList
                 return new TreeListHitInfo(HitInfoType.None, null, null);
             TreeListNode node = visible[index];
             TreeListColumn first = FirstVisibleColumn;
-            foreach (TreeListColumn column in columns)
+            foreach (TreeListColumn column in VisibleColumns)
             {
-                if (!column.Visible)
-                    continue;
                 int left = ColumnLeft(column);
                 if (point.X < left || point.X >= left + column.Width)
                     continue;
@@ -613,10 +608,8 @@ namespace DevExpress.XtraTreeList
                 Color fore = highlighted ? SystemColors.HighlightText : ForeColor;
                 Rectangle rowBounds = new Rectangle(data.Left, y, data.Width, rowHeight);
                 g.SetClip(rowBounds);
-                foreach (TreeListColumn column in columns)
+                foreach (TreeListColumn column in VisibleColumns)
                 {
-                    if (!column.Visible)
-                        continue;
                     Rectangle cell = new Rectangle(ColumnLeft(column), y, column.Width, rowHeight);
                     if (cell.Right < data.Left || cell.Left > data.Right)
                         continue;
@@ -659,10 +652,8 @@ namespace DevExpress.XtraTreeList
             g.FillRectangle(SystemBrushes.Control, header);
             Region clip = g.Clip;
             g.SetClip(header);
-            foreach (TreeListColumn column in columns)
+            foreach (TreeListColumn column in VisibleColumns)
             {
-                if (!column.Visible)
-                    continue;
                 Rectangle cell = new Rectangle(ColumnLeft(column), header.Top, column.Width, header.Height);
                 ControlPaint.DrawBorder3D(g, cell, column == pressedHeader ? Border3DStyle.SunkenOuter : Border3DStyle.RaisedInner);
                 Rectangle text = new Rectangle(cell.Left + 4, cell.Top, cell.Width - (column.SortOrder != SortOrder.None ? 20 : 8), cell.Height);
@@ -710,7 +701,7 @@ namespace DevExpress.XtraTreeList
                 hit.Node.Expanded = !hit.Node.Expanded;
                 return;
             }
-            SetFocus(hit.Node, true);
+            SetFocus(hit.Node);
             if (hit.Column != null)
                 FocusedColumn = hit.Column;
         }
@@ -822,7 +813,7 @@ namespace DevExpress.XtraTreeList
             StringBuilder layout = new StringBuilder();
             foreach (TreeListColumn column in columns)
             {
-                layout.Append(Escape(column.FieldName)).Append('|').Append(column.Visible).Append('|')
+                layout.Append(column.FieldName).Append('|').Append(column.Visible).Append('|')
                     .Append(column.Width).Append('|').Append(column.SortOrder).Append(';');
             }
             Registry.SetValue(path, "Columns", layout.ToString());
@@ -837,9 +828,7 @@ namespace DevExpress.XtraTreeList
             foreach (string entry in layout.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] parts = entry.Split('|');
-                if (parts.Length < 4)
-                    continue;
-                TreeListColumn column = columns[Unescape(parts[0])];
+                TreeListColumn column = columns[parts[0]];
                 if (column == null)
                     continue;
                 column.Visible = bool.Parse(parts[1]);
@@ -849,9 +838,6 @@ namespace DevExpress.XtraTreeList
                     column.SortOrder = order;
             }
         }
-
-        static string Escape(string text) { return (text ?? "").Replace("%", "%25").Replace("|", "%7C").Replace(";", "%3B"); }
-        static string Unescape(string text) { return text.Replace("%3B", ";").Replace("%7C", "|").Replace("%25", "%"); }
 
         #endregion
 

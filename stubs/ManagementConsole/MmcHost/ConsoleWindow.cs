@@ -200,9 +200,7 @@ namespace MmcHost
             }
             if (snapIn != null)
             {
-                AsyncStatus status = NewStatus();
-                RunSnapInCall("The snap-in failed to shut down", () => snapIn.Shutdown(status));
-                status.CallReturned();
+                RunSnapInCall("The snap-in failed to shut down", snapIn.Shutdown);
             }
         }
 
@@ -265,8 +263,7 @@ namespace MmcHost
             TreeNode treeNode = new TreeNode();
             treeNode.Tag = node;
             treeNodes[node] = treeNode;
-            SetTreeNode(treeNode, node);
-            SyncChildren(treeNode, node.Children.ToArray(), ShowsExpandSign(node));
+            SyncTreeNode(node, treeNode);
             return treeNode;
         }
 
@@ -401,9 +398,7 @@ namespace MmcHost
             {
                 return;
             }
-            AsyncStatus status = NewStatus();
-            RunSnapInCall("Expanding " + node.DisplayName + " failed", () => node.Expand(status));
-            status.CallReturned();
+            RunSnapInCall("Expanding " + node.DisplayName + " failed", node.Expand);
             TreeNode treeNode;
             if (treeNodes.TryGetValue(node, out treeNode))
             {
@@ -486,13 +481,11 @@ namespace MmcHost
                 {
                     return;
                 }
-                AsyncStatus status = NewStatus();
-                bool initialized = RunSnapInCall("The view of " + node.DisplayName + " failed to initialize", () =>
+                bool initialized = RunSnapInCall("The view of " + node.DisplayName + " failed to initialize", status =>
                 {
                     view = (FormView)Activator.CreateInstance(description.ViewType);
                     view.Initialize(node, description, status);
                 });
-                status.CallReturned();
                 if (!initialized)
                 {
                     failedViews.Add(node);
@@ -647,25 +640,19 @@ namespace MmcHost
                 RunSnapInCall(action.DisplayName + " failed", action.RaiseTriggered);
                 return;
             }
-            AsyncStatus status = NewStatus();
-            RunSnapInCall(action.DisplayName + " failed", () => view.SelectionAction(action, status));
-            status.CallReturned();
+            RunSnapInCall(action.DisplayName + " failed", status => view.SelectionAction(action, status));
         }
 
         /// <summary>The Refresh verb of a node: OnRefresh.</summary>
         public void RefreshNode(ScopeNode node)
         {
-            AsyncStatus status = NewStatus();
-            RunSnapInCall("Refreshing " + node.DisplayName + " failed", () => node.DoRefresh(status));
-            status.CallReturned();
+            RunSnapInCall("Refreshing " + node.DisplayName + " failed", node.DoRefresh);
         }
 
         /// <summary>The Refresh verb of a view's selection: the view's OnRefresh.</summary>
         private void RefreshView(FormView view)
         {
-            AsyncStatus status = NewStatus();
-            RunSnapInCall("Refreshing the view failed", () => view.DoRefresh(status));
-            status.CallReturned();
+            RunSnapInCall("Refreshing the view failed", view.DoRefresh);
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
@@ -681,13 +668,6 @@ namespace MmcHost
         #endregion
 
         #region Status bar
-
-        private AsyncStatus NewStatus()
-        {
-            AsyncStatus status = new AsyncStatus();
-            status.Completed += Status_Completed;
-            return status;
-        }
 
         /// <summary>A completed call's status text, if any, goes to the status bar.</summary>
         private void Status_Completed(AsyncStatus status, string text, bool succeeded)
@@ -757,6 +737,19 @@ namespace MmcHost
                 ReportError(failure, e);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Runs a call that MMC hands an AsyncStatus; the status completes when the call returns,
+        /// unless the snap-in took over its completion.
+        /// </summary>
+        private bool RunSnapInCall(string failure, Action<AsyncStatus> call)
+        {
+            AsyncStatus status = new AsyncStatus();
+            status.Completed += Status_Completed;
+            bool succeeded = RunSnapInCall(failure, () => call(status));
+            status.CallReturned();
+            return succeeded;
         }
 
         private void ReportError(string failure, Exception e)

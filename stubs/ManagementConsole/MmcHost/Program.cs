@@ -82,22 +82,7 @@ namespace MmcHost
             {
                 throw new FileNotFoundException("no such file");
             }
-            Assembly assembly = Assembly.LoadFrom(Path.GetFullPath(assemblyPath));
-            Type[] types;
-            try
-            {
-                types = assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                types = e.Types.Where(t => t != null).ToArray();
-                if (!types.Any(IsSnapIn))
-                {
-                    Exception first = e.LoaderExceptions.FirstOrDefault(x => x != null);
-                    throw new InvalidOperationException(first != null ? first.Message : e.Message, e);
-                }
-            }
-            return types.FirstOrDefault(IsSnapIn);
+            return Assembly.LoadFrom(Path.GetFullPath(assemblyPath)).GetTypes().FirstOrDefault(IsSnapIn);
         }
 
         private static bool IsSnapIn(Type type)

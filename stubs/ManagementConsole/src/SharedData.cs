@@ -1,7 +1,6 @@
 // Stands in for MMC 3.0 (Microsoft.ManagementConsole): data shared between snap-ins under clipboard
 // format names. SharedData receives what the primary node publishes; WritableSharedData takes what
 // a node publishes itself, which no snap-in here extends, so it is not kept.
-using System;
 using System.Collections.Generic;
 
 namespace Microsoft.ManagementConsole
