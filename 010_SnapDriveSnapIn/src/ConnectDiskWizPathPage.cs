@@ -270,6 +270,7 @@ namespace SnapDriveSnapIn
             this.StorageSystemExplorer.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.StorageSystemExplorer.Name = "StorageSystemExplorer";
             this.StorageSystemExplorer.TabIndex = 2;
+            this.SnapshotPathLabel.AutoSizeMode = LabelAutoSizeMode.Vertical;
             this.SnapshotPathLabel.Location = new Point(6, 60);
             this.SnapshotPathLabel.Size = new Size(535, 60);
             this.SnapshotPathLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;

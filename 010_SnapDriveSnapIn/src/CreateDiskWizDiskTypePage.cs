@@ -126,6 +126,7 @@ namespace SnapDriveSnapIn
             this.SharedRadio.Size = new Size(480, 20);
             this.SharedRadio.Name = "SharedRadio";
             this.SharedRadio.Text = "&Shared: the disk is used by all nodes of the cluster";
+            this.NodesLabel.AutoSizeMode = LabelAutoSizeMode.Vertical;
             this.NodesLabel.Location = new Point(16, 110);
             this.NodesLabel.Size = new Size(500, 40);
             this.NodesLabel.Name = "NodesLabel";

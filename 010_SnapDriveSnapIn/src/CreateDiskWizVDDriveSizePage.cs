@@ -261,6 +261,7 @@ namespace SnapDriveSnapIn
             }
             this.UnitComboBox.SelectedIndex = 0;
             this.UnitComboBox.SelectedIndexChanged += new EventHandler(this.UnitComboBox_SelectedIndexChanged);
+            this.SizeLimitsLabel.AutoSizeMode = LabelAutoSizeMode.Vertical;
             this.SizeLimitsLabel.Location = new Point(16, 90);
             this.SizeLimitsLabel.Size = new Size(500, 60);
             this.SizeLimitsLabel.Name = "SizeLimitsLabel";

@@ -129,6 +129,7 @@ namespace SnapDriveSnapIn
             this.labelControl1 = new LabelControl();
             this.InitiatorsCheckListBox = new CheckedListBox();
             this.SuspendLayout();
+            this.labelControl1.AutoSizeMode = LabelAutoSizeMode.Vertical;
             this.labelControl1.Location = new Point(12, 8);
             this.labelControl1.Size = new Size(527, 32);
             this.labelControl1.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;

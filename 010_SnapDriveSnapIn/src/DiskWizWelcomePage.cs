@@ -60,11 +60,13 @@ namespace SnapDriveSnapIn
             this.TextLabel = new LabelControl();
             this.SuspendLayout();
             this.TitleLabel.Font = new Font("Tahoma", 12F, FontStyle.Bold);
+            this.TitleLabel.AutoSizeMode = LabelAutoSizeMode.Vertical;
             this.TitleLabel.Location = new Point(12, 12);
             this.TitleLabel.Size = new Size(360, 44);
             this.TitleLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.TitleLabel.Name = "TitleLabel";
             this.TextLabel.Font = new Font("Tahoma", 8.25F);
+            this.TextLabel.AutoSizeMode = LabelAutoSizeMode.Vertical;
             this.TextLabel.Location = new Point(12, 64);
             this.TextLabel.Size = new Size(360, 190);
             this.TextLabel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using SDManagedInterfaces;
@@ -30,6 +31,13 @@ namespace SnapIn.Tests
             int row = c.Ui(() => ((DataTable)reservations.DataSource).Rows.Cast<DataRow>().ToList().FindIndex(r => (string)r["Volume"] == "vol1"));
             c.Type(reservations, row, "Reserve available", "20");
             c.Type(ips, 0, "Storage System Name", "filer1");
+            c.Type(ips, 0, "Preferred IP Address", "300.1.2");
+            c.Press(form, "ApplyBtn");
+            c.Answer("IP address is not valid", DialogResult.OK);
+            List<PreferredIPAddress> preferred;
+            c.Luns.GetPreferredIP(out preferred);
+            Assert.Empty(preferred);
+            Assert.True(c.Ui(() => form.Visible));
             c.Type(ips, 0, "Preferred IP Address", "192.0.2.11");
             c.Ui(() => SnapInConsole.Get<SimpleButton>(form, "GoButton").PerformClick());
 
@@ -37,7 +45,6 @@ namespace SnapIn.Tests
             SnapShotClientFactory.CreateInstance(c.Backend).channelspaceReservation.GetSpaceReservationMonitorSettings(out settings);
             Assert.Equal(30, settings.polling_period_in_minutes);
             Assert.Equal(20u, settings.pEntries.Single(e => e.volumeName == "vol1").threshold_for_reserve_available_percent);
-            List<PreferredIPAddress> preferred;
             c.Luns.GetPreferredIP(out preferred);
             Assert.Contains(preferred, p => p.szFilerName == "filer1" && p.szIPAddress == "192.0.2.11");
         }

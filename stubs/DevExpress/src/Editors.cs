@@ -56,8 +56,9 @@ namespace DevExpress.XtraEditors
 
         /// <summary>
         /// As on .NET, the form holds the button's DialogResult while the Click handlers run and closes only after
-        /// them, not when one set it back to None. Mono's Form closes a modal form as soon as its DialogResult is
-        /// set, so the value goes into Mono's field until the handlers are done.
+        /// them, not when one set it back to None; a button with no DialogResult leaves the form's alone. Mono's Form
+        /// closes a modal form as soon as its DialogResult is set, so the value goes into Mono's field until the
+        /// handlers are done.
         /// </summary>
         protected override void OnClick(EventArgs e)
         {
@@ -68,24 +69,54 @@ namespace DevExpress.XtraEditors
                 typeof(Form).GetField("dialog_result", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, result);
             base.OnClick(e);
             DialogResult = result;
-            if (form != null && form.DialogResult != DialogResult.None)
+            if (form != null && result != DialogResult.None && form.DialogResult != DialogResult.None)
                 form.DialogResult = form.DialogResult;
         }
+    }
+
+    /// <summary>How a label sizes itself: to its text (Default), or to its text wrapped within its width (Vertical).</summary>
+    public enum LabelAutoSizeMode
+    {
+        Default,
+        Vertical
     }
 
     public class LabelControl : Label
     {
         BorderStyles borderStyle = BorderStyles.Default;
+        LabelAutoSizeMode autoSizeMode = LabelAutoSizeMode.Default;
 
         /// <summary>Sized to its text, as the editor's label is unless the form sets AutoSize to false.</summary>
         public LabelControl()
         {
             AutoSize = true;
             AppearanceBinder.Bind(Appearance, this);
+            EventHandler fit = delegate { FitHeight(); };
+            TextChanged += fit;
+            FontChanged += fit;
+            Resize += fit;
         }
 
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public object StyleController { get; set; }
+
+        /// <summary>Vertical keeps the label's width and fits its height to the text wrapped within it.</summary>
+        public LabelAutoSizeMode AutoSizeMode
+        {
+            get { return autoSizeMode; }
+            set
+            {
+                autoSizeMode = value;
+                AutoSize = value == LabelAutoSizeMode.Default;
+                FitHeight();
+            }
+        }
+
+        void FitHeight()
+        {
+            if (autoSizeMode == LabelAutoSizeMode.Vertical)
+                Height = TextRenderer.MeasureText(Text, Font, new Size(Width - Padding.Horizontal, int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical;
+        }
 
         public new BorderStyles BorderStyle
         {
