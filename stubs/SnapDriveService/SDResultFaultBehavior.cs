@@ -24,9 +24,9 @@ namespace SnapDriveService
 
         public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
         {
-            foreach (ChannelDispatcherBase channelDispatcher in serviceHostBase.ChannelDispatchers)
+            foreach (ChannelDispatcher channelDispatcher in serviceHostBase.ChannelDispatchers)
             {
-                ((ChannelDispatcher)channelDispatcher).ErrorHandlers.Add(this);
+                channelDispatcher.ErrorHandlers.Add(this);
             }
         }
 
