@@ -381,6 +381,7 @@ namespace GaldaLor.SnapManager
         string m_fullFileName;
         string m_sdir;
         bool m_bScrambled;
+        bool m_bReportingError;
 
         public string FileName
         {
@@ -421,8 +422,20 @@ namespace GaldaLor.SnapManager
                     catch (Exception ex)
                     {
                         // If LogTraceListener is registered, this goes back into WriteLine on the
-                        // same thread. Monitor locks are reentrant, so the lock does not block it.
-                        Trace.WriteLine(ex.Message);
+                        // same thread. Monitor locks are reentrant, so the lock does not block it;
+                        // the flag keeps a second failure from being reported again.
+                        if (!m_bReportingError)
+                        {
+                            m_bReportingError = true;
+                            try
+                            {
+                                Trace.WriteLine(ex.Message);
+                            }
+                            finally
+                            {
+                                m_bReportingError = false;
+                            }
+                        }
                     }
 
                     // Runs after a failure too, so no handle is kept between messages.
