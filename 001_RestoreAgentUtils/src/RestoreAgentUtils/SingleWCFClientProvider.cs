@@ -113,19 +113,25 @@ namespace RestoreAgentUtils
             // Support reconnect to async operation endpoint.
             // 
             //
-            if (m_ClientProxy == null)
+            lock (this)
             {
+                ClientBaseT previousProxy = m_ClientProxy;
                 clientProxy = GetClientProxy();
-                clientProxy.Endpoint.Address = endPointAddress;
+                if (clientProxy != previousProxy)
+                {
+                    clientProxy.Endpoint.Address = endPointAddress;
 
-            }
-            else  //Check if endpoint address matches to return clientProxy
-            {
+                }
+                else  //Check if endpoint address matches to return clientProxy
+                {
 
-                clientProxy = GetClientProxy();
+                    // A refused proxy is handed back first, so later callers do not wait for it.
+                    if (!clientProxy.Endpoint.Address.Equals(endPointAddress))
+                        ReturnClientProxy(clientProxy);
 
 
-                RARuntimeException.CheckCondition(clientProxy.Endpoint.Address.Equals(endPointAddress), "Once client proxy is initiated with an endpoint address, it can not change the endpoint address later.");
+                    RARuntimeException.CheckCondition(clientProxy.Endpoint.Address.Equals(endPointAddress), "Once client proxy is initiated with an endpoint address, it can not change the endpoint address later.");
+                }
             }
             
             return clientProxy;
