@@ -54,10 +54,18 @@ namespace RestoreAgentWCFSvc.RestoreSession
             if (disposing)
             {
                 // Free other state (managed objects).
-                StopDiskExpirationMonitoring(100);
-                // The event is disposed only after the stop call, so the monitoring thread is not
-                // left waiting on a disposed handle when it exits within 100 ms.
-                m_MonitoringExitEvent.Dispose();
+                Thread expirationThread;
+                lock (this)
+                {
+                    expirationThread = m_ExpirationThread;
+                    StopDiskExpirationMonitoring(100);
+                }
+                // The event is disposed only once the monitoring thread has exited, so the thread is
+                // never left waiting on a disposed handle.
+                if (expirationThread == null || !expirationThread.IsAlive)
+                {
+                    m_MonitoringExitEvent.Dispose();
+                }
             }
         }
 
