@@ -24,6 +24,12 @@ namespace RestoreAgentWCFSvc.RestoreSession
         /// opened against the VDiskService and does not have to start one up every time we have to communicate to VDiskService.
         /// </summary>
         private VDiskExecutor m_wcfExecutor = null;
+
+        /// <summary>
+        /// Shared serializer for IterationResult with Backup as an extra type, built once and reused.
+        /// </summary>
+        private static readonly XmlSerializer s_iterationResultSerializer = new XmlSerializer(typeof(IterationResult),
+                            new Type[] { typeof(Backup) });
         /// <summary>
         /// Instantiates a SourceVMInfo object for self service mode.
         /// </summary>
@@ -69,8 +75,7 @@ namespace RestoreAgentWCFSvc.RestoreSession
 
                 // Backup is passed as an extra type because the Results array holds Backup
                 // instances behind a base type, and serializing them otherwise would fail.
-                XmlSerializer xmlSer = new XmlSerializer(typeof(IterationResult),
-                            new Type[] { typeof(Backup) });
+                XmlSerializer xmlSer = s_iterationResultSerializer;
                 using (StringWriter sw = new StringWriter())
                 {
                     xmlSer.Serialize(sw, backupIterationResult);
