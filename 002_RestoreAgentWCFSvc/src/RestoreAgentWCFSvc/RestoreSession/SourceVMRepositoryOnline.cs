@@ -14,6 +14,7 @@ namespace RestoreAgentWCFSvc.RestoreSession
     {
         private VDiskExecutor m_wcfExecutor;
         private int m_SourceVMsWaterMark;
+        private static XmlSerializer s_iterationResultSerializer;
 
         public SourceVMRepositoryOnline(
             GuestIdentifier destinationVMId,
@@ -44,7 +45,7 @@ namespace RestoreAgentWCFSvc.RestoreSession
 		    
                 // HyperVisorVisibleGuestInfo is passed as an extra known type so the results it
                 // holds can be serialized for the verbose log.
-                XmlSerializer x = new XmlSerializer(typeof(IterationResult), new Type[] { typeof(HyperVisorVisibleGuestInfo) });
+                XmlSerializer x = s_iterationResultSerializer ?? (s_iterationResultSerializer = new XmlSerializer(typeof(IterationResult), new Type[] { typeof(HyperVisorVisibleGuestInfo) }));
                 using (StringWriter strWriter = new StringWriter())
                 {
                     x.Serialize(strWriter,newResults);
