@@ -530,8 +530,9 @@ namespace SDManagedInterfaces
         /// <summary>
         /// Runs after the disk is attached. It refreshes the cluster VM configuration around a
         /// change to the disk check setting, then moves the disk resource into the VM group and
-        /// adds the dependencies. Every step runs in order, and an exception from the later steps
-        /// turns the result to false.
+        /// adds the dependencies. Every step runs in order, and an exception from a step that
+        /// changes the cluster turns the result to false; a disk taken offline is brought back
+        /// online first.
         /// </summary>
         public static bool AddDisk_RefreshVMConfig(string strVMName, string strDiskResName)
         {
@@ -577,14 +578,30 @@ namespace SDManagedInterfaces
                 // The disk resource is taken offline before its check setting is changed and the
                 // configuration refreshed, then brought back online, so those steps run while the
                 // disk is not in use by the cluster.
-                OnlineOfflineRes(strDiskResName, false);
-                // Sets the disk check private property to 6 while the disk is attached;
-                // RemoveDisk_RefreshVMConfig sets it back to 0 once the disk leaves the VM group.
-                SetDiskResPrivateProperty(strDiskResName, "DiskRunChkDsk", 6);
-                // The VM configuration resource is refreshed while the disk is still offline, so
-                // the cluster rereads the VM settings that now include the new disk.
-                RefreshVMConfigResource(strVMConfigResName);
-                OnlineOfflineRes(strDiskResName, true);
+                try
+                {
+                    OnlineOfflineRes(strDiskResName, false);
+                    // Sets the disk check private property to 6 while the disk is attached;
+                    // RemoveDisk_RefreshVMConfig sets it back to 0 once the disk leaves the VM group.
+                    SetDiskResPrivateProperty(strDiskResName, "DiskRunChkDsk", 6);
+                    // The VM configuration resource is refreshed while the disk is still offline, so
+                    // the cluster rereads the VM settings that now include the new disk.
+                    RefreshVMConfigResource(strVMConfigResName);
+                    OnlineOfflineRes(strDiskResName, true);
+                }
+                catch (Exception e)
+                {
+                    LogUtility.WriteLog("exited AddDisk_RefreshVMConfig: caught exception - " + e.Message);
+                    try
+                    {
+                        OnlineOfflineRes(strDiskResName, true);
+                    }
+                    catch (Exception e2)
+                    {
+                        LogUtility.WriteLog("AddDisk_RefreshVMConfig: bring online failed - " + e2.Message);
+                    }
+                    return false;
+                }
             }
             try
             {
