@@ -186,11 +186,9 @@ namespace SDManagedInterfaces
                         }
                     }                   
 
-                    //Check if the user has logged in from another machine.
-                    if (oWindowsPrincipal.Identity.AuthenticationType != null && oWindowsPrincipal.Identity.AuthenticationType != "" || false == oWindowsPrincipal.Identity.IsAuthenticated)
-                    {
-                        throw new System.Exception("Access Denied: User does not have enough rights to perform this operation");
-                    }
+                    // A caller in none of the groups is refused, whether it logged in from this
+                    // machine or from another one.
+                    throw new System.Exception("Access Denied: User does not have enough rights to perform this operation");
                 }
             }
             catch (System.Exception ex)
