@@ -864,9 +864,9 @@ namespace SDManagedAdaptor
 
                     for (uint i = 0; i < NativeInterop.GetArraySize(nativeDataList); i++)
                     {
-                        // The element pointer is narrowed through int, which holds a full address
-                        // only in a 32-bit process.
-                        IntPtr pTempFlexCloneStatus = new IntPtr((int) *(NativeInterop.GetArrayElement(nativeDataList, i)));
+                        // The element pointer is passed through void*, which holds a full address
+                        // in both 32-bit and 64-bit processes.
+                        IntPtr pTempFlexCloneStatus = new IntPtr((void*) *(NativeInterop.GetArrayElement(nativeDataList, i)));
                         // Null elements convert to null entries, since MarshalNativeToManaged
                         // returns null for a zero pointer.
                         SDDRInterfaces.FlexCloneStatus pFlexCloneStatus= (SDDRInterfaces.FlexCloneStatus)snapshotFlexMarshaler.MarshalNativeToManaged(pTempFlexCloneStatus);
