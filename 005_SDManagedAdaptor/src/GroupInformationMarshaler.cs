@@ -80,7 +80,7 @@ namespace SDManagedAdaptor
 						LogUtility.WriteLog("GroupInformationMarshaler::myGroupInfo.node: " + csvGroupMem->node);
                         LogUtility.WriteLog("GroupInformationMarshaler::myGroupInfo.clusterGroupName: " + csvGroupMem->clusterGroupName);
 
-                    j = j + (i * jj);
+                    j = j + jj;
                 }
                 valuePtr = (IntPtr)nativeMemory;
             }
@@ -140,7 +140,7 @@ namespace SDManagedAdaptor
 
             for (uint i = 0; i < nativeMemory->count; i++)
             {
-                IntPtr nativeData = (IntPtr)(&(nativeMemory->type) + (i * sizeof(_VD_CSV_GROUP)));
+                IntPtr nativeData = (IntPtr)((byte*)(&(nativeMemory->type)) + sizeof(_VD_IGROUP_ARRAY) + (i * sizeof(_VD_CSV_GROUP)));
                 groupInfo = (SDManagedInterfaces.GroupInformation)myIGroupInformationMarshaler.MarshalNativeToManaged(nativeData);
                 myListIGroup.Add(groupInfo);
             }
