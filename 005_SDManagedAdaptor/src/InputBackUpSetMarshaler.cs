@@ -7,8 +7,8 @@ using System.Runtime.CompilerServices;
 namespace SDManagedAdaptor
 {
     /// <summary>
-    /// Marshals a backup set to native memory. Only the element array is built here, while cleanup
-    /// expects the enclosing _INPUT_BACKUP_SET.
+    /// Marshals a backup set to native memory. The element array is wrapped in an enclosing
+    /// _INPUT_BACKUP_SET, which cleanup expects.
     /// </summary>
     public class InputBackUpSetMarshaler : ICustomMarshaler
     {
@@ -21,6 +21,7 @@ namespace SDManagedAdaptor
         public unsafe virtual IntPtr MarshalManagedToNative(object managedObj)
         {
             _INPUT_BACKUP_SET_ELEM* native;
+            _INPUT_BACKUP_SET* pset = (_INPUT_BACKUP_SET*)0;
             int i;
             InputBackupSet input = null;
             if (managedObj == null)
@@ -38,15 +39,19 @@ namespace SDManagedAdaptor
                 // string pointers read as null.
                 native = (_INPUT_BACKUP_SET_ELEM*)Module1.CoTaskMemAlloc((uint)(input.InputBackupSetElem.Count * sizeof(_INPUT_BACKUP_SET_ELEM)));
                 Module1.memset(native, 0, (uint)(input.InputBackupSetElem.Count * sizeof(_INPUT_BACKUP_SET_ELEM)));
+                pset = (_INPUT_BACKUP_SET*)Module1.CoTaskMemAlloc((uint)sizeof(_INPUT_BACKUP_SET));
+                Module1.memset(pset, 0, (uint)sizeof(_INPUT_BACKUP_SET));
+                *(_INPUT_BACKUP_SET_ELEM**)&pset->backup_set_elds = native;
                 i = 0;
                 while (i < input.InputBackupSetElem.Count)
                 {
                     native[i].LUNIdentification = StringMarshaler.ManagedToNativeComString(input.InputBackupSetElem[i].LUNIdentification);
                     native[i].SourceSnapshot = StringMarshaler.ManagedToNativeComString(input.InputBackupSetElem[i].SourceSnapshot);
+                    pset->backup_set_elds_count++;
                     i++;
                 }
             }
-            return (IntPtr)native;
+            return (IntPtr)pset;
         }
 
         public virtual object MarshalNativeToManaged(IntPtr pNativeData)
@@ -55,7 +60,8 @@ namespace SDManagedAdaptor
             return null;
         }
         /// <summary>
-        /// Frees every element's strings, then the element array, then clears the head of the set.
+        /// Frees every element's strings, then the element array, then clears the head of the set
+        /// and frees the set.
         /// Elements come first because their pointers live in the array being freed.
         /// </summary>
         public unsafe virtual void CleanUpNativeData(IntPtr pNativeData)
@@ -92,6 +98,7 @@ namespace SDManagedAdaptor
 
             // Clears only the first 4 bytes of the set struct.
             Module1.memset(pinput, 0, 4U);
+            Module1.CoTaskMemFree(pinput);
         }
         public virtual void CleanUpManagedData(object ManagedObj)
         {
