@@ -89,7 +89,7 @@ namespace SDManagedAdaptor
             IntPtr temp;
             temp = new System.IntPtr((void*)&(nativeIscsiAdapt->initiator));
             managedIscsiAdapt.initiator = (SDManagedInterfaces.VDIscsiInitiator)marshaler.MarshalNativeToManaged(temp);
-            managedIscsiAdapt.ipaddress = StringMarshaler.NativeToManagedString((byte*)(nativeIscsiAdapt->ipAddress));
+            managedIscsiAdapt.ipaddress = Marshal.PtrToStringUni(new System.IntPtr((void*)(nativeIscsiAdapt->ipAddress)));
             retObj = managedIscsiAdapt;
             return retObj;
         }
