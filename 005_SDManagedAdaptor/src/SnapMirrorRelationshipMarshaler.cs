@@ -127,7 +127,7 @@ namespace SDManagedAdaptor
 				for (n = 0; n < pvStorageRel->size(); n ++)
 				{
 					// Not checking for null.
-					IntPtr item = new IntPtr(*((int *)pvStorageRel->at(n)));
+					IntPtr item = *((IntPtr *)pvStorageRel->at(n));
 					mStorageList = (SDAPIWCFInterfaces.SnapMirrorRelationship) mSnapMirrorRelMarshaler.MarshalNativeToManaged(item);
 					LogUtility.WriteLog("SnapMirrorRelationshipMarshaler::MarshalNativeToManagedList debug 2, index=" + n);
 					mStorageTableList[n] = mStorageList;
