@@ -34,7 +34,7 @@ namespace SDManagedAdaptor
 				Unmanaged.memset ( pSnapMirrorStatus, 0, sizeof (SnapMirror_Status) ); 
 
 				// The relationship is first marshaled to its own native block only to copy its
-				// four strings from there. That block is never freed here.
+				// four strings from there. That block is released once the strings are copied.
 				snapMirrorRelMarshaler = (SnapMirrorRelationshipMarshaler)SnapMirrorRelationshipMarshaler.GetInstance();
 				IntPtr item = snapMirrorRelMarshaler.MarshalManagedToNative(mSnapMirrorStatus.SnapMirrorRelationship);
 				pSnapMirrorRel = (SnapMirror_Relationship *)item.ToPointer();
@@ -44,6 +44,8 @@ namespace SDManagedAdaptor
 				pSnapMirrorStatus->sourceVolume.AssignString(pSnapMirrorRel->sourceVolume.c_str());
 				pSnapMirrorStatus->destinationSAN.AssignString(pSnapMirrorRel->destinationSAN.c_str());
 				pSnapMirrorStatus->destinationVolume.AssignString(pSnapMirrorRel->destinationVolume.c_str());
+				snapMirrorRelMarshaler.CleanUpNativeData(item);
+				pSnapMirrorRel = null;
 				// The managed state and status enums are cast straight to the native enums, so
 				// their numeric values must match on both sides.
 				pSnapMirrorStatus->state = (Storage_Volume_SnapMirror_Status.State)  mSnapMirrorStatus.SnapMirrorState;
@@ -150,7 +152,7 @@ namespace SDManagedAdaptor
 				for (n = 0; n < pvSnapMirrorStatus->size(); n ++)
 				{
 					// Not checking for null.
-					IntPtr item = new IntPtr(*((int *)pvSnapMirrorStatus->at(n)));
+					IntPtr item = *((IntPtr *)pvSnapMirrorStatus->at(n));
 					mSnapMirrorStatus = (SDAPIWCFInterfaces.SnapMirrorRelationshipStatus ) snapMirrorStatusMarshaler.MarshalNativeToManaged(item);
 					LogUtility.WriteLog("SnapMirrorStatusMarshaler::MarshalNativeToManagedList debug 2, index=" + n);
 					mSnapMirrorStatusList[n] = mSnapMirrorStatus;
