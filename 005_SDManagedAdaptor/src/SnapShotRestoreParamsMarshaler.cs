@@ -106,7 +106,7 @@ namespace SDManagedAdaptor
 				for (n = 0; n < pvStorageVolumeSnapShot->size(); n ++)
 				{
 					// Not checking for null.
-					IntPtr item = new IntPtr(*((int *)pvStorageVolumeSnapShot->at(n)));
+					IntPtr item = *((IntPtr *)pvStorageVolumeSnapShot->at(n));
 					mStorageVolumeSnapShot = (SnapShotRestoreParam ) mSnapshotRestoreParamsMarshaler.MarshalNativeToManaged(item);
 					mStorageVolumeSnapShotList[n] = mStorageVolumeSnapShot;
 				}
