@@ -12,6 +12,7 @@ namespace SDManagedAdaptor
     public class SpaceReservationMarshaler : ICustomMarshaler
     {
         private static SpaceReservationMarshaler marshaler = null;
+        private static Dictionary<IntPtr, int> entryCounts = new Dictionary<IntPtr, int>();
         /// <summary>
         /// Returns a pointer to a CoTaskMem array of entries, not a _SPACE_RES_MON_SETTINGS struct.
         /// The result is null when the object or its entry list is null, so no count or polling
@@ -47,6 +48,13 @@ namespace SDManagedAdaptor
                     native[i].threshold_for_rateofchange_active_vs_recentsnapshot_bytes = (long)(managedObj1.pEntries[i].threshold_for_rateofchange_active_vs_recentsnapshot_bytes);
                     native[i].threshold_for_reserve_available_percent = (uint)(managedObj1.pEntries[i].threshold_for_reserve_available_percent);
                     i++;
+                }
+                if (native != null)
+                {
+                    lock (entryCounts)
+                    {
+                        entryCounts[(IntPtr)native] = managedObj1.pEntries.Count;
+                    }
                 }
             }
             return (IntPtr)native;
@@ -136,10 +144,22 @@ namespace SDManagedAdaptor
             {
                return;
             }
-            _SPACE_RES_MON_SETTINGS* pTempStruct = (_SPACE_RES_MON_SETTINGS*)pNativeData.ToPointer();
-            // The whole native settings block is released by the native helper, not by the
-            // field-by-field routine below.
-            Module1.dfg(pTempStruct);
+            _SPACE_RES_MON_SETTINGS_ENTRY* pEntries = (_SPACE_RES_MON_SETTINGS_ENTRY*)pNativeData.ToPointer();
+            // The entry array built by MarshalManagedToNative is released entry by entry, then
+            // the array block itself.
+            int count = 0;
+            lock (entryCounts)
+            {
+                if (entryCounts.TryGetValue(pNativeData, out count))
+                {
+                    entryCounts.Remove(pNativeData);
+                }
+            }
+            for (int j = 0; j < count; j++)
+            {
+                CleanUpSpaceReservationSettingsEntry(new IntPtr(pEntries + j));
+            }
+            Marshal.FreeCoTaskMem(pNativeData);
         }
         public virtual void CleanUpManagedData(object ManagedObj)
         {
