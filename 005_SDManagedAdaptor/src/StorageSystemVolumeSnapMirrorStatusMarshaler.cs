@@ -102,7 +102,7 @@ namespace SDManagedAdaptor
 				for (n = 0; n < pvStorageVolumeStatus->size(); n ++)
 				{
 					// Not checking for null.
-					IntPtr item = new IntPtr(*((int *)pvStorageVolumeStatus->at(n)));
+					IntPtr item = new IntPtr(*((void **)pvStorageVolumeStatus->at(n)));
 					mStorageVolumeStatus = (StorageSystemVolumeSnapMirrorStatus ) storageSnapMirrorStatusMarshaler.MarshalNativeToManaged(item);
 					mStorageVolumeStatusList[n] = mStorageVolumeStatus;
 				}
