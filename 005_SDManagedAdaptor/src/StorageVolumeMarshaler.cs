@@ -98,7 +98,7 @@ namespace SDManagedAdaptor
 				for (n = 0; n < pvStorageVolumes->size(); n ++)
 				{
 					// Not checking for null
-					IntPtr item = new IntPtr(*((int *)pvStorageVolumes->at(n)));
+					IntPtr item = *((IntPtr *)pvStorageVolumes->at(n));
 					mStorageVolume = (StorageVolume ) mVolumeMarshaler.MarshalNativeToManaged(item);
 					mStorageVolumeList[n] = mStorageVolume;
 				}
