@@ -75,7 +75,9 @@ namespace SDManagedAdaptor
                     // The count is stored both here and in the header of the returned list block.
                     nativeMemory->pIGroupsArr.count = (uint)myCreateParam.pIGroupsArr.Count;
                     IntPtr myIGroupsPtr = groupInformationMarshaler.MarshalManagedToNativeList(myCreateParam.pIGroupsArr);
-                    nativeMemory->pIGroupsArr.nodesList = (_VD_CSV_GROUP *)myIGroupsPtr.ToPointer();
+                    // The group records follow the header of the returned block, where
+                    // MarshalManagedToNativeList writes them.
+                    nativeMemory->pIGroupsArr.nodesList = (_VD_CSV_GROUP *)((byte *)&(((_VD_IGROUP_ARRAY *)myIGroupsPtr.ToPointer())->type) + sizeof(_VD_IGROUP_ARRAY));
                 }
                 return (IntPtr)nativeMemory;
             }
