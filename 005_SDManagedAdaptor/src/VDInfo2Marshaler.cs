@@ -50,11 +50,11 @@ namespace SDManagedAdaptor
             // NullReferenceException.
             Info = (VDInfo)vdInfoMarshaler.MarshalNativeToManaged(pData1);
 
-            Info.bHyperVPassthrough = ((*Info2).bHyperVPassthrough.Equals(Convert.ToByte(false))) ? false : true;
+            Info.bHyperVPassthrough = ((*Info2).bHyperVPassthrough) ? true : false;
             // vmInfoArray is embedded in _VD_INFO_2, so its address is passed rather than a
             // separate allocation.
             Info.vmInfoArray = MarshalHyperVVMInfoBufferToManaged(&(*Info2).vmInfoArray);
-            Info.bHypervVHDPresent = ((*Info2).bHypervVHDPresent.Equals(Convert.ToByte(false))) ? false : true;
+            Info.bHypervVHDPresent = ((*Info2).bHypervVHDPresent) ? true : false;
             return Info;
         }
         unsafe public virtual List<VDInfo> MarshalNativeToManagedList(IntPtr pNativeData)
@@ -115,7 +115,7 @@ namespace SDManagedAdaptor
             return num;
         }
         /// <summary>
-        /// Builds a zeroed _VD_INFO_2 array with 16 bytes per entry, so 2 disks take 32 bytes. Each
+        /// Builds a zeroed _VD_INFO_2 array with sizeof(_VD_INFO_2) bytes per entry. Each
         /// entry points to a _VD_INFO made separately by VDInfoMarshaler.
         /// </summary>
         unsafe public virtual IntPtr MarshalManagedToNativeList(Object managedObj)
@@ -130,11 +130,11 @@ namespace SDManagedAdaptor
 
             // An empty list still calls the allocator with a size of 0. The result is checked for
             // null like any other allocation.
-            NativeData = (_VD_INFO_2*)SDManagedAdaptor.Module1.CoTaskMemAlloc((uint)(vdInfoList.Count * 16));
+            NativeData = (_VD_INFO_2*)SDManagedAdaptor.Module1.CoTaskMemAlloc((uint)(vdInfoList.Count * sizeof(_VD_INFO_2)));
             if (NativeData == null)
                 throw new Exception("Could not allocate memory");
 
-            SDManagedAdaptor.Module1.memset(NativeData, 0, (uint)(vdInfoList.Count * 16));
+            SDManagedAdaptor.Module1.memset(NativeData, 0, (uint)(vdInfoList.Count * sizeof(_VD_INFO_2)));
             int i = 0;
             ICustomMarshaler vdInfoMarshaler = VDInfoMarshaler.GetInstance("");
             foreach (VDInfo Info_loopVariable in vdInfoList)
