@@ -18,6 +18,9 @@ namespace SDManagedAdaptor
 		//memory(unmanaged) and vice versa.
 		private static VDInitiatorsArrayMarshaler marshaler = null;
 
+		// Record counts of the headerless blocks handed out by MarshalManagedToNative.
+		private static System.Collections.Generic.Dictionary<IntPtr, int> blockCounts = new System.Collections.Generic.Dictionary<IntPtr, int>();
+
 		/// <summary>
 		/// Input must be a List&lt;VDInitiator&gt;. Allocates Count contiguous _VD_INITIATOR
 		/// records with no header, so the caller keeps the count (dwPortsCount). An entry of any
@@ -59,6 +62,8 @@ namespace SDManagedAdaptor
 					}
 					i++;
 				}
+				lock (blockCounts)
+					blockCounts[(IntPtr)nativeMemory] = myInitiatorsList.Count;
 				return (IntPtr)nativeMemory;
 			}
 		}
@@ -135,6 +140,21 @@ namespace SDManagedAdaptor
                 return;
             unsafe
             {
+                int count = 0;
+                bool known;
+                lock (blockCounts)
+                {
+                    known = blockCounts.TryGetValue(pNativeData, out count);
+                    if (known)
+                        blockCounts.Remove(pNativeData);
+                }
+                if (known)
+                {
+                    for (int i = 0; i < count; i++)
+                        CleanUpVDInitiatorNativeData(new IntPtr((byte*)pNativeData.ToPointer() + i * sizeof(_VD_INITIATOR)));
+                    Marshal.FreeCoTaskMem(pNativeData);
+                    return;
+                }
                 _VD_INITIATOR_ARRAY* nativeMemory = (_VD_INITIATOR_ARRAY*)pNativeData.ToPointer();
                 Module1.dep(nativeMemory);
             }
