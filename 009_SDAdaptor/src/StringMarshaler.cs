@@ -29,9 +29,9 @@ namespace SDAdaptor
 
             //allocate space for array of pointers
             int num = 0;
-            // Each slot is sized at 4 bytes, so the table assumes 32-bit pointers; three strings
-            // take 12 bytes.
-            char** ptr = (char**)Module1.CoTaskMemAlloc((uint)(strClrArray.Length << 2));
+            // Each slot is sized to the pointer width; three strings take 12 bytes in a 32-bit
+            // process and 24 bytes in a 64-bit one.
+            char** ptr = (char**)Module1.CoTaskMemAlloc((uint)(strClrArray.Length * sizeof(char*)));
             num = 0;
             if (num < strClrArray.Length)
             {
@@ -88,12 +88,12 @@ namespace SDAdaptor
                 {
                     do
                     {
-                        // Casting the slot to uint truncates pointers on a 64-bit process; a zero
-                        // slot is skipped and the table itself is still freed.
-                        uint num2 = (uint)wszArray[num];
-                        if (num2 != 0)
+                        // Each slot is read as a full pointer; a null slot is skipped and the
+                        // table itself is still freed.
+                        void* num2 = (void*)wszArray[num];
+                        if (num2 != null)
                         {
-                            Module1.CoTaskMemFree((void*)num2);
+                            Module1.CoTaskMemFree(num2);
                         }
                         num++;
                     }
