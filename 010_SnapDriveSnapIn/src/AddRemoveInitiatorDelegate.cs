@@ -329,11 +329,12 @@ namespace SnapDriveSnapIn
             catch (System.Exception err)
             {
                 // The failure goes only to the progress log and the console callback, and no
-                // message box is shown. strError is built but never shown. PathNodeParam can be
-                // null here if the failure came before the first service call.
+                // message box is shown. strError is built but never shown. PathNodeParam is null
+                // here if the failure came before the first service call; the host name is
+                // reported then.
                 operation.OperationStatus = SDOperationStatus.OperationFailed;
                 SDOperationProgressHolder.GetUniqueInstance().AddOperationProgressMessage(svr.HostName, operation, svr.HostName, new SDOperationData(SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_THREADDE_OPERATI_403"), SDOperationStatus.OperationProgress));
-                Fire_CallbackMessage(operation, operation.PathNodeParam.szNodeName, SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_THREADDE_OPERATI_403"));
+                Fire_CallbackMessage(operation, (operation.PathNodeParam != null) ? operation.PathNodeParam.szNodeName : svr.HostName, SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_THREADDE_OPERATI_403"));
                 string strError = MessageConstructor.ConstructErrorString(SDManagedResources.MessageConstants.IDS_GENERIC_ERROR, err.Message);
             }
             finally
