@@ -1220,6 +1220,7 @@ namespace SnapDriveSnapIn
         private bool SaveData()
         {
             Cursor currentCursor = Cursor.Current;
+            bool bSaved = false;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -1278,6 +1279,7 @@ namespace SnapDriveSnapIn
                     }
                     LUNProvisioningClientFactory.CreateInstance(server).channel.SetPreferredIP(preferredIPAddress);
                 }
+                bSaved = true;
             }
             catch (Exception e)
             {
@@ -1287,14 +1289,14 @@ namespace SnapDriveSnapIn
             }
             finally
             {
-                // These flags are cleared whether or not the save succeeded, so Apply is disabled
-                // afterwards in both cases.
-                if (this.bSpaceReservationModified)
+                // These flags are cleared only when the save succeeded, so Apply stays enabled
+                // after a failure.
+                if (bSaved && this.bSpaceReservationModified)
                 {
                     this.bSpaceReservationModified = false;     
                     this.ApplyBtn.Enabled = false;
                 }
-                if(this.bPreferredIPModified)
+                if(bSaved && this.bPreferredIPModified)
                 {
                     this.bPreferredIPModified = false;
                     this.ApplyBtn.Enabled = false;

@@ -38,6 +38,9 @@ namespace SnapIn.Tests
             c.Luns.GetPreferredIP(out preferred);
             Assert.Empty(preferred);
             Assert.True(c.Ui(() => form.Visible));
+            c.Press(form, "GoButton");
+            c.Answer("IP address is not valid", DialogResult.OK);
+            Assert.True(c.Ui(() => form.Visible));
             c.Type(ips, 0, "Preferred IP Address", "192.0.2.11");
             c.Ui(() => SnapInConsole.Get<SimpleButton>(form, "GoButton").PerformClick());
 
