@@ -151,7 +151,12 @@ namespace SnapDriveSnapIn
                         strPassword = txtPassword.Text;
                     }
 
-                    string esxPath = CESXConstants.ESX_HTTPS + txtIPAddress.Text + CESXConstants.ESX_NAMESPACE;
+                    string esxHost = txtIPAddress.Text;
+                    if (IPAddresses.IsIPV6Address(esxHost) && !esxHost.StartsWith("["))
+                    {
+                        esxHost = "[" + esxHost + "]";
+                    }
+                    string esxPath = CESXConstants.ESX_HTTPS + esxHost + CESXConstants.ESX_NAMESPACE;
                     IVirtualServerManagementService vmsService = VirtualServerManagementClientFactory.CreateInstance(server).channel;
                     SDResult result = vmsService.SetVirtualServerAuthentication(esxPath, txtUserName.Text, strPassword);
                     if (result.Failed())

@@ -269,7 +269,7 @@ namespace SnapDriveService
                     Uri uri;
                     if (Uri.TryCreate(address, UriKind.Absolute, out uri) && uri.Host.Length > 0)
                     {
-                        address = uri.Host;
+                        address = uri.DnsSafeHost;
                     }
                     if (address.Length == 0 || Uri.CheckHostName(address) == UriHostNameType.Unknown)
                     {

@@ -113,14 +113,15 @@ namespace SnapIn.Tests
                 c.Ui(() =>
                 {
                     SnapInConsole.Get<CheckBox>(form, "chkEnableESXSetting").Checked = true;
-                    SnapInConsole.Get<TextEdit>(form, "txtIPAddress").Text = "192.0.2.50";
+                    SnapInConsole.Get<TextEdit>(form, "txtIPAddress").Text = "2001:db8::50";
                     SnapInConsole.Get<TextEdit>(form, "txtUserName").Text = "root";
                     SnapInConsole.Get<TextEdit>(form, "txtPassword").Text = "secret";
-                    SnapInConsole.Get<SimpleButton>(form, "btnOk").PerformClick();
                 });
+                c.Press(form, "btnOk");
+                c.WaitFor(() => !form.Visible);
                 UserCredentials credentials;
                 VirtualServerManagementClientFactory.CreateInstance(node.server).channel.GetVirtualServerAuthentication(out credentials);
-                Assert.Equal("192.0.2.50", credentials.szIPaddress);
+                Assert.Equal("2001:db8::50", credentials.szIPaddress);
                 Assert.Equal("root", credentials.szUserName);
                 c.Trigger(node, ActionItemConstants.actionUnmanageServer);
                 c.Answer("Are you sure", DialogResult.Yes);
