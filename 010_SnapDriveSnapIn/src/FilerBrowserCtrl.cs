@@ -826,7 +826,7 @@ namespace SnapDriveSnapIn
                 String path = Convert.ToString(ExpandPathArgs["Path"]);
                 LogUtility.WriteLog("Inside workerExpandPath_DoWork");
 
-                filerBrowserTreeView1.BeginUnboundLoad();
+                Invoke((MethodInvoker)delegate { filerBrowserTreeView1.BeginUnboundLoad(); });
 
                 DevExpress.XtraTreeList.Columns.TreeListColumn colhierName = filerBrowserTreeView1.Columns["Name"];
                 bool bDup = false;
@@ -848,7 +848,7 @@ namespace SnapDriveSnapIn
                     return;
                 }
                 curNode = topNode;
-                curNode.Expanded = true;
+                Invoke((MethodInvoker)delegate { curNode.Expanded = true; });
 
                 path = path.Trim();
                 //Remove "/vol/" from the start
@@ -896,7 +896,7 @@ namespace SnapDriveSnapIn
                             // is matched but not expanded.
                             if ((path.Length > 0) && (curNode.HasChildren))
                             {
-                                curNode.Expanded = true;
+                                Invoke((MethodInvoker)delegate { curNode.Expanded = true; });
                                 autoEvent.WaitOne(600000, false);
                             }
                             bDupChild = true;
