@@ -42,7 +42,7 @@ namespace SnapDriveSnapIn {
         {
             // Still queries system info for the local node, but the map is then filled only from
             // the given ports.
-            this.hostinitiatorInfo = new HostInitiator(szComputerName, sdServer.PortNo, /* local node */ true);
+            this.hostinitiatorInfo = new HostInitiator(sdServer.HostName, sdServer.PortNo, /* local node */ true);
             this.hostinitiatorInfo.PopulateSelectedInitiatorsMap(ports, szComputerName);
         }
     }
