@@ -239,7 +239,7 @@ namespace SnapDriveSnapIn
 
                 SDOperationProgressHolder.GetUniqueInstance().FindSnapOperation(scopeNode.server.HostName, svcstat, out oper);
             }
-            else if ((focusedNode != null) && (focusedNode is SnapTreeListNode))
+            else if ((focusedNode != null) && (focusedNode is DiskTreeNode))
             {
                 VDInfo info = GetSelectedDiskNode();
 
