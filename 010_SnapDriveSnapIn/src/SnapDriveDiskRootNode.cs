@@ -192,7 +192,7 @@ namespace SnapDriveSnapIn
                 if (info == null)
                     invaliddisk = true;
                 if (info != null && info.GetIconType() == (int)DiskIcon.DISK_INVALID_LUN)
-                    invaliddisk = false;
+                    invaliddisk = true;
 
                 // A Hyper-V pass-through disk seen from a physical machine is shown as an invalid
                 // disk.
@@ -520,7 +520,8 @@ namespace SnapDriveSnapIn
             }
             else if (operation.OperationStatus == SDOperationStatus.OperationDone)
             {
-                this.SetBusy(false);
+                if (!(operation is SpaceReclaimOperation))
+                    this.SetBusy(false);
                 // On completion the placeholder is removed first and then a real node is added
                 // from the finished operation's disk info. The list therefore never holds both at
                 // once.
@@ -648,7 +649,8 @@ namespace SnapDriveSnapIn
             }
             else if (operation.OperationStatus == SDOperationStatus.OperationFailed)
             {
-                this.SetBusy(false);
+                if (!(operation is SpaceReclaimOperation))
+                    this.SetBusy(false);
                 // The error flag set here is what makes the next SetOperationStatus call run
                 // CleanupFailedOperation for this failure.
                 this.SetError(true);
@@ -691,7 +693,8 @@ namespace SnapDriveSnapIn
             }
             else if (operation.OperationStatus == SDOperationStatus.OperationAborted)
             {
-                this.SetBusy(false);
+                if (!(operation is SpaceReclaimOperation))
+                    this.SetBusy(false);
                 if (operation is DiskOperation)
                 {
                     SnapDriveDiskNode node = null;
