@@ -126,6 +126,18 @@ namespace SnapDriveSnapIn
             base.SnapIn.Console.ShowDialog(pForm);
             pForm.Dispose();
         }
+        private bool ContainsSnapDriveNode(string serverName)
+        {
+            foreach (ScopeNode child in Children)
+            {
+                SnapDriveInstanceNode sdnode = child as SnapDriveInstanceNode;
+                if (sdnode != null && String.Compare(sdnode.server.ServerName, serverName, true) == 0)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
         public void AddSnapDriveNode(String sNodeName, String sPort, bool bAddAllClusterNode)
         {
             string szMessage = string.Format("AddSnapDriveNode called server = {0} port = {1} bAddalcluster = {2}",
@@ -133,7 +145,7 @@ namespace SnapDriveSnapIn
             LogUtility.WriteLog(szMessage);
             // A name already present among the children is ignored. In that case nothing is
             // registered and no refresh is raised, so adding the same server twice has no effect.
-            if (Children.Contains(sNodeName) == false)
+            if (ContainsSnapDriveNode(sNodeName) == false)
             {
                 SnapDriveServerManager SDManager = SnapDriveServerManager.GetUniqueInstance();
                 SnapDriveServer newServer = new SnapDriveServer(sNodeName, sPort);

@@ -20,7 +20,13 @@ namespace SnapIn.Tests
         [Fact]
         public void AnUnreachableServerOffersOnlyRefreshAndRemoval()
         {
-            var node = c.AddServer("127.0.0.1", SnapInConsole.FreePort());
+            string port = SnapInConsole.FreePort();
+            c.Ui(() =>
+            {
+                c.Root.AddSnapDriveNode("127.0.0.1", port, false);
+                c.Root.AddSnapDriveNode("127.0.0.1", port, false);
+            });
+            var node = c.Root.Children.OfType<SnapDriveInstanceNode>().Single(n => n.server.ServerName == "127.0.0.1");
             var actions = c.WaitFor(() => node.DisplayName == "127.0.0.1" && node.ActionsPaneItems.Count > 0
                 ? node.ActionsPaneItems.OfType<Microsoft.ManagementConsole.Action>().Select(a => a.DisplayName).ToList() : null);
             Assert.Equal(new[] { ActionItemConstants.actionUnmanageServer }, actions);
