@@ -64,6 +64,13 @@ namespace SnapDriveSnapIn
             // This call needs spaceReservationPropertyPage, because it reads scopeNode.server from
             // it. That field must therefore be assigned first.
             InitializeSpaceReservation();
+            this.MonitoringtextBox.EditValueChanged += new EventHandler(editRateOfChange_EditValueChanged);
+            this.SpaceReservationGridView.CellValueChanging += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(SpaceReservationGridView_CellValueChanging);
+        }
+
+        private void SpaceReservationGridView_CellValueChanging(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e)
+        {
+            this.spaceReservationPropertyPage.Dirty = true;
         }
 
         /// <summary>
@@ -225,10 +232,10 @@ namespace SnapDriveSnapIn
             }
             catch (Exception exception)
             {
-                // Errors from the call or from CheckSDResult are only shown to the user. Execution
-                // continues, so the dirty flag below is cleared even when the save did not
-                // succeed.
+                // Errors from the call or from CheckSDResult are shown to the user, and the dirty
+                // flag stays set so the caller can tell the save did not succeed.
                 DevExpress.XtraEditors.XtraMessageBox.Show(exception.Message);
+                return;
             }           
             this.spaceReservationPropertyPage.Dirty = false;
         }
@@ -256,6 +263,8 @@ namespace SnapDriveSnapIn
                     this.MonitoringtextBox.Focus();
                     return false;
                 }
+
+                settings.polling_period_in_minutes = iMon;
 
                 // The entries are rebuilt from the grid on every apply, so the settings sent by
                 // UpdateData always mirror the current rows. A failure partway through leaves the
@@ -303,8 +312,7 @@ namespace SnapDriveSnapIn
         private void MonitoringtextBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
             int iMon = 0;
-            iMon = Convert.ToInt32(MonitoringtextBox.Text);
-            if (iMon < 0 || iMon > (7 * 24 * 60))
+            if (!int.TryParse(MonitoringtextBox.Text, out iMon) || iMon < 0 || iMon > (7 * 24 * 60))
             {
                 DevExpress.XtraEditors.XtraMessageBox.Show(SDManagedResources.ResourceString.GetString(SDManagedResources.MessageConstants.IDS_DLG_ERR_DSKMON_INTERVAL_INVALID));
                 this.MonitoringtextBox.Focus();
@@ -498,6 +506,10 @@ namespace SnapDriveSnapIn
                 if (this.spaceReservationPropertyControl.CanApplyChanges())
                 {
                     this.spaceReservationPropertyControl.UpdateData(this.scopeNode);
+                    if (base.Dirty)
+                    {
+                        return false;
+                    }
                 }
                 else
                 {

@@ -145,6 +145,8 @@ namespace DevExpress.XtraEditors
 
         public object EditValue { get { return Text; } }
 
+        public event EventHandler EditValueChanged;
+
         /// <summary>A regular-expression mask refuses text it does not match.</summary>
         protected override void OnTextChanged(EventArgs e)
         {
@@ -158,6 +160,8 @@ namespace DevExpress.XtraEditors
             acceptedText = Text;
             base.OnTextChanged(e);
             properties.RaiseEditValueChanged(this);
+            if (EditValueChanged != null)
+                EditValueChanged(this, EventArgs.Empty);
         }
     }
 

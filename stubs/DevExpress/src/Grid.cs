@@ -682,9 +682,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         void Table_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            // A check box posts its value at once.
+            // A check box posts its value at once, and the change is reported as it is made.
             if (Table.IsCurrentCellDirty && Table.CurrentCell is DataGridViewCheckBoxCell)
+            {
                 Table.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                if (CellValueChanging != null)
+                    CellValueChanging(this, new CellValueChangedEventArgs(ColumnOf(Table.Columns[Table.CurrentCell.ColumnIndex]), Table.CurrentCell.Value));
+            }
         }
 
         void Table_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
