@@ -401,6 +401,7 @@ namespace SnapDriveSnapIn
                     || diskoperation.VirtualDiskInfo.eVirtualDiskType == M_EVirtualDiskType.M_VDT_SNAPSHOT_PTDISK)
                 {
                     SnapShotClientFactory.CreateInstance(svr).snapProgressEvent -= new SnapOpProgress(SnapUnMountDelegator_snapProgressEvent);
+                    LUNProvisioningClientFactory.CreateInstance(svr).vldProgressEvent -= new VLDOpProgress(diskProgressEvent_handler);
                 }
                 else
                 {
