@@ -347,9 +347,10 @@ namespace SnapDriveSnapIn
 
         private void WizardPageBase_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            // Every key press on the page, whichever key, acts like Next: it validates and
+            // Pressing Enter on the page acts like Next: it validates and
             // advances if nothing cancels.
-            Wizard_OnNextClicked(sender, new System.EventArgs());
+            if (e.KeyCode == Keys.Enter)
+                Wizard_OnNextClicked(sender, new System.EventArgs());
         }
     }
 }
