@@ -141,6 +141,7 @@ namespace SnapDriveSnapIn
             try
             {
                 this.FilerName = szFilerName;
+                eFilerAFType = M_EAFType.E_AFTYPE_UNKNOWN;
 
                 TargetPortalInfoList.Clear();
 
