@@ -120,9 +120,9 @@ namespace SDManagedAdaptor
                     IntPtr intPtr;
                     while (i < Module1.RestoreParamListCount(restoreParamList))
                     {
-                        // Each list slot holds a 32 bit pointer to one result, read as int, so
-                        // this layout assumes a 32 bit process.
-                        intPtr = new IntPtr((int)(*(int*)(Module1.RestoreParamListAt(restoreParamList, i))));
+                        // Each list slot holds a pointer to one result, read at the full
+                        // pointer width.
+                        intPtr = *(IntPtr*)(Module1.RestoreParamListAt(restoreParamList, i));
                         snapShotRestoreInfoList[(int)i] = (SnapShotRestoreParam)snapShotRestoreOpResultMarshaler.MarshalNativeToManaged(intPtr);
                         i += 1u;
                     }
