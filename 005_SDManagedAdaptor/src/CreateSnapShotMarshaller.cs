@@ -27,7 +27,7 @@ namespace SDManagedAdaptor
             // The native buffer is treated as a _SNAPSHOT_DRIVE_INPUT and released by the native
             // helper.
             _SNAPSHOT_DRIVE_INPUT* pTempStruct = (_SNAPSHOT_DRIVE_INPUT*)pNativeData.ToPointer();
-            Module1.dfh(pTempStruct);
+            Module1.CleanUpSnapshotDriveInput(pTempStruct);
         }
         public virtual void CleanUpManagedData(object ManagedObj)
         {

@@ -130,7 +130,7 @@ namespace SDManagedAdaptor
             }
             _tagHolePunchInfoArray* pTempStruct = (_tagHolePunchInfoArray*)pNativeData.ToPointer();
             // The hole-punch array is released by the native helper.
-            Module1.dfi(pTempStruct);
+            Module1.CleanUpHolePunchInfoArray(pTempStruct);
         }
         public virtual void CleanUpManagedData(object ManagedObj)
         {

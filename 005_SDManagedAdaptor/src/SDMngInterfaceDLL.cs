@@ -155,14 +155,14 @@ namespace SDManagedAdaptor
         }
 
         /// <summary>
-        /// Hands the whole portal array to Module1.dez. Zero is ignored.
+        /// Hands the whole portal array to Module1.CleanUpIscsiPortalArray. Zero is ignored.
         /// </summary>
         public virtual unsafe void CleanUpNativeData(IntPtr pNativeData)
         {
             if (pNativeData != IntPtr.Zero)
             {
                 _ISCSI_PORTAL_ARRAY* ptr = (_ISCSI_PORTAL_ARRAY*)pNativeData.ToPointer();
-                Module1.dez(ptr);
+                Module1.CleanUpIscsiPortalArray(ptr);
             }
         }
 
@@ -988,14 +988,14 @@ namespace SDManagedAdaptor
         }
 
         /// <summary>
-        /// Hands the whole address buffer to Module1.dfa. Zero is ignored.
+        /// Hands the whole address buffer to Module1.CleanUpPreferredIPAddressBuffer. Zero is ignored.
         /// </summary>
         public virtual unsafe void CleanUpNativeData(IntPtr pNativeData)
         {
             if (pNativeData != IntPtr.Zero)
             {
                 _PREFERRED_IP_ADDRESS_BUFFER* ptr = (_PREFERRED_IP_ADDRESS_BUFFER*)pNativeData.ToPointer();
-                Module1.dfa(ptr);
+                Module1.CleanUpPreferredIPAddressBuffer(ptr);
             }
         }
 

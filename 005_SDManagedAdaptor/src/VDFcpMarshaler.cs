@@ -252,12 +252,12 @@ namespace SDManagedAdaptor
                     VDFcpAdapterPropObj = myVDFcpAdapterPropObj;
 
                     // The native copy of the name is disposed in finally on every pass, after
-                    // Module1.des has used it.
+                    // Module1.AssignAdapterName has used it.
                     ws = new AutoManagedNativeString(VDFcpAdapterPropObj.adapter_name);
                     try
                     {
                    
-                        Module1.des((AdapterNameBlock*)pVDFcpAdapterProp[i].adapter_name, ws.wszString);
+                        Module1.AssignAdapterName((AdapterNameBlock*)pVDFcpAdapterProp[i].adapter_name, ws.wszString);
                         NodeWWNBuf = VDFcpAdapterPropObj.nodeWWN;
                         pByte = StringMarshaler.ManagedStringWWNToCharArr(NodeWWNBuf);
                         // Exactly 8 bytes of node WWN are copied into node_wwn.

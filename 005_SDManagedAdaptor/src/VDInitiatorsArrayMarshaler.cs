@@ -156,7 +156,7 @@ namespace SDManagedAdaptor
                     return;
                 }
                 _VD_INITIATOR_ARRAY* nativeMemory = (_VD_INITIATOR_ARRAY*)pNativeData.ToPointer();
-                Module1.dep(nativeMemory);
+                Module1.CleanUpVDInitiatorArray(nativeMemory);
             }
 
         }

@@ -127,7 +127,7 @@ namespace SDManagedAdaptor
             unsafe
             {
                 _VD_MSCS_NODE_INITIATORS_ARRAY *nativeMemory = (_VD_MSCS_NODE_INITIATORS_ARRAY *)pNativeData.ToPointer();
-                Module1.deo(nativeMemory);
+                Module1.CleanUpMSCSNodeInitiatorsArray(nativeMemory);
             }
 
         }

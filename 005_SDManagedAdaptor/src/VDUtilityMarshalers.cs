@@ -231,9 +231,9 @@ namespace SDManagedAdaptor
             }
 
             _VD_SYS_INFO_BUFFER* pVDSysInfoBuffer = (_VD_SYS_INFO_BUFFER*)pNativeData.ToPointer();
-            // The whole header is passed to Module1.ejz. Nothing else in this class releases the
+            // The whole header is passed to Module1.CleanUpVDSysInfoBuffer. Nothing else in this class releases the
             // entries or their buffer.
-            Module1.ejz(pVDSysInfoBuffer);
+            Module1.CleanUpVDSysInfoBuffer(pVDSysInfoBuffer);
         }
 
         public virtual void CleanUpManagedData(Object ManagedObj)

@@ -140,7 +140,7 @@ namespace SDAdaptor
             {
                 // Frees a single entry; arrays go through CleanUpNativeVDInfoArrayData so that
                 // each element is freed.
-                Module1.azw((_VD_INFO*)((void*)pNativeData), 1u);
+                Module1.CleanUpVDInfoArray((_VD_INFO*)((void*)pNativeData), 1u);
             }
         }
 
@@ -149,7 +149,7 @@ namespace SDAdaptor
             if (!(pNativeData == IntPtr.Zero))
             {
                 _VD_INFO_BUFFER* ptr = (_VD_INFO_BUFFER*)((void*)pNativeData);
-                Module1.azw(*(&ptr->info), ptr->count);
+                Module1.CleanUpVDInfoArray(*(&ptr->info), ptr->count);
             }
         }
 
@@ -158,7 +158,7 @@ namespace SDAdaptor
             if (!(pNativeData == IntPtr.Zero))
             {
                 _VD_INFO_BUFFER_1* ptr = (_VD_INFO_BUFFER_1*)((void*)pNativeData);
-                Module1.azx(*(&ptr->info), (uint)ptr->count);
+                Module1.CleanUpVDInfo1Array(*(&ptr->info), (uint)ptr->count);
             }
         }
 

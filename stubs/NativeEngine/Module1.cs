@@ -1,5 +1,5 @@
 // Stands in for the native engine's module functions: the COM task-memory and BSTR calls, COM
-// uninitialization, and the two virtual disk cleanup routines (azw for _VD_INFO, azx for _VD_INFO_1).
+// uninitialization, and the two virtual disk cleanup routines (for _VD_INFO and _VD_INFO_1).
 using System;
 using System.Runtime.InteropServices;
 
@@ -32,7 +32,7 @@ namespace SDAdaptor
         /// <summary>
         /// Frees the strings of count entries and then the array itself.
         /// </summary>
-        public static void azw(_VD_INFO* pVDInfo, uint count)
+        public static void CleanUpVDInfoArray(_VD_INFO* pVDInfo, uint count)
         {
             if (pVDInfo == null)
             {
@@ -60,7 +60,7 @@ namespace SDAdaptor
         /// <summary>
         /// Frees the _VD_INFO each of count entries points to and then the array itself.
         /// </summary>
-        public static void azx(_VD_INFO_1* pVDInfo1, uint count)
+        public static void CleanUpVDInfo1Array(_VD_INFO_1* pVDInfo1, uint count)
         {
             if (pVDInfo1 == null)
             {
@@ -69,7 +69,7 @@ namespace SDAdaptor
 
             for (uint i = 0; i < count; i++)
             {
-                azw(pVDInfo1[i].pVDInfo, 1u);
+                CleanUpVDInfoArray(pVDInfo1[i].pVDInfo, 1u);
             }
 
             CoTaskMemFree(pVDInfo1);
