@@ -147,7 +147,7 @@ namespace RestoreAgentUtils
             // a fresh one.
             try
             {
-                //SMA_2723: Avoid exception when target machine is restarted unexpectedly
+                // Avoids an exception when the target machine is restarted unexpectedly
                 if ((m_ClientProxy != null) && m_ClientProxy.InnerChannel.State == CommunicationState.Closed ||
                     m_ClientProxy.InnerChannel.State == CommunicationState.Faulted)
                 {
