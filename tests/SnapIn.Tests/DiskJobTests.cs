@@ -22,7 +22,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job03_DisksListTheServersDisksAndRefresh()
+        public void DisksListTheServersDisksAndRefresh()
         {
             c.Show<SnapDriveDiskRootCtrl>(c.Disks);
             VDInfo disk = c.NewDisk("lun03", "L:");
@@ -30,7 +30,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job04_CreateADiskWithTheWizard()
+        public void CreateADiskWithTheWizard()
         {
             var wizard = c.CreateDisk("lun04");
             c.FinishDiskWizard(wizard, "M:");
@@ -55,7 +55,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job05_ConnectADiskWithTheWizard()
+        public void ConnectADiskWithTheWizard()
         {
             VDInfo disk = c.NewDisk("lun05", "K:");
             c.Luns.DeleteConnectionToVirtualDiskUsingFilerNameAndPath("filer1", "/vol/vol1/lun05", true);
@@ -75,7 +75,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job06_DisconnectAndForceDisconnectDisks()
+        public void DisconnectAndForceDisconnectDisks()
         {
             VDInfo first = c.NewDisk("lun06a", "N:"), second = c.NewDisk("lun06b", "O:");
             c.Show<SnapDriveDiskRootCtrl>(c.RefreshedDisk(first.szDiskSerialNum));
@@ -90,7 +90,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job07_DeleteADisk()
+        public void DeleteADisk()
         {
             VDInfo disk = c.NewDisk("lun07", "P:");
             c.Confirm<DiskDeleteConfirmForm>(c.RefreshedDisk(disk.szDiskSerialNum), ActionItemConstants.actionDeleteDisk);
@@ -101,7 +101,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job08_ExpandAndShrinkADisk()
+        public void ExpandAndShrinkADisk()
         {
             VDInfo disk = c.NewDisk("lun08", "Q:");
             c.Show<SnapDriveDiskRootCtrl>(c.Disks);
@@ -125,7 +125,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job09_ChangeTheDriveLetterOfADisk()
+        public void ChangeTheDriveLetterOfADisk()
         {
             VDInfo disk = c.NewDisk("lun09", "R:");
             var paths = c.Open<ChangeDriveLetterPathForm>(c.RefreshedDisk(disk.szDiskSerialNum), ActionItemConstants.actionChangeDriveLetterAndPath);
@@ -146,7 +146,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job10_AddAndRemoveInitiatorsOfADisk()
+        public void AddAndRemoveInitiatorsOfADisk()
         {
             VDInfo disk = c.NewDisk("lun10", "T:");
             var page = c.Open<PortsManagementPage>(c.RefreshedDisk(disk.szDiskSerialNum), ActionItemConstants.actionAddRemoveInitiator);
@@ -164,7 +164,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job11_StartAndStopSpaceReclamation()
+        public void StartAndStopSpaceReclamation()
         {
             VDInfo disk = c.NewDisk("lun11", "U:");
             var form = c.Open<NTFSHolePunchNotificationForm>(c.RefreshedDisk(disk.szDiskSerialNum), ActionItemConstants.actionStartSpaceReclaimer);
@@ -182,7 +182,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job19_ARefusedOperationShowsItsErrorToCopyAndDismiss()
+        public void ARefusedOperationShowsItsErrorToCopyAndDismiss()
         {
             VDInfo outer = c.NewDisk("lun19a", "E:");
             c.NewDisk("lun19b", @"E:\mnt\b");

@@ -40,7 +40,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job16_ListSessionsDisconnectOneAndEstablishASession()
+        public void ListSessionsDisconnectOneAndEstablishASession()
         {
             var target = TargetNode();
             var ctrl = c.Show<iSCSITargetCtrl>(target);
@@ -68,7 +68,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job16_DisconnectATarget()
+        public void DisconnectATarget()
         {
             var target = TargetNode();
             var session = Targets().Single().sessions.Single();

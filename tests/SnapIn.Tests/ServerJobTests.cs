@@ -21,7 +21,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job01_RootListsTheManagedServers()
+        public void RootListsTheManagedServers()
         {
             var ctrl = c.Show<SnapDriveRootCtrl>(c.Root);
             var rows = c.WaitFor(() => (SnapInConsole.Get<GridControl>(ctrl, "serverGrid").DataSource as DataTable)?.Rows.Cast<DataRow>().ToList());
@@ -29,7 +29,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job02_AddConnectShowAndRemoveAServer()
+        public void AddConnectShowAndRemoveAServer()
         {
             var node = c.AddServer("127.0.0.1");
             var ctrl = c.Show<SnapDriveInstanceCtrl>(node);
@@ -45,7 +45,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job17_NotificationSettingsSendATestAndSave()
+        public void NotificationSettingsSendATestAndSave()
         {
             var form = c.Open<NotificationSettings>(c.Server, SDManagedResources.SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_NOTIFICA_NOTIFIC_316"));
             c.Ui(() =>
@@ -66,7 +66,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job18_LicencesStayRefusedAndAboutShowsTheService()
+        public void LicencesStayRefusedAndAboutShowsTheService()
         {
             var licences = c.Open<SnapDriveLicenseForm>(c.Server, "SnapDrive Licenses");
             var rows = c.Ui(() => ((DataTable)SnapInConsole.Get<GridControl>(licences, "moduleGrid").DataSource).Rows.Cast<DataRow>().Select(r => (string)r["License"]).ToList());
@@ -82,7 +82,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job18_TransportProtocolSettingsForAStorageSystem()
+        public void TransportProtocolSettingsForAStorageSystem()
         {
             var form = c.Open<TransportProtocolSettingsForm>(c.Server, SDManagedResources.SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_SNAPDRIV_TRANSPO_371"));
             c.Ui(() =>
@@ -102,7 +102,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job18_EsxLoginSettingsOfAGuestHost()
+        public void EsxLoginSettingsOfAGuestHost()
         {
             string port = SnapInConsole.FreePort();
             var guest = SnapInConsole.StartService(port, "--guest");

@@ -21,7 +21,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job12_DiskPropertiesSetMonitoringAndPreferredIPs()
+        public void DiskPropertiesSetMonitoringAndPreferredIPs()
         {
             c.RefreshedDisk(c.NewDisk("lun12", "V:").szDiskSerialNum);
             var form = c.Open<DiskPropertiesForm>(c.Disks, SDManagedResources.SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_SNAPDRIV_PROPERT_379"));
@@ -53,7 +53,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job13_ManageIGroupsCreatesAnIGroup()
+        public void ManageIGroupsCreatesAnIGroup()
         {
             c.RefreshedDisk(c.NewDisk("lun13", "W:").szDiskSerialNum);
             var wizard = c.Open<ManageIGroupMainWizard>(c.Disks, SDManagedResources.SDResourceAccessor.GetString("IDS_SNAPDRIVESNAPIN_SNAPDRIV_MANAGEI_377"));

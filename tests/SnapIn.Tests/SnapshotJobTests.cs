@@ -49,7 +49,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job14_CreateListRenameAndDeleteSnapshots()
+        public void CreateListRenameAndDeleteSnapshots()
         {
             VDInfo disk = c.NewDisk("lun14", "X:");
             var ctrl = Snapshot(disk, "snap14");
@@ -69,7 +69,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job14_AnEmptySnapshotNameKeepsTheDialogOpenForTheName()
+        public void AnEmptySnapshotNameKeepsTheDialogOpenForTheName()
         {
             VDInfo disk = c.NewDisk("lun14e", "J:");
             var node = c.RefreshedDisk(disk.szDiskSerialNum);
@@ -91,7 +91,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job14_RestoreADiskFromASnapshotAndConnectToASnapshot()
+        public void RestoreADiskFromASnapshotAndConnectToASnapshot()
         {
             VDInfo disk = c.NewDisk("lun14r", "Y:");
             var ctrl = Snapshot(disk, "snap14r");
@@ -113,7 +113,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job15_SnapMirrorUpdateAndSnapVaultUpdate()
+        public void SnapMirrorUpdateAndSnapVaultUpdate()
         {
             VDInfo mirrored = c.NewDisk("lun15m", "G:");
             c.Idle(c.RefreshedDisk(mirrored.szDiskSerialNum));

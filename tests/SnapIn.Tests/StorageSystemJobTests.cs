@@ -25,7 +25,7 @@ namespace SnapIn.Tests
         }
 
         [Fact]
-        public void Job20_StorageSystemsOfTheLunListsAndOneAddedThroughTheForm()
+        public void StorageSystemsOfTheLunListsAndOneAddedThroughTheForm()
         {
             c.Show<SnapDriveDiskRootCtrl>(c.Disks);
             c.RefreshedDisk(c.NewDisk("lun20", "I:").szDiskSerialNum);
