@@ -12,7 +12,7 @@ namespace SDAdaptor
         {
             if (strNative != null)
             {
-                Module1.CoTaskMemFree((void*)strNative);
+                Module1.CoTaskMemFree(strNative);
             }
         }
 
@@ -28,19 +28,18 @@ namespace SDAdaptor
             }
 
             //allocate space for array of pointers
-            int num = 0;
+            int index = 0;
             // Each slot is sized to the pointer width; three strings take 12 bytes in a 32-bit
             // process and 24 bytes in a 64-bit one.
             char** ptr = (char**)Module1.CoTaskMemAlloc((uint)(strClrArray.Length * sizeof(char*)));
-            num = 0;
-            if (num < strClrArray.Length)
+            if (index < strClrArray.Length)
             {
                 do
                 {
-                    ptr[num] = ManagedToNativeComString(strClrArray[num]);
-                    num++;
+                    ptr[index] = ManagedToNativeComString(strClrArray[index]);
+                    index++;
                 }
-                while (num < strClrArray.Length);
+                while (index < strClrArray.Length);
             }
             return ptr;
         }
@@ -59,21 +58,19 @@ namespace SDAdaptor
                 return null;
             }
 
-            int num = 0;
+            int index = 0;
             ArrayList arrayList = new ArrayList();
-            num = 0;
-            if (num >= nCount)
+            if (index >= nCount)
             {
                 return (string[])arrayList.ToArray(typeof(string));
             }
 
             do
             {
-                string value = new string(pNativeData[num]);
-                arrayList.Add(value);
-                num++;
+                arrayList.Add(new string(pNativeData[index]));
+                index++;
             }
-            while (num < nCount);
+            while (index < nCount);
             return (string[])arrayList.ToArray(typeof(string));
         }
 
@@ -83,23 +80,22 @@ namespace SDAdaptor
 
             if (wszArray != null)
             {
-                int num = 0;
-                if (num < nArraySize)
+                int index = 0;
+                if (index < nArraySize)
                 {
                     do
                     {
                         // Each slot is read as a full pointer; a null slot is skipped and the
                         // table itself is still freed.
-                        void* num2 = (void*)wszArray[num];
-                        if (num2 != null)
+                        if (wszArray[index] != null)
                         {
-                            Module1.CoTaskMemFree(num2);
+                            Module1.CoTaskMemFree(wszArray[index]);
                         }
-                        num++;
+                        index++;
                     }
-                    while (num < nArraySize);
+                    while (index < nArraySize);
                 }
-                Module1.CoTaskMemFree((void*)wszArray);
+                Module1.CoTaskMemFree(wszArray);
             }
         }
 
@@ -147,8 +143,7 @@ namespace SDAdaptor
                 {
                    return null;
                 }
-                IntPtr ptr = (IntPtr)(void*)strNative;
-                text = System.Runtime.InteropServices.Marshal.PtrToStringUni(ptr);
+                text = System.Runtime.InteropServices.Marshal.PtrToStringUni((IntPtr)strNative);
             }
             catch (System.Exception ex)
             {
@@ -181,8 +176,7 @@ namespace SDAdaptor
                 {
                    return null;
                 }
-                IntPtr ptr = (IntPtr)(void*)strNative;
-                text = System.Runtime.InteropServices.Marshal.PtrToStringUni(ptr);
+                text = System.Runtime.InteropServices.Marshal.PtrToStringUni((IntPtr)strNative);
             }
             catch (System.Exception ex)
             {

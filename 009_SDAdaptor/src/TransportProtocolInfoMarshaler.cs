@@ -26,7 +26,7 @@ namespace SDAdaptor
                 return null;
             }
 
-            _PROTOCOLINFO* ptr = (_PROTOCOLINFO*)((void*)pNativeData);
+            _PROTOCOLINFO* ptr = (_PROTOCOLINFO*)pNativeData;
             var result = new SDConfigurationStorageConnectionSetting();
             if (result == null)
             {
@@ -36,11 +36,11 @@ namespace SDAdaptor
 
             // Layout: Name pointer at byte 0, UserName at 4, Port at 8, Password at 12, protocol
             // code at 16, in 28-byte entries.
-            result.Name = StringMarshaler.NativeToManagedString((char*)((void*)(*(int*)ptr)));
+            result.Name = StringMarshaler.NativeToManagedString((char*)*(int*)ptr);
             result.Port = (ushort)(*(int*)((byte*)ptr + 8));
-            uint num = (uint)(*(int*)((byte*)ptr + 16));
+            uint protocolCode = (uint)(*(int*)((byte*)ptr + 16));
             // Codes 1 and 2 select HTTPS and HTTP; 3 and any unknown code fall back to localhost.
-            switch (num)
+            switch (protocolCode)
             {
                 case 1u:
                     result.Protocol = ConnectProtocol.HTTPS;
@@ -56,8 +56,8 @@ namespace SDAdaptor
                     break;
             }
 
-            result.UserName = StringMarshaler.NativeToManagedString((char*)((void*)(*(int*)((byte*)ptr + 4))));
-            result.Password = StringMarshaler.NativeToManagedString((char*)((void*)(*(int*)((byte*)ptr + 12))));
+            result.UserName = StringMarshaler.NativeToManagedString((char*)*(int*)((byte*)ptr + 4));
+            result.Password = StringMarshaler.NativeToManagedString((char*)*(int*)((byte*)ptr + 12));
             return result;
         }
 
@@ -74,24 +74,22 @@ namespace SDAdaptor
                 throw new Exception("Could not allocate memory");
             }
 
-            _PROTOCOLINFO__BUFFER* ptr = (_PROTOCOLINFO__BUFFER*)((void*)pNativeData);
-            uint num = ptr->count;
-            _PROTOCOLINFO* ptr2 = ptr->protocolInfo;
+            _PROTOCOLINFO__BUFFER* ptr = (_PROTOCOLINFO__BUFFER*)pNativeData;
+            uint count = ptr->count;
             ICustomMarshaler instance = GetInstance("");
-            uint num2 = 0u;
-            if (num2 < num)
+            uint index = 0u;
+            if (index < count)
             {
-                _PROTOCOLINFO* ptr3 = ptr2;
-                while (ptr3 != null)
+                _PROTOCOLINFO* entry = ptr->protocolInfo;
+                while (entry != null)
                 {
-                    IntPtr intPtr = new IntPtr(ptr3);
-                    var item = (SDConfigurationStorageConnectionSetting)instance.MarshalNativeToManaged(intPtr);
+                    var item = (SDConfigurationStorageConnectionSetting)instance.MarshalNativeToManaged(new IntPtr(entry));
                     list.Add(item);
-                    num2++;
+                    index++;
                     // Advances by the 28-byte native stride rather than sizeof, so this must match
                     // the native struct layout.
-                    ptr3 = (_PROTOCOLINFO*)((byte*)ptr3 + 28);
-                    if (num2 >= num)
+                    entry = (_PROTOCOLINFO*)((byte*)entry + 28);
+                    if (index >= count)
                     {
                         break;
                     }
@@ -103,21 +101,21 @@ namespace SDAdaptor
 
         public virtual unsafe void CleanUpNativeData(IntPtr pNativeData)
         {
-            if (!(pNativeData == IntPtr.Zero))
+            if (pNativeData != IntPtr.Zero)
             {
-                _PROTOCOLINFO* ptr = (_PROTOCOLINFO*)((void*)pNativeData);
+                _PROTOCOLINFO* ptr = (_PROTOCOLINFO*)pNativeData;
                 CleanUpTransportProtocolInfo(ptr, 1u);
             }
         }
 
         public virtual unsafe void CleanUpNativeProtocolInfoArrayData(IntPtr pNativeData)
         {
-            if (!(pNativeData == IntPtr.Zero))
+            if (pNativeData != IntPtr.Zero)
             {
-                _PROTOCOLINFO__BUFFER* ptr = (_PROTOCOLINFO__BUFFER*)((void*)pNativeData);
+                _PROTOCOLINFO__BUFFER* ptr = (_PROTOCOLINFO__BUFFER*)pNativeData;
                 // Calls the overload with a pointer and a count, which is separate from the two
                 // private overloads below.
-                CleanUpTransportProtocolInfo(*(&ptr->protocolInfo), ptr->count);
+                CleanUpTransportProtocolInfo(ptr->protocolInfo, ptr->count);
             }
         }
 
@@ -144,31 +142,31 @@ namespace SDAdaptor
         /// Frees every entry's strings, then the array, and leaves the buffer empty so that a
         /// second call frees nothing.
         /// </summary>
-        private unsafe void CleanUpTransportProtocolInfo(_PROTOCOLINFO__BUFFER* @ref)
+        private unsafe void CleanUpTransportProtocolInfo(_PROTOCOLINFO__BUFFER* buffer)
         {
-            uint num = @ref->count;
-            if (num != 0 && @ref->protocolInfo != null)
+            uint count = buffer->count;
+            if (count != 0 && buffer->protocolInfo != null)
             {
-                int num2 = 0;
-                uint num3 = 0u;
-                if (num3 < num)
+                int offset = 0;
+                uint index = 0u;
+                if (index < count)
                 {
-                    num2 = 0;
+                    offset = 0;
                     do
                     {
-                        // num2 is the byte offset of each entry: 0, 28, 56 and so on.
-                        freeNestedProtocol((_PROTOCOLINFO*)((byte*)@ref->protocolInfo + num2));
-                        num3++;
-                        num2 += 28;
+                        // offset is the byte offset of each entry: 0, 28, 56 and so on.
+                        freeNestedProtocol((_PROTOCOLINFO*)((byte*)buffer->protocolInfo + offset));
+                        index++;
+                        offset += 28;
                     }
-                    while (num3 < @ref->count);
+                    while (index < buffer->count);
                 }
 
-                Module1.CoTaskMemFree((void*)@ref->protocolInfo);
+                Module1.CoTaskMemFree(buffer->protocolInfo);
             }
 
-            @ref->protocolInfo = null;
-            @ref->count = 0u;
+            buffer->protocolInfo = null;
+            buffer->count = 0u;
         }
 
         private unsafe void CleanUpTransportProtocolInfo(_PROTOCOLINFO* p)
@@ -176,7 +174,7 @@ namespace SDAdaptor
             if (p != null)
             {
                 freeNestedProtocol(p);
-                Module1.CoTaskMemFree((void*)p);
+                Module1.CoTaskMemFree(p);
             }
         }
 
@@ -184,30 +182,30 @@ namespace SDAdaptor
         /// Frees Name, UserName and Password (offsets 0, 4, 12) and zeroes each slot, so repeated
         /// calls do not free twice. Port and protocol hold no memory.
         /// </summary>
-        private unsafe void freeNestedProtocol(_PROTOCOLINFO* @ref)
+        private unsafe void freeNestedProtocol(_PROTOCOLINFO* protocolInfo)
         {
-            uint num = (uint)(*(int*)@ref);
+            uint name = (uint)(*(int*)protocolInfo);
 
-            if (num != 0)
+            if (name != 0)
             {
-                Module1.CoTaskMemFree((void*)num);
-                *(int*)@ref = 0;
+                Module1.CoTaskMemFree((void*)name);
+                *(int*)protocolInfo = 0;
             }
 
-            uint num2 = (uint)(*(int*)((byte*)@ref + 4));
+            uint userName = (uint)(*(int*)((byte*)protocolInfo + 4));
 
-            if (num2 != 0)
+            if (userName != 0)
             {
-                Module1.CoTaskMemFree((void*)num2);
-                *(int*)((byte*)@ref + 4) = 0;
+                Module1.CoTaskMemFree((void*)userName);
+                *(int*)((byte*)protocolInfo + 4) = 0;
             }
 
-            uint num3 = (uint)(*(int*)((byte*)@ref + 12));
+            uint password = (uint)(*(int*)((byte*)protocolInfo + 12));
 
-            if (num3 != 0)
+            if (password != 0)
             {
-                Module1.CoTaskMemFree((void*)num3);
-                *(int*)((byte*)@ref + 12) = 0;
+                Module1.CoTaskMemFree((void*)password);
+                *(int*)((byte*)protocolInfo + 12) = 0;
             }
         }
     }

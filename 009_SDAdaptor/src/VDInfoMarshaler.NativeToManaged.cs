@@ -16,7 +16,7 @@ namespace SDAdaptor
                 return null;
             }
 
-            _VD_INFO* ptr = (_VD_INFO*)((void*)pNativeData);
+            _VD_INFO* ptr = (_VD_INFO*)pNativeData;
             VDInfo vDInfo = new VDInfo();
             vDInfo.szUNCDiskPath = StringMarshaler.NativeToManagedString(ptr->szUNCDiskPath);
             vDInfo.szFilerName = StringMarshaler.NativeToManagedString(ptr->szFilerName);

@@ -37,25 +37,23 @@ namespace SDAdaptor
                 throw new Exception("Could not allocate memory");
             }
 
-            _VD_INFO_BUFFER* ptr = (_VD_INFO_BUFFER*)((void*)pNativeData);
-            uint num = ptr->count;
+            _VD_INFO_BUFFER* ptr = (_VD_INFO_BUFFER*)pNativeData;
+            uint count = ptr->count;
 
-            _VD_INFO* ptr2 = ptr->info;
             ICustomMarshaler instance = GetInstance("");
-            uint num2 = 0u;
-            if (num2 < num)
+            uint index = 0u;
+            if (index < count)
             {
-                _VD_INFO* ptr3 = ptr2;
+                _VD_INFO* entry = ptr->info;
                 // Stops after count entries or on a null pointer, so a count of zero yields an
                 // empty list.
-                while (ptr3 != null)
+                while (entry != null)
                 {
-                    IntPtr intPtr = new IntPtr(ptr3);
-                    VDInfo vDInfo = (VDInfo)instance.MarshalNativeToManaged(intPtr);
+                    VDInfo vDInfo = (VDInfo)instance.MarshalNativeToManaged(new IntPtr(entry));
                     list.Add(vDInfo);
-                    num2++;
-                    ptr3 = ptr3 + 1;
-                    if (num2 >= num)
+                    index++;
+                    entry = entry + 1;
+                    if (index >= count)
                     {
                         break;
                     }
@@ -72,7 +70,7 @@ namespace SDAdaptor
                 return null;
             }
 
-            _VD_INFO_1* ptr = (_VD_INFO_1*)((void*)pNativeData);
+            _VD_INFO_1* ptr = (_VD_INFO_1*)pNativeData;
             VDInfo vDInfo = new VDInfo();
             if (vDInfo == null)
             {
@@ -81,9 +79,8 @@ namespace SDAdaptor
 
             // The first 4 bytes of _VD_INFO_1 hold a pointer to the embedded _VD_INFO, which is
             // converted on its own.
-            IntPtr pNativeData2 = new IntPtr(*(int*)ptr);
-            vDInfo = (VDInfo)MarshalNativeToManaged(pNativeData2);
-            vDInfo.FlexCloneLevel = *(&ptr->FlexCloneLevel);
+            vDInfo = (VDInfo)MarshalNativeToManaged(new IntPtr(*(int*)ptr));
+            vDInfo.FlexCloneLevel = ptr->FlexCloneLevel;
 
             // Byte offset 8 holds the clone-delete flag; any nonzero value means true.
             bool value = ((*((byte*)ptr + 8)) != 0);
@@ -103,28 +100,26 @@ namespace SDAdaptor
                 throw new Exception("Could not allocate memory");
             }
 
-            _VD_INFO_BUFFER_1* ptr = (_VD_INFO_BUFFER_1*)((void*)pNativeData);
-            uint num = ptr->count;
-            _VD_INFO_1* ptr2 = ptr->info;
-            uint num2 = 0u;
-            if (num2 < num)
+            _VD_INFO_BUFFER_1* ptr = (_VD_INFO_BUFFER_1*)pNativeData;
+            uint count = ptr->count;
+            uint index = 0u;
+            if (index < count)
             {
-                _VD_INFO_1* ptr3 = ptr2;
-                while (ptr3 != null)
+                _VD_INFO_1* entry = ptr->info;
+                while (entry != null)
                 {
-                    IntPtr pNativeData2 = new IntPtr(ptr3);
-                    VDInfo vDInfo = (VDInfo)MarshalNativeToManagedVDInfo1(pNativeData2);
+                    VDInfo vDInfo = (VDInfo)MarshalNativeToManagedVDInfo1(new IntPtr(entry));
                     list.Add(vDInfo);
                     // Offsets are read again here: FlexCloneLevel at byte 4 and the flag at byte
                     // 8, overwriting values already set by MarshalNativeToManagedVDInfo1.
-                    bool value = ((*((byte*)ptr3 + 8)) != 0);
-                    vDInfo.FlexCloneLevel = *(int*)((byte*)ptr3 + 8 - 4);
+                    bool value = ((*((byte*)entry + 8)) != 0);
+                    vDInfo.FlexCloneLevel = *(int*)((byte*)entry + 8 - 4);
                     vDInfo.bCanDeleteClone = value;
-                    num2++;
+                    index++;
                     // Entries are 12 bytes apart: a 4-byte pointer, a 4-byte level and a 4-byte
                     // flag slot.
-                    ptr3 = (_VD_INFO_1*)((byte*)ptr3 + 12);
-                    if (num2 >= num)
+                    entry = (_VD_INFO_1*)((byte*)entry + 12);
+                    if (index >= count)
                     {
                         break;
                     }
@@ -136,29 +131,29 @@ namespace SDAdaptor
 
         public virtual unsafe void CleanUpNativeData(IntPtr pNativeData)
         {
-            if (!(pNativeData == IntPtr.Zero))
+            if (pNativeData != IntPtr.Zero)
             {
                 // Frees a single entry; arrays go through CleanUpNativeVDInfoArrayData so that
                 // each element is freed.
-                Module1.CleanUpVDInfoArray((_VD_INFO*)((void*)pNativeData), 1u);
+                Module1.CleanUpVDInfoArray((_VD_INFO*)pNativeData, 1u);
             }
         }
 
         public virtual unsafe void CleanUpNativeVDInfoArrayData(IntPtr pNativeData)
         {
-            if (!(pNativeData == IntPtr.Zero))
+            if (pNativeData != IntPtr.Zero)
             {
-                _VD_INFO_BUFFER* ptr = (_VD_INFO_BUFFER*)((void*)pNativeData);
-                Module1.CleanUpVDInfoArray(*(&ptr->info), ptr->count);
+                _VD_INFO_BUFFER* ptr = (_VD_INFO_BUFFER*)pNativeData;
+                Module1.CleanUpVDInfoArray(ptr->info, ptr->count);
             }
         }
 
         public virtual unsafe void CleanUpNativeVDInfo1ArrayDataSMSQL(IntPtr pNativeData)
         {
-            if (!(pNativeData == IntPtr.Zero))
+            if (pNativeData != IntPtr.Zero)
             {
-                _VD_INFO_BUFFER_1* ptr = (_VD_INFO_BUFFER_1*)((void*)pNativeData);
-                Module1.CleanUpVDInfo1Array(*(&ptr->info), (uint)ptr->count);
+                _VD_INFO_BUFFER_1* ptr = (_VD_INFO_BUFFER_1*)pNativeData;
+                Module1.CleanUpVDInfo1Array(ptr->info, ptr->count);
             }
         }
 
