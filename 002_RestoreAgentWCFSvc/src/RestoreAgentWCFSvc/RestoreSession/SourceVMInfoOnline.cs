@@ -73,12 +73,12 @@ namespace RestoreAgentWCFSvc.RestoreSession
                         );
                 });
 
-                // Backup is passed as an extra type because the Results array holds Backup
-                // instances behind a base type, and serializing them otherwise would fail.
-                XmlSerializer xmlSer = s_iterationResultSerializer;
+                // The shared serializer knows Backup as an extra type because the Results array
+                // holds Backup instances behind a base type, and serializing them otherwise would
+                // fail.
                 using (StringWriter sw = new StringWriter())
                 {
-                    xmlSer.Serialize(sw, backupIterationResult);
+                    s_iterationResultSerializer.Serialize(sw, backupIterationResult);
                     LogUtility.WriteVerbose("Response:\n" + sw.ToString());
                 }
 
