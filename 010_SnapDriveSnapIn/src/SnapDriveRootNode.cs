@@ -126,28 +126,17 @@ namespace SnapDriveSnapIn
             base.SnapIn.Console.ShowDialog(pForm);
             pForm.Dispose();
         }
-        private bool ContainsSnapDriveNode(string serverName)
-        {
-            foreach (ScopeNode child in Children)
-            {
-                SnapDriveInstanceNode sdnode = child as SnapDriveInstanceNode;
-                if (sdnode != null && String.Compare(sdnode.server.ServerName, serverName, true) == 0)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
         public void AddSnapDriveNode(String sNodeName, String sPort, bool bAddAllClusterNode)
         {
             string szMessage = string.Format("AddSnapDriveNode called server = {0} port = {1} bAddalcluster = {2}",
                 sNodeName, sPort, bAddAllClusterNode);
             LogUtility.WriteLog(szMessage);
-            // A name already present among the children is ignored. In that case nothing is
-            // registered and no refresh is raised, so adding the same server twice has no effect.
-            if (ContainsSnapDriveNode(sNodeName) == false)
+            // A server the manager already holds (each has a child node) is ignored. In that case
+            // nothing is registered and no refresh is raised, so adding the same server twice has
+            // no effect.
+            SnapDriveServerManager SDManager = SnapDriveServerManager.GetUniqueInstance();
+            if (SDManager.DoesServerExist(sNodeName) == false)
             {
-                SnapDriveServerManager SDManager = SnapDriveServerManager.GetUniqueInstance();
                 SnapDriveServer newServer = new SnapDriveServer(sNodeName, sPort);
                 SDManager.AddServer(newServer, true);
                 SnapDriveInstanceNode newSDNode = new SnapDriveInstanceNode(newServer, this, bAddAllClusterNode);
