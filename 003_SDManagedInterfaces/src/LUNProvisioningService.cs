@@ -175,7 +175,7 @@ namespace SDManagedInterfaces
 
         [OperationContractAttribute]
         [FaultContractAttribute(typeof(SDResult))]
-        void SetLunDescription(string szFilerName, string szFilerPath, out string szDescription);
+        void SetLunDescription(string szFilerName, string szFilerPath, string szDescription);
 
         [FaultContractAttribute(typeof(SDResult))]
         [OperationContractAttribute]

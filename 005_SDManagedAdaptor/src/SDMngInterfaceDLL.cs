@@ -41,7 +41,7 @@ namespace SDManagedAdaptor
                     throw new Exception("Could not allocate memory");
                 }
                 // The block is zeroed first so that any bytes the loop below never writes stay 0
-                // on the native side. In each record those are offset 24, plus padding.
+                // on the native side.
                 Module1.memset((void*)ptr, 0, (uint)(list.Count * 28));
                 num = 0;
                 while (num < list.Count)
@@ -52,6 +52,8 @@ namespace SDManagedAdaptor
                     *(int*)((long)ptr + (long)num * 28L + 20L) = StringMarshaler.ManagedToNativeComString(list[num].strIPAddress);
                     *(int*)((long)ptr + (long)num * 28L + 12L) = (int)list[num].IPPort;
                     *(int*)((long)ptr + (long)num * 28L + 16L) = (int)list[num].tagID;
+                    // The address family takes the codes MarshalNativeToManaged reads at offset 24.
+                    *(int*)((long)ptr + (long)num * 28L + 24L) = (list[num].eAFType == SDManagedInterfaces.M_EAFType.EAF_IPV4) ? 1 : (list[num].eAFType == SDManagedInterfaces.M_EAFType.EAF_IPV6) ? 2 : (list[num].eAFType == SDManagedInterfaces.M_EAFType.EAF_IPV4_IPV6) ? 3 : 0;
                     // The log line is written once per portal, after that portal's fields are
                     // stored.
                     string message = "IscsiPortalMarshaller::MarshalManagedToNative :" + list[num].strIPAddress;

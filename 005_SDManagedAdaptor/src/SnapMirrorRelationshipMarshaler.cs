@@ -139,33 +139,16 @@ namespace SDManagedAdaptor
 		}
 
 		/// <summary>
-		/// Expects a list of relationship pointers: it frees each non-null entry with
-		/// CoTaskMemFree, then releases the list itself.
+		/// Frees the single SnapMirror_Relationship block made by MarshalManagedToNative with
+		/// CoTaskMemFree.
 		/// </summary>
 		public virtual unsafe void CleanUpNativeData(IntPtr pNativeData)
 		{
 			unsafe
 			{
-				uint n;
-				NativeRelationshipList *pvStorageLocation;
-				SnapMirror_Relationship *pStorageLocation;
 				if (pNativeData == IntPtr.Zero)
 					return;
-
-				pvStorageLocation = (NativeRelationshipList *)pNativeData.ToPointer();
-				pStorageLocation = null;
-				for (n = 0; n < pvStorageLocation->size(); n ++)
-				{
-					pStorageLocation = *((SnapMirror_Relationship **)pvStorageLocation->at(n));
-					if (pStorageLocation != null)
-					{
-						Unmanaged.CoTaskMemFree(pStorageLocation);
-						pStorageLocation = null;
-					}
-				}
-				pvStorageLocation->Dispose();
-
-				Unmanaged.std_vector_dtor(ref *pvStorageLocation, 1);
+				Unmanaged.CoTaskMemFree((SnapMirror_Relationship *)pNativeData.ToPointer());
 			} //end unsafe
 		}
 

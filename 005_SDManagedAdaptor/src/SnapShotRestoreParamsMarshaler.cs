@@ -116,32 +116,16 @@ namespace SDManagedAdaptor
 		}
 
 		/// <summary>
-		/// Expects a list, not a single block: it frees each non-null entry with CoTaskMemFree,
-		/// then releases the list.
+		/// Frees the single Storage_Volume_Snapshot block made by MarshalManagedToNative with
+		/// CoTaskMemFree.
 		/// </summary>
 		public virtual unsafe void CleanUpNativeData(IntPtr pNativeData)
 		{
 			unsafe
 			{
-				uint n;
-				Storage_Volume_Snapshot *pStorageVolumeSnapShot;
-				NativeRestoreParamList *pvStorageVolumeSnapShot;
 				if (pNativeData == IntPtr.Zero)
 					return;
-				pvStorageVolumeSnapShot = (NativeRestoreParamList *)pNativeData.ToPointer();
-				pStorageVolumeSnapShot = null;
-				for (n = 0; n < pvStorageVolumeSnapShot->size(); n ++)
-				{
-					pStorageVolumeSnapShot = *((Storage_Volume_Snapshot **)pvStorageVolumeSnapShot->at(n));
-					if (pStorageVolumeSnapShot != null)
-					{
-						Unmanaged.CoTaskMemFree(pStorageVolumeSnapShot);
-						pStorageVolumeSnapShot = null;
-					}
-				}
-				pvStorageVolumeSnapShot->Dispose();
-				
-				Unmanaged.std_vector_dtor(ref *pvStorageVolumeSnapShot, 1);
+				Unmanaged.CoTaskMemFree((Storage_Volume_Snapshot *)pNativeData.ToPointer());
 			} //end unsafe
 		}
 

@@ -6,7 +6,7 @@ using SDManagedInterfaces;
 namespace SDManagedAdaptor
 {
     /// <summary>
-    /// Converts storage disconnect requests both ways and frees the native list form.
+    /// Converts storage disconnect requests both ways and frees the native struct.
     /// </summary>
     public class StorageDisconnectParamsMarshaler : ICustomMarshaler
     {
@@ -122,38 +122,19 @@ namespace SDManagedAdaptor
         }
 
         /// <summary>
-        /// Frees each item with CoTaskMemFree, matching the CoTaskMemAlloc in
-        /// MarshalManagedToNative, then clears and deletes the list.
+        /// Frees the single struct made by MarshalManagedToNative with CoTaskMemFree, matching its
+        /// CoTaskMemAlloc.
         /// </summary>
         public virtual unsafe void CleanUpNativeData(IntPtr pNativeData)
         {
             {
-                Storage_Disconnect_Params* pItem;
                 unsafe
                 {
                     if (pNativeData == IntPtr.Zero)
                     {
                         return;
                     }
-                    NativeStorageDisconnectList* disconnectParamsList = (NativeStorageDisconnectList*)((void*)pNativeData);
-                    pItem = (Storage_Disconnect_Params*)((void*)0);
-                    for (uint i = 0; i < Module1.StorageDisconnectListCount(disconnectParamsList); ++i)
-                    {
-                        pItem = (Storage_Disconnect_Params*)((void*)(*(int*)(Module1.StorageDisconnectListAt(disconnectParamsList, i))));
-                        if (pItem != (Storage_Disconnect_Params*)((void*)0))
-                        {
-                            Module1.CoTaskMemFree((void*)pItem);
-                            pItem = (Storage_Disconnect_Params*)((void*)0);
-                        }
-                    }
-                    // Clearing before deleting keeps freed item pointers from being touched by the
-                    // list delete.
-                    Module1.StorageDisconnectListClear(disconnectParamsList);
-                    NativeStorageDisconnectList* disconnectParamsList2 = disconnectParamsList;
-                    if (disconnectParamsList2 != (NativeStorageDisconnectList*)((void*)0))
-                    {
-                        Module1.StorageDisconnectListDelete(disconnectParamsList2, 1U);
-                    }
+                    Module1.CoTaskMemFree((void*)pNativeData);
                 }
             }
         }

@@ -23,7 +23,7 @@ namespace SDManagedAdaptor
 
 				mStorageVolume = (StorageVolume) managedObj;
 				// The block is allocated with CoTaskMemAlloc, so whoever frees it must use
-				// CoTaskMemFree, as CleanUpNativeData does for list entries.
+				// CoTaskMemFree, as CleanUpNativeData does.
 				pStorageVolume = (Storage_Volume *) Unmanaged.CoTaskMemAlloc(sizeof(Storage_Volume));
 				if (pStorageVolume ==  null)
 					throw new Exception("Could not allocate memory");
@@ -108,36 +108,15 @@ namespace SDManagedAdaptor
 		}
 
 		/// <summary>
-		/// Treats pNativeData as a list, not a single volume, so a pointer from
-		/// MarshalManagedToNative must not be passed here.
+		/// Frees the single Storage_Volume block made by MarshalManagedToNative with CoTaskMemFree.
 		/// </summary>
 		public virtual unsafe void CleanUpNativeData(IntPtr pNativeData)
 		{
 			unsafe
 			{
-				uint n;
-				Storage_Volume *pStorageVolume;
-				NativeVolumeList *pvStorageVolumes;
 				if (pNativeData == IntPtr.Zero)
 					return;
-				pvStorageVolumes = (NativeVolumeList *)pNativeData.ToPointer();
-				pStorageVolume = null;
-				for (n = 0; n < pvStorageVolumes->size(); n ++)
-				{
-					// Frees each non-null entry before the list itself is released, since the list
-					// only holds the pointers.
-					pStorageVolume = *((Storage_Volume **)pvStorageVolumes->at(n));
-					if (pStorageVolume != null)
-					{
-						Unmanaged.CoTaskMemFree(pStorageVolume);
-						pStorageVolume = null;
-
-					}
-				}
-				pvStorageVolumes->Dispose();
-
-				Unmanaged.std_vector_dtor(ref *pvStorageVolumes, 1);
-
+				Unmanaged.CoTaskMemFree((Storage_Volume *)pNativeData.ToPointer());
 			} //end unsafe
 		}
 

@@ -311,11 +311,9 @@ namespace SnapDriveSnapIn
                                             initiator1.iscsiInitiator.nodeName = DriverPropBuffer[i].iscsi.vmware.adapters[iAdapterCount].initiator.nodeName;
                                             initiator1.iscsiInitiator.iscsiInitiatorType = DriverPropBuffer[i].iscsi.vmware.adapters[iAdapterCount].initiator.iscsiInitiatorType;
                                             initiatorInformation.initiator = initiator1;
-                                            // VMware iSCSI entries start selected in this pass,
-                                            // unlike FC and Microsoft iSCSI entries, and
-                                            // bIsEsxIscsi is left at its default.
-                                            initiatorInformation.bIsSelected = true;
+                                            initiatorInformation.bIsSelected = false;
                                             initiatorInformation.sNodeName = this.vdsysinfobuffer.Buffer[j].szNodeName;
+                                            initiatorInformation.bIsEsxIscsi = true;
                                             InitiatorInfoDictionary[initiator1.iscsiInitiator.nodeName] = initiatorInformation;
                                         }
                                     }

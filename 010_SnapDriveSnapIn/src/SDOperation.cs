@@ -283,8 +283,8 @@ namespace SnapDriveSnapIn
                             if (sop.OperationType == SDOperationType.SnapCreate)
                             {
                                 // A null info matches the first SnapCreate entry for the host
-                                // whatever its snapshot name. Restore and connect entries always
-                                // need info to compare names.
+                                // whatever its snapshot name. Restore and connect entries need
+                                // info to compare names, so a null info passes them over.
                                 if (info == null)
                                 {
                                     op = currOp;
@@ -299,7 +299,7 @@ namespace SnapDriveSnapIn
                             else if (sop.OperationType == SDOperationType.SnapRestore ||
                                 sop.OperationType == SDOperationType.SnapConnect)
                             {
-                                if (sop.SnapName == info.snapName)
+                                if (info != null && sop.SnapName == info.snapName)
                                 {
                                     op = currOp;
                                     return sop;

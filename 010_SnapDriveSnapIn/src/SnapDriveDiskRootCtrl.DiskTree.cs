@@ -21,15 +21,6 @@ namespace SnapDriveSnapIn
             try
             {
 
-                // A null or empty buffer clears the tree and disables the status bar before any
-                // thread check. This runs on the calling thread, even when that is not the UI
-                // thread.
-                if (vdBuffer == null || vdBuffer.Count == 0)
-                {
-                    DiskTreeList.Nodes.Clear();
-                    DisableStatusBarControls();
-                    return;
-                }
                 // When called from a worker thread, the call is marshalled to the UI thread
                 // synchronously and this invocation returns. Every tree and label access below
                 // therefore runs on the thread that owns the control.
@@ -45,6 +36,13 @@ namespace SnapDriveSnapIn
                 if (IsDisposed || scopeNode.bViewClosed)
                 {
                     LogUtility.WriteLog("PopulateControls:: Control already disposed");
+                    return;
+                }
+                // A null or empty buffer clears the tree and disables the status bar.
+                if (vdBuffer == null || vdBuffer.Count == 0)
+                {
+                    DiskTreeList.Nodes.Clear();
+                    DisableStatusBarControls();
                     return;
                 }
                 if(bDiskRootMode)

@@ -606,11 +606,11 @@ namespace SnapDriveSnapIn
                     }
                     else if (diskOperation.OperationType == SDOperationType.DiskRefresh)
                     {
-                        // A completed refresh ends the refresh display and repopulates the tree
-                        // only in disk-root mode.
+                        // A completed refresh ends the refresh display, as RefreshStart began it in
+                        // either mode, and repopulates the tree only in disk-root mode.
+                        RefreshEnd();
                         if (DiskRootMode == true)
                         {
-                            RefreshEnd();
                             PopulateControls(scopeNode.server.Lunlist);
                         }
 

@@ -833,13 +833,13 @@ namespace SnapDriveService
             }
         }
 
-        /// <summary>
-        /// The contract hands the description out, not in: the LUN keeps its description, which is
-        /// returned.
-        /// </summary>
-        public void SetLunDescription(string szFilerName, string szFilerPath, out string szDescription)
+        public void SetLunDescription(string szFilerName, string szFilerPath, string szDescription)
         {
-            GetLunDescription(szFilerName, szFilerPath, out szDescription);
+            Trace("SetLunDescription", szFilerName, szFilerPath);
+            lock (state)
+            {
+                FindLun(szFilerName, szFilerPath).Description = szDescription;
+            }
         }
 
         /// <summary>

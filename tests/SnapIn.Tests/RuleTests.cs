@@ -50,5 +50,26 @@ namespace SnapIn.Tests
             Assert.IsType<CreateDiskWizPathPage>(c.Page<WizardPageBase>(wizard));
             c.Ui(() => wizard.btnCancel.PerformClick());
         }
+
+        [Fact]
+        public void ASnapshotRowWithoutInfoFindsTheCreateBehindARestore()
+        {
+            var holder = SDOperationProgressHolder.GetUniqueInstance();
+            var data = new SDOperationData("", SDOperationStatus.OperationStarted);
+            var restore = new SnapOperation(SDOperationType.SnapRestore, SDOperationStatus.OperationStarted, null, "snapr", eSnapShotNodeType.e_RegularSnapShots, "rulehost");
+            var create = new SnapOperation(SDOperationType.SnapCreate, SDOperationStatus.OperationStarted, null, "snapc", eSnapShotNodeType.e_RegularSnapShots, "rulehost");
+            holder.AddOperationProgressMessage("rulehost", restore, "rulehost", data);
+            holder.AddOperationProgressMessage("rulehost", create, "rulehost", data);
+            SDOperationProgress entry;
+            try
+            {
+                Assert.Same(create, holder.FindSnapOperation("rulehost", null, out entry));
+            }
+            finally
+            {
+                holder.RemoveOperationProgress("rulehost", restore);
+                holder.RemoveOperationProgress("rulehost", create);
+            }
+        }
     }
 }

@@ -122,13 +122,11 @@ namespace RestoreAgentWCFSvc.RestoreSession
             //Get the lock first - We do not want any object asking for us not get a half baked object out.
             lock (this) 
             {
-                // CleanupSession runs under the lock so that readers never see a half-reset cache.
-                // InitializeSessionData runs afterwards, outside the lock, so a reader in that gap
-                // can cache the old configuration state again.
+                // Cleanup and the new configuration both run under the lock, so that readers never
+                // see a half-reset cache nor cache the old configuration state again.
                 this.CleanupSession();
+                Singleton<SessionDataPersistence>.Instance.InitializeSessionData(restoreSessionConfiguration);
             }
-
-            Singleton<SessionDataPersistence>.Instance.InitializeSessionData(restoreSessionConfiguration);
         }
   
         /// <summary>
@@ -140,10 +138,10 @@ namespace RestoreAgentWCFSvc.RestoreSession
             lock (this)
             {
                 this.CleanupSession();
+                // The lazily cached IsConfigured and TypeOfSession values were reset above, so the
+                // next read reflects the cleared persistence.
+                Singleton<SessionDataPersistence>.Instance.CleanSessionData();
             }
-            // The lazily cached IsConfigured and TypeOfSession values were reset above, so the
-            // next read reflects the cleared persistence.
-            Singleton<SessionDataPersistence>.Instance.CleanSessionData();
         }
 
         /// <summary>
