@@ -60,10 +60,9 @@ namespace SnapIn.Tests
             var create = new SnapOperation(SDOperationType.SnapCreate, SDOperationStatus.OperationStarted, null, "snapc", eSnapShotNodeType.e_RegularSnapShots, "rulehost");
             holder.AddOperationProgressMessage("rulehost", restore, "rulehost", data);
             holder.AddOperationProgressMessage("rulehost", create, "rulehost", data);
-            SDOperationProgress entry;
             try
             {
-                Assert.Same(create, holder.FindSnapOperation("rulehost", null, out entry));
+                Assert.Same(create, holder.FindSnapOperation("rulehost", null, out _));
             }
             finally
             {
